@@ -1,0 +1,8 @@
+#!/usr/bin/env bash
+# Builds the solution and runs the tests under mono (needs a display: run under xvfb-run -a).
+set -euo pipefail
+cd "$(dirname "$0")"
+dotnet build OutgoingEmailChecker.sln -nologo -v q
+runner="$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3" -name xunit.console.exe -path '*net48*' | head -1)"
+export MONO_IOMAP=all
+mono "$runner" tests/bin/Debug/net48/Tests.dll -parallel none -noshadow "$@"
