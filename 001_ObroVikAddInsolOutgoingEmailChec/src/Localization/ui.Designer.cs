@@ -82,6 +82,12 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Localization {
             }
         }
         
+        internal static string obdelixIxnenexRibbonTabCaption {
+            get {
+                return ResourceManager.GetString("obdelixIxnenexRibbonTabCaption", resourceCulture);
+            }
+        }
+        
         internal static string obdelixCommandBarButtonCheckReplyAllCaption {
             get {
                 return ResourceManager.GetString("obdelixCommandBarButtonCheckReplyAllCaption", resourceCulture);
