@@ -55,6 +55,11 @@ namespace Microsoft.Office.Interop.Outlook
             get { return this.addressLists; }
         }
 
+        Accounts NameSpace.Accounts
+        {
+            get { return new MemoryAccounts(this.accounts); }
+        }
+
         public MemoryAccount AddAccount(string displayName, string smtpAddress)
         {
             MemoryAccount account = new MemoryAccount((this.accounts.Count + 1).ToString("X8"), displayName, smtpAddress);
@@ -219,7 +224,30 @@ namespace Microsoft.Office.Interop.Outlook
     /// <summary>
     /// A mail account of the profile.
     /// </summary>
-    public class MemoryAccount
+    /// <summary>
+    /// The profile's accounts as the object model hands them out, indexed from 1.
+    /// </summary>
+    public class MemoryAccounts : Accounts
+    {
+        private readonly List<MemoryAccount> accounts;
+
+        internal MemoryAccounts(List<MemoryAccount> accounts)
+        {
+            this.accounts = accounts;
+        }
+
+        public int Count
+        {
+            get { return this.accounts.Count; }
+        }
+
+        public Account this[int Index]
+        {
+            get { return this.accounts[Index - 1]; }
+        }
+    }
+
+    public class MemoryAccount : Account
     {
         internal MemoryAccount(string number, string displayName, string smtpAddress)
         {

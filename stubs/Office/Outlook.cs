@@ -85,6 +85,19 @@ namespace Microsoft.Office.Interop.Outlook
     {
         object GetItemFromID(string EntryIDItem, object EntryIDStore);
         AddressLists AddressLists { get; }
+        Accounts Accounts { get; }
+    }
+
+    public interface Accounts
+    {
+        int Count { get; }
+        Account this[int Index] { get; }
+    }
+
+    public interface Account
+    {
+        string DisplayName { get; }
+        string SmtpAddress { get; }
     }
 
     public interface MAPIFolder
