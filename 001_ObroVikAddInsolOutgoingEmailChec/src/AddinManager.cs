@@ -158,7 +158,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                         {
                             // The UserProperties wrapper is released even if the delete or save
                             // throws.
-                            Marshal.ReleaseComObject(oUserProperties);
+                            obdelixUtils.ReleaseComObject(oUserProperties);
                         }
                     }
                 }
@@ -221,7 +221,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     inspector.Close(Microsoft.Office.Interop.Outlook.OlInspectorClose.olDiscard);
 
                     if (inspector != null)
-                        Marshal.ReleaseComObject(inspector);
+                        obdelixUtils.ReleaseComObject(inspector);
                 }
             }
             catch (System.Exception exc)
@@ -343,9 +343,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             finally
             {
                 if (nameSpace != null)
-                    Marshal.ReleaseComObject(nameSpace);
+                    obdelixUtils.ReleaseComObject(nameSpace);
                 nameSpace = null;
-                if (mailItem != null) Marshal.ReleaseComObject(mailItem);
+                if (mailItem != null) obdelixUtils.ReleaseComObject(mailItem);
                 mailItem = null;
             }
             // Set on every path that gets this far, including cancel and early returns from the
@@ -433,9 +433,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             finally
             {
                 if (nameSpace != null)
-                    Marshal.ReleaseComObject(nameSpace);
+                    obdelixUtils.ReleaseComObject(nameSpace);
                 nameSpace = null;
-                if (mailItem != null) Marshal.ReleaseComObject(mailItem);
+                if (mailItem != null) obdelixUtils.ReleaseComObject(mailItem);
                 mailItem = null;
             }
         }
@@ -466,7 +466,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             this.olApp = this.module.HostApplication as Microsoft.Office.Interop.Outlook._Application;
 
             // initialize obdelixOutlookUtils
-			obdelixOutlookUtils.Initialize(olApp, Module.OutlookProfileName);
+			ObroVik.AddIns.Common.OL.obdelixOutlookUtils.Initialize(olApp, Module.OutlookProfileName);
 
             // initialize obdelixOutlookEvents
             obdelixOutlookEvents.Init(this.events, this.module);
@@ -685,7 +685,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             finally
             {
                 if (currInspector != null)
-                    Marshal.ReleaseComObject(currInspector);
+                    obdelixUtils.ReleaseComObject(currInspector);
                 currInspector = null;
             }
             return false;
@@ -718,10 +718,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             finally
             {
                 if (activeExplorer != null)
-                    Marshal.ReleaseComObject(activeExplorer);
+                    obdelixUtils.ReleaseComObject(activeExplorer);
                 activeExplorer = null;
                 if (explorerCommandBars != null)
-                    Marshal.ReleaseComObject(explorerCommandBars);
+                    obdelixUtils.ReleaseComObject(explorerCommandBars);
                 explorerCommandBars = null;
             }
         }
@@ -782,7 +782,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         /// </summary>
         private bool isOutboxFolder(Microsoft.Office.Interop.Outlook.MAPIFolder folder)
         {
-            if (obdelixOutlookUtils.OutboxFoldersIDs.Contains(folder.EntryID))
+            if (ObroVik.AddIns.Common.OL.obdelixOutlookUtils.OutboxFoldersIDs.Contains(folder.EntryID))
                 return true;
 
             return false;
@@ -853,8 +853,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 finally
                 {
                     if (pop != null)
-                        Marshal.ReleaseComObject(pop);
-                    Marshal.ReleaseComObject(m_UserProperties);
+                        obdelixUtils.ReleaseComObject(pop);
+                    obdelixUtils.ReleaseComObject(m_UserProperties);
                 }
             }
             return boReturn;
@@ -954,20 +954,20 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                                             }
                                             finally
                                             {
-                                                Marshal.ReleaseComObject(addrEntries);
+                                                obdelixUtils.ReleaseComObject(addrEntries);
                                             }
                                         }
                                     }
                                     finally
                                     {
                                         if (ae != null)
-                                            Marshal.ReleaseComObject(ae);
+                                            obdelixUtils.ReleaseComObject(ae);
                                     }
                                 }
                             }
                             finally
                             {
-                                Marshal.ReleaseComObject(mapiRecipient);
+                                obdelixUtils.ReleaseComObject(mapiRecipient);
                             }
                         }
                     }
@@ -986,7 +986,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             finally
             {
                 if (mailRecipients != null)
-                    Marshal.ReleaseComObject(mailRecipients);
+                    obdelixUtils.ReleaseComObject(mailRecipients);
                 mailRecipients = null;
             }
             return raReturn;
@@ -1045,20 +1045,20 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                                             }
                                             finally
                                             {
-                                                Marshal.ReleaseComObject(addrEntries);
+                                                obdelixUtils.ReleaseComObject(addrEntries);
                                             }
                                         }
                                     }
                                     finally
                                     {
                                         if (ae != null)
-                                            Marshal.ReleaseComObject(ae);
+                                            obdelixUtils.ReleaseComObject(ae);
                                     }
                                 }
                             }
                             finally
                             {
-                                Marshal.ReleaseComObject(mapiRecipient);
+                                obdelixUtils.ReleaseComObject(mapiRecipient);
                             }
                         }
                     }
@@ -1075,7 +1075,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             finally
             {
                 if (mailRecipients != null)
-                    Marshal.ReleaseComObject(mailRecipients);
+                    obdelixUtils.ReleaseComObject(mailRecipients);
                 mailRecipients = null;
             }
             return raReturn;
@@ -1126,12 +1126,12 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             {
                 if (inspector != null)
                 {
-                    Marshal.ReleaseComObject(inspector);
+                    obdelixUtils.ReleaseComObject(inspector);
                     inspector = null;
                 }
                 if (activeItem != null)
                 {
-                    Marshal.ReleaseComObject(activeItem);
+                    obdelixUtils.ReleaseComObject(activeItem);
                     activeItem = null;
                 }
             }
@@ -1287,11 +1287,11 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     boRunForwardEvent = false;
 
                     if (oUserProperty != null)
-                        Marshal.ReleaseComObject(oUserProperty);
+                        obdelixUtils.ReleaseComObject(oUserProperty);
                     if (oUserProperty1 != null)
-                        Marshal.ReleaseComObject(oUserProperty1);
+                        obdelixUtils.ReleaseComObject(oUserProperty1);
                     if (oUserProperties != null)
-                        Marshal.ReleaseComObject(oUserProperties);
+                        obdelixUtils.ReleaseComObject(oUserProperties);
                 }
             }
 

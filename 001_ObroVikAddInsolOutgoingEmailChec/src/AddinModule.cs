@@ -190,6 +190,14 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
             // Returns null when the host is not an Outlook application.
             get { return this.HostApplication as Microsoft.Office.Interop.Outlook._Application; }
         }
+
+        /// <summary>
+        ///  What the support mail reports about the host.
+        /// </summary>
+        public ObroVik.MSO.OBDELIXOutlookVersionInfo obdelixOutlookVersionInfo
+        {
+            get { return new ObroVik.MSO.OBDELIXOutlookVersionInfo(this); }
+        }
         #endregion
 
        

@@ -74,6 +74,19 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
     }
 
 
+    public static string ProductName { get { return strings.ProductName; } }
+    public static string ProductNameWithCollectionName { get { return strings.ProductNameLong; } }
+    public static string SupportMail { get { return strings.SupportMailAddress; } }
+    public static string ProductHelpFilePath { get { return strings.ProductHelpLink; } }
+    public static string ProductHelpLink { get { return strings.ProductHelpLink; } }
+    public static System.Version ProductVersion { get { return Assembly.GetExecutingAssembly().GetName().Version; } }
+    public const string msgObdelixThreadError = "The licensing component could not be started.";
+
+    /// <summary>
+    /// Appended to the version in the support mail: nothing for an activated copy.
+    /// </summary>
+    public static readonly Dictionary<bool, string> RegSuffixes = new Dictionary<bool, string> { { true, "" }, { false, " (trial)" } };
+
     public static string msgNotSupportedVersion
     {
       get

@@ -82,21 +82,21 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                                                     // its own finally so that a throw part way through
                                                     // still frees what was taken.
                                                     if (dlEntries != null)
-                                                        Marshal.ReleaseComObject(dlEntries);
+                                                        obdelixUtils.ReleaseComObject(dlEntries);
                                                 }
                                             }
                                         }
                                         finally
                                         {
                                             if (entry != null)
-                                                Marshal.ReleaseComObject(entry);
+                                                obdelixUtils.ReleaseComObject(entry);
                                         }
                                     }
                                 }
                                 finally
                                 {
                                     if (recipient != null)
-                                        Marshal.ReleaseComObject(recipient);
+                                        obdelixUtils.ReleaseComObject(recipient);
                                 }
                             }
                         }
@@ -113,7 +113,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 finally
                 {
                     if (recipients != null)
-                        Marshal.ReleaseComObject(recipients);
+                        obdelixUtils.ReleaseComObject(recipients);
 
                     recipients = null;
                 }
@@ -166,21 +166,21 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                                                 finally
                                                 {
                                                     if (dlEntries != null)
-                                                        Marshal.ReleaseComObject(dlEntries);
+                                                        obdelixUtils.ReleaseComObject(dlEntries);
                                                 }
                                             }
                                         }
                                         finally
                                         {
                                             if (entry != null)
-                                                Marshal.ReleaseComObject(entry);
+                                                obdelixUtils.ReleaseComObject(entry);
                                         }
                                     }
                                 }
                                 finally
                                 {
                                     if (recipient != null)
-                                        Marshal.ReleaseComObject(recipient);
+                                        obdelixUtils.ReleaseComObject(recipient);
                                 }
                             }
                         }
@@ -193,7 +193,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 finally
                 {
                     if (recipients != null)
-                        Marshal.ReleaseComObject(recipients);
+                        obdelixUtils.ReleaseComObject(recipients);
 
                     recipients = null;
                 }
@@ -240,12 +240,12 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 // the caller and stays usable.
                 if (aInspector != null)
                 {
-                    Marshal.ReleaseComObject(aInspector);
+                    obdelixUtils.ReleaseComObject(aInspector);
                     aInspector = null;
                 }
                 if (acItem != null)
                 {
-                    Marshal.ReleaseComObject(acItem);
+                    obdelixUtils.ReleaseComObject(acItem);
                     acItem = null;
                 }
             }
@@ -457,7 +457,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                             {
                                 up = ups.Add("FORWARDATTACHMENTSFLAG", Outlook.OlUserPropertyType.olYesNo, false, System.Type.Missing);
                                 up.Value = true;
-                                Marshal.ReleaseComObject(up);
+                                obdelixUtils.ReleaseComObject(up);
                                 up = null;
                             }
                             up = ups.Add("ORIGMESSAGE", Outlook.OlUserPropertyType.olKeywords, false, System.Type.Missing);
@@ -488,10 +488,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     AddinModule.boRunForwardEvent = false;
 
                     if (up != null)
-                        Marshal.ReleaseComObject(up);
+                        obdelixUtils.ReleaseComObject(up);
 
                     if (ups != null)
-                        Marshal.ReleaseComObject(ups);
+                        obdelixUtils.ReleaseComObject(ups);
                 }
             }
             return result;

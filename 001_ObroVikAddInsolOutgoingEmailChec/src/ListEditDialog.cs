@@ -163,8 +163,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
             CancelButton = dialogTemplate.buttonCancel;
             ActiveControl = textBoxAddText;
 
-            Utils.SetTooltip(radioButtonOr, ui.ListEdit_OrAnd_Hint);
-            Utils.SetTooltip(radioButtonAnd, ui.ListEdit_OrAnd_Hint);
+            ObdelixControls.Utils.SetTooltip(radioButtonOr, ui.ListEdit_OrAnd_Hint);
+            ObdelixControls.Utils.SetTooltip(radioButtonAnd, ui.ListEdit_OrAnd_Hint);
 
             applyMetroSkinStyle();
             adjustControls();
@@ -215,10 +215,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
             labelAddText.Text = ui.lblAddTextText;
             buttonRemove.Text = ui.btnRemoveText;
             buttonAdd.Text = ui.btnAddText;
-            Utils.SetTooltip(buttonAddressBook, ui.btnAddressBookToolTip);
+            ObdelixControls.Utils.SetTooltip(buttonAddressBook, ui.btnAddressBookToolTip);
 
             Text = ui.ListEditDialogText;
-            Utils.SetTooltip(checkBoxSearchScopeAll, ui.labelSearchScopeAllTooltip);
+            ObdelixControls.Utils.SetTooltip(checkBoxSearchScopeAll, ui.labelSearchScopeAllTooltip);
         }
 
         private void applyMetroSkinStyle() {

@@ -62,7 +62,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 		~Mail2Send()
 		{
 			if (miMail != null)
-				Marshal.ReleaseComObject(miMail);
+				ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(miMail);
 		}
 
 		/// <summary>
@@ -90,7 +90,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			finally
 			{
 				if (oMAPIObject != null)
-					Marshal.ReleaseComObject(oMAPIObject);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oMAPIObject);
 				oMAPIObject = null;
 			}
 
@@ -131,10 +131,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 				finally
 				{
 					if (oInspector != null)
-						Marshal.ReleaseComObject(oInspector);
+						ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oInspector);
 					oInspector = null;
 					if (oExplorer != null)
-						Marshal.ReleaseComObject(oExplorer);
+						ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oExplorer);
 					oExplorer = null;
 				}
 
@@ -173,7 +173,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			finally
 			{
 				if (oNameSpace != null)
-					Marshal.ReleaseComObject(oNameSpace);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oNameSpace);
 				oNameSpace = null;
 			}
 
@@ -232,7 +232,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			{
 				if (original != null)
 				{
-					Marshal.ReleaseComObject(original);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(original);
 					original = null;
 				}
 			}
@@ -295,9 +295,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			finally
 			{
 				if (userProperties != null)
-					Marshal.ReleaseComObject(userProperties);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(userProperties);
 				if (userProperty != null)
-					Marshal.ReleaseComObject(userProperty);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(userProperty);
 			}
 
 			return false;
@@ -586,14 +586,14 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					}
 					finally
 					{
-						Marshal.ReleaseComObject(userProperties);
+						ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(userProperties);
 					}
 				}
 			}
 			finally
 			{
 				if (userProperty != null)
-					Marshal.ReleaseComObject(userProperty);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(userProperty);
 			}
 
 			AddinManager.Logger.AddMessage("CheckHaveAttachment. Main. ForwardAttachments=" + boForwardAttachments.ToString());
@@ -641,7 +641,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 								}
 								finally
 								{
-									Marshal.ReleaseComObject(attachment);
+									ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(attachment);
 								}
 							}
 						}
@@ -653,7 +653,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 				}
 				finally
 				{
-					Marshal.ReleaseComObject(attachments);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(attachments);
 				}
 			}
 
@@ -759,7 +759,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 				}
 				finally
 				{
-					Marshal.ReleaseComObject(oProperty);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oProperty);
 				}
 			}
 			return SentOnBehalf;
@@ -778,7 +778,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 				}
 				finally
 				{
-					Marshal.ReleaseComObject(oProperty);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oProperty);
 				}
 			}
 			return SentOnBehalf;
@@ -1087,7 +1087,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 											{
 												if (theEntry != null)
 												{
-													Marshal.ReleaseComObject(theEntry);
+													ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(theEntry);
 												}
 												theEntry = null;
 											}
@@ -1134,17 +1134,17 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					{
 						if (recipient != null)
 						{
-							Marshal.ReleaseComObject(recipient);
+							ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(recipient);
 						}
 						recipient = null;
 						if (addressEntry != null)
 						{
-							Marshal.ReleaseComObject(addressEntry);
+							ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(addressEntry);
 						}
 						addressEntry = null;
 						if (addressEntries != null)
 						{
-							Marshal.ReleaseComObject(addressEntries);
+							ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(addressEntries);
 						}
 						addressEntries = null;
 					}
@@ -1158,7 +1158,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			{
 				if (recipients != null)
 				{
-					Marshal.ReleaseComObject(recipients);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(recipients);
 				}
 				recipients = null;
 			}
@@ -1253,7 +1253,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 											{
 												if (theEntry != null)
 												{
-													Marshal.ReleaseComObject(theEntry);
+													ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(theEntry);
 												}
 												theEntry = null;
 											}
@@ -1285,17 +1285,17 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					{
 						if (recipient != null)
 						{
-							Marshal.ReleaseComObject(recipient);
+							ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(recipient);
 						}
 						recipient = null;
 						if (addressEntry != null)
 						{
-							Marshal.ReleaseComObject(addressEntry);
+							ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(addressEntry);
 						}
 						addressEntry = null;
 						if (addressEntries != null)
 						{
-							Marshal.ReleaseComObject(addressEntries);
+							ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(addressEntries);
 						}
 						addressEntries = null;
 					}
@@ -1309,7 +1309,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			{
 				if (recipients != null)
 				{
-					Marshal.ReleaseComObject(recipients);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(recipients);
 				}
 				recipients = null;
 			}
@@ -1337,7 +1337,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					}
 					finally
 					{
-						Marshal.ReleaseComObject(addressEntry);
+						ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(addressEntry);
 					}
 				}
 			}
@@ -1349,7 +1349,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			{
 				if (addressEntry != null)
 				{
-					Marshal.ReleaseComObject(addressEntry);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(addressEntry);
 				}
 				addressEntry = null;
 			}
@@ -1374,7 +1374,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					Microsoft.Office.Interop.Outlook.Attachment oAttachment = oAttachments[i];
 					if (oAttachment.Type == Microsoft.Office.Interop.Outlook.OlAttachmentType.olOLE)
 					{
-						Marshal.ReleaseComObject(oAttachment);
+						ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oAttachment);
 						continue;
 					}
 
@@ -1394,21 +1394,21 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					}
 					finally
 					{
-						Marshal.ReleaseComObject(propertyAccessor);
+						ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(propertyAccessor);
 					}
 
 					string attName = oAttachment.FileName;
 
 					if (attName.IndexOf(stValue, StringComparison.CurrentCultureIgnoreCase) >= 0)
 					{
-						Marshal.ReleaseComObject(oAttachment);
-						Marshal.ReleaseComObject(oAttachments);
+						ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oAttachment);
+						ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oAttachments);
 						AddinManager.Logger.AddMessage("CheckAttachmentName - True: " + attName);
 						return true;
 					}
 					boResult = false;
 
-					Marshal.ReleaseComObject(oAttachment);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oAttachment);
 					oAttachment = null;
 				}
 			}
@@ -1416,7 +1416,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			{
 				if (oAttachments != null)
 				{
-					Marshal.ReleaseComObject(oAttachments);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oAttachments);
 				}
 			}
 			return boResult;
@@ -1491,7 +1491,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 				finally
 				{
 					if (oProperty != null)
-						Marshal.ReleaseComObject(oProperty);
+						ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oProperty);
 				}
 			}
 			AddinManager.Logger.AddMessage("GetAccountMailItem - accountInfo = " + accountName);
@@ -1534,7 +1534,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 								}
 								finally
 								{
-									Marshal.ReleaseComObject(oAttachment);
+									ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oAttachment);
 								}
 							}
 						}
@@ -1542,7 +1542,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 				}
 				finally
 				{
-					Marshal.ReleaseComObject(att);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(att);
 				}
 			}
 			return lSize;
@@ -1669,7 +1669,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 				finally
 				{
 					if (oProperty != null)
-						Marshal.ReleaseComObject(oProperty);
+						ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oProperty);
 					oProperty = null;
 				}
 			}
@@ -1773,7 +1773,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 				} // Try resolbe address
 				finally
 				{
-					Marshal.ReleaseComObject(pAddrBook as Object);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(pAddrBook as Object);
 				}
 			} // Pointer pAddrBook
 			return theAddress;
@@ -1829,13 +1829,13 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 									}
 									finally
 									{
-										Marshal.ReleaseComObject(pSess);
+										ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(pSess);
 									}
 								}
 							}
 							finally
 							{
-								Marshal.ReleaseComObject(sessionAccess);
+								ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(sessionAccess);
 							}
 						}
 					}

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ObroVik.AddIns.Common.Windows;
+using ObroVik.NativeMethods;
 using ObroVik.AddIns.Templates;
 using DevExpress.XtraBars;
 using Office = Microsoft.Office.Core;
@@ -58,6 +59,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         /// On failure an error box is shown and appObject stays null, so Method1 runs only on a
         /// created object.
         /// </summary>
+        internal ObdelixThreadInfo(ObroVik.AddIns.Common.ObdelixThreadInfoProperties properties) : this() { }
+
         internal ObdelixThreadInfo()
         {
             try
@@ -84,7 +87,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             if (this.appObject != null)
             {
                 this.appObject.Method3();
-                Marshal.ReleaseComObject(this.appObject);
+                ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(this.appObject);
             }
         }
 
@@ -172,6 +175,11 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
 
             if (this.supportButtonClicked) return System.Windows.Forms.DialogResult.Ignore;
             return result;
+        }
+
+        internal System.Windows.Forms.DialogResult ShowTrialForm()
+        {
+            return ShowTrialForm(AddinModule.CurrentInstance.obdelixOutlookVersionInfo);
         }
 
         internal System.Windows.Forms.DialogResult ShowTrialForm(ObroVik.MSO.OBDELIXOutlookVersionInfo obdelixOutlookVersionInfo)

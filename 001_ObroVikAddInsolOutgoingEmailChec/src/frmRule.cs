@@ -20,7 +20,6 @@ using DevExpress.XtraTreeList;
 using ObroVik.AddIns.ObdelixControls;
 using System.Reflection;
 using DevExpress.XtraTreeList.Nodes;
-using ObroVik.AddIns.Common.Logger;
 #endregion
 
 namespace ObroVik.AddIns.olOutgoingEmailChecker

@@ -176,7 +176,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     {
                         if (addrList != null)
                         {
-                            Marshal.ReleaseComObject(addrList);
+                            obdelixUtils.ReleaseComObject(addrList);
                         }
                         addrList = null;
                     }
@@ -197,13 +197,13 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 // not released under the caller.
                 if (!result && test_address_list != null)
                 {
-                    Marshal.ReleaseComObject(test_address_list);
+                    obdelixUtils.ReleaseComObject(test_address_list);
                 }
                 test_address_list = null;
 
                 if (addrLists != null)
                 {
-                    Marshal.ReleaseComObject(addrLists);
+                    obdelixUtils.ReleaseComObject(addrLists);
                 }
                 addrLists = null;
             }

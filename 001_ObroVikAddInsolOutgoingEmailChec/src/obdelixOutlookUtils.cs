@@ -49,14 +49,14 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                             }
                             finally
                             {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(ioleWindow);
+                                ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(ioleWindow);
                                 ioleWindow = null;
                             }
                         }
                     }
                     finally
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(objActiveExplorer);
+                        ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(objActiveExplorer);
                         objActiveExplorer = null;
                     }
                 }

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Xml;
 using ObroVik.AddIns.Styles;
 using ObroVik.AddIns.ObdelixControls;
+using Button = ObroVik.AddIns.ObdelixControls.Button;
 using DevExpress.Skins;
 using DevExpress.UserSkins;
 using ObroVik.AddIns.olOutgoingEmailChecker.Localization;

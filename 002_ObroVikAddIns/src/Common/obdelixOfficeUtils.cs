@@ -69,8 +69,9 @@ namespace ObroVik.AddIns.Common
         /// <param name="addinModule">TAddinModule derived object</param>
         /// <param name="productNameShort">Short product name</param>
         /// <param name="message">Message to show when Office version does not support</param>
+        /// <param name="icon">Product icon; the message box shows the standard information icon</param>
         /// <returns>True if the current Office version is supported, false otherwise</returns>
-        public static bool CheckSupportedOfficeVersion(OBDELIXAddinModule addinModule, string productNameShort, string message)
+        public static bool CheckSupportedOfficeVersion(OBDELIXAddinModule addinModule, string productNameShort, string message, System.Drawing.Icon icon = null)
         {
             bool isAvailable = CheckSupportedOfficeVersion(addinModule);
             if (!isAvailable)

@@ -20,7 +20,7 @@ namespace ObroVik.AddIns.Templates
             // Exposes the inner and bottom panels so controls can be dropped on them in the
             // designer.
             this.EnableDesignMode(myControl.InnerPanel, "Panel");
-            this.EnableDesignMode(myControl.ButtomPanel, "BPanel");
+            this.EnableDesignMode(myControl.BottomPanel, "BPanel");
         }
     }
 }

@@ -16,6 +16,6 @@ namespace ObroVik.AddIns.Common.OL
         /// <summary>
         /// Zero is the default for an unset OutlookVersion value.
         /// </summary>
-        UNKNOWN = 0
+        UnknownVersion = 0
     }
 }

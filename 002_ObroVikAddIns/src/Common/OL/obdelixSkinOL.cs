@@ -22,6 +22,9 @@ namespace ObroVik.AddIns.Common.OL {
     /// </summary>
     public static class obdelixSkinOL {
         private static readonly Dictionary<ImageIndex, string> defaultImageNames;
+        public static readonly Font DefaultFont = new Font("Segoe UI", 9F);
+        public static readonly Color RowFocusedSelectedColor = MetroSkin.TreelistFocusedRowBackColor;
+        public static readonly Color RowSelectedColor = MetroSkin.TreelistSelectedRowBackColor;
         static obdelixSkinOL() {
             defaultImageNames = new Dictionary<ImageIndex, string>() {
 				{ImageIndex.WizardSupportButton, "ico_support"},

@@ -1,0 +1,65 @@
+// Stands in for the library's ObdelixControls.Label and LabelType, which are not in the
+// repository: written from the add-in's calls, on the Windows Forms label.
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace ObroVik.AddIns.ObdelixControls
+{
+    /// <summary>
+    /// The role of a label's text. The designers give each label its own font and colour; the role
+    /// only changes the pointer: Hyperlink shows the hand.
+    /// </summary>
+    public enum LabelType
+    {
+        Normal,
+        HeadingMedium,
+        Highlight,
+        Hyperlink
+    }
+
+    /// <summary>
+    /// A Windows Forms label with a role (LabelType) and an AutoSizeMode: with AutoSize on,
+    /// GrowOnly never lets the label shrink, GrowAndShrink fits it to its text.
+    /// </summary>
+    public class Label : System.Windows.Forms.Label
+    {
+        private LabelType labelType = LabelType.Normal;
+        private AutoSizeMode autoSizeMode = AutoSizeMode.GrowAndShrink;
+
+        [DefaultValue(LabelType.Normal)]
+        public LabelType LabelType
+        {
+            get { return this.labelType; }
+            set
+            {
+                this.labelType = value;
+                this.Cursor = value == LabelType.Hyperlink ? Cursors.Hand : Cursors.Default;
+            }
+        }
+
+        [DefaultValue(AutoSizeMode.GrowAndShrink)]
+        public AutoSizeMode AutoSizeMode
+        {
+            get { return this.autoSizeMode; }
+            set
+            {
+                this.autoSizeMode = value;
+                if (this.AutoSize)
+                {
+                    this.Size = this.GetPreferredSize(Size.Empty);
+                }
+            }
+        }
+
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            Size size = base.GetPreferredSize(proposedSize);
+            if (this.autoSizeMode == AutoSizeMode.GrowOnly)
+            {
+                size = new Size(System.Math.Max(size.Width, this.Width), System.Math.Max(size.Height, this.Height));
+            }
+            return size;
+        }
+    }
+}
