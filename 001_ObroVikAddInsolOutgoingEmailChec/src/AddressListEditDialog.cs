@@ -31,32 +31,15 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AddressListEditDialog));
             this.btnAddressBook = new DevExpress.XtraEditors.SimpleButton();
-            ((System.ComponentModel.ISupportInitialize)(this.dialogTemplate.InnerPanel)).BeginInit();
             this.dialogTemplate.InnerPanel.SuspendLayout();
             this.dialogTemplate.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.lbTextList)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.edAddText.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.radgrpOrAnd.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.checkSearchScopeAll.Properties)).BeginInit();
             this.SuspendLayout();
-            this.btnRemove.LookAndFeel.SkinName = "Ablebits_Blue1";
-            this.btnAdd.LookAndFeel.SkinName = "Ablebits_Blue1";
             this.dialogTemplate.InnerPanel.Controls.Add(this.btnAddressBook);
-            this.dialogTemplate.InnerPanel.LookAndFeel.SkinName = "Ablebits_Blue1";
-            this.dialogTemplate.LookAndFeel.SkinName = "Ablebits_Blue1";
-            this.lbTextList.LookAndFeel.SkinName = "Ablebits_Blue1";
-            this.edAddText.Location = new System.Drawing.Point(37, 28);
-            this.edAddText.Properties.LookAndFeel.SkinName = "Ablebits_Blue1";
-            this.edAddText.Size = new System.Drawing.Size(279, 20);
-            this.lblAddText.LookAndFeel.SkinName = "Ablebits_Blue1";
-            this.lblAddText.Size = new System.Drawing.Size(203, 13);
-            this.lblAddText.Text = "Specify a word or pharse to search for in :";
-            this.radgrpOrAnd.EditValue = false;
-            this.radgrpOrAnd.Properties.Appearance.BackColor = System.Drawing.Color.Transparent;
-            this.radgrpOrAnd.Properties.Appearance.Options.UseBackColor = true;
-            this.labelSearchScopeAll.Appearance.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
-            this.labelSearchScopeAll.Visible = false;
-            this.checkSearchScopeAll.Visible = false;
+            this.textBoxAddText.Location = new System.Drawing.Point(37, 28);
+            this.textBoxAddText.Size = new System.Drawing.Size(279, 20);
+            this.labelAddText.Size = new System.Drawing.Size(203, 13);
+            this.labelAddText.Text = "Specify a word or pharse to search for in :";
+            this.checkBoxSearchScopeAll.Visible = false;
             this.btnAddressBook.Appearance.Options.UseBorderColor = true;
             this.btnAddressBook.Image = ((System.Drawing.Image)(resources.GetObject("btnAddressBook.Image")));
             this.btnAddressBook.ImageLocation = DevExpress.XtraEditors.ImageLocation.MiddleCenter;
@@ -71,14 +54,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.ClientSize = new System.Drawing.Size(431, 253);
             this.Name = "AddressListEditDialog";
-            ((System.ComponentModel.ISupportInitialize)(this.dialogTemplate.InnerPanel)).EndInit();
             this.dialogTemplate.InnerPanel.ResumeLayout(false);
             this.dialogTemplate.InnerPanel.PerformLayout();
             this.dialogTemplate.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.lbTextList)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.edAddText.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.radgrpOrAnd.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.checkSearchScopeAll.Properties)).EndInit();
             this.ResumeLayout(false);
         }
 
@@ -94,20 +72,20 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             var TheDialog = new AddressListEditDialog();
             try
             {
-                TheDialog.boOnlyOr = boOnlyOr;
+                TheDialog.BoOnlyOr = boOnlyOr;
                 // With boOnlyOr set, the caller's boListAnd is not handed to the dialog, which
                 // keeps its own default.
                 if (!boOnlyOr)
                     TheDialog.boListAnd = boListAnd; // initializing of AndOr radiogroup
                 TheDialog.NonEmptyOutputList = NonEmptyOutputList; // checking of OutputList.Count
-                TheDialog.lblAddText.Text = string.Format("Specify a name or word to search for in {0}:", SearchListName);
+                TheDialog.labelAddText.Text = string.Format("Specify a name or word to search for in {0}:", SearchListName);
                 TheDialog.FillListItemsFromStrings(InputList); // initializing of TextList
 
                 DialogResult = (TheDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK);
 
                 if (DialogResult)
                 {
-                    TheDialog.CopyListItemsToStrings(OutputList);
+                    TheDialog.copyListItemsToStrings(OutputList);
                     boListAnd = TheDialog.boListAnd;
                 }
             }
@@ -155,16 +133,16 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         {
             // The designer puts the button at Y 27 and the text box at Y 28; the metro skin lines
             // them up exactly.
-            this.btnAddressBook.Top = this.edAddText.Top;
+            this.btnAddressBook.Top = this.textBoxAddText.Top;
         }
 
         private void btnAddressBook_Click(object sender, EventArgs e)
         {
-            ObroVik.MSO.obdelixAddressBook obdelixAddressBook = new ObroVik.MSO.obdelixAddressBook();
-            List<ObroVik.MSO.obdelixRecipient> recipients = new List<ObroVik.MSO.obdelixRecipient>();
-            List<ObroVik.MSO.obdelixAddressBook.RecipientButtonCaption> buttonsCaption = new List<ObroVik.MSO.obdelixAddressBook.RecipientButtonCaption>
+            obdelixAddressBook obdelixAddressBook = new obdelixAddressBook();
+            List<obdelixRecipient> recipients = new List<obdelixRecipient>();
+            List<obdelixAddressBook.RecipientButtonCaption> buttonsCaption = new List<obdelixAddressBook.RecipientButtonCaption>
             {
-                new ObroVik.MSO.obdelixAddressBook.RecipientButtonCaption("Address", obdelixAddressBook.RecipientButtons.rbCaptionTo)
+                new obdelixAddressBook.RecipientButtonCaption("Address", MAPI.MAPI_TO)
             };
             bool showResult = false;
             // The recipients list is empty, so the picker opens with nothing preselected.
@@ -176,12 +154,12 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 // selected address is added and OK is enabled.
                 if (obdelixAddressBook.SelectedRecipients.Count > 0)
                 {
-                    foreach (ObroVik.MSO.obdelixRecipient recipient in obdelixAddressBook.SelectedRecipients)
+                    foreach (obdelixRecipient recipient in obdelixAddressBook.SelectedRecipients)
                     {
                         this.AddListItem(recipient.SMTPAddress);
                     }
-                    this.dialogTemplate.btnOk.Enabled = true;
-                    this.UpdateButtonStates();
+                    this.dialogTemplate.buttonOK.Enabled = true;
+                    this.updateButtonStates();
                 }
             }
         }

@@ -369,22 +369,22 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             switch (replyAction)
             {
                 case ReplyAllMessageBoxForm.ReplyAction.raReply:
-                    AddinModule.boRunReplyEvent = false;
+                    AddinManager.boRunReplyEvent = false;
                     e.Cancel = false;
                     break;
                 case ReplyAllMessageBoxForm.ReplyAction.raReplyAll:
-                    AddinModule.boRunReplyEvent = true;
+                    AddinManager.boRunReplyEvent = true;
                     ReplyAll((Outlook.MailItem)base.ItemObj);
                     e.Cancel = true;
                     break;
                 case ReplyAllMessageBoxForm.ReplyAction.raCancel:
-                    AddinModule.boRunReplyEvent = false;
+                    AddinManager.boRunReplyEvent = false;
                     e.Cancel = true;
                     break;
             }
             // Setting this flag to true means the ReplyAll call above, or a reply created
             // elsewhere, will have its body saved when it opens.
-            AddinModule.boRunReplyAllEvent = true;
+            AddinManager.boRunReplyAllEvent = true;
         }
 
         /// <summary>
@@ -397,20 +397,20 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             switch (replyAllAction)
             {
                 case ReplyAllMessageBoxForm.ReplyAction.raReply:
-                    AddinModule.boRunReplyAllEvent = true;
+                    AddinManager.boRunReplyAllEvent = true;
                     Reply((Outlook.MailItem)base.ItemObj);
                     e.Cancel = true;
                     break;
                 case ReplyAllMessageBoxForm.ReplyAction.raReplyAll:
-                    AddinModule.boRunReplyAllEvent = false;
+                    AddinManager.boRunReplyAllEvent = false;
                     e.Cancel = false;
                     break;
                 case ReplyAllMessageBoxForm.ReplyAction.raCancel:
-                    AddinModule.boRunReplyAllEvent = false;
+                    AddinManager.boRunReplyAllEvent = false;
                     e.Cancel = true;
                     break;
             }
-            AddinModule.boRunReplyEvent = true;
+            AddinManager.boRunReplyEvent = true;
         }
 
         /// <summary>
@@ -419,7 +419,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         /// </summary>
         public override void ProcessForward(object forward, OBDELIXCancelEventArgs e)
         {
-            AddinModule.boRunForwardEvent = true;
+            AddinManager.boRunForwardEvent = true;
         }
 
         public override void ProcessOpen(OBDELIXCancelEventArgs e)
@@ -437,7 +437,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         {
             bool result = false;
 
-            if (AddinModule.boRunReplyEvent || AddinModule.boRunForwardEvent || AddinModule.boRunReplyAllEvent)
+            if (AddinManager.boRunReplyEvent || AddinManager.boRunForwardEvent || AddinManager.boRunReplyAllEvent)
             {
                 Outlook.UserProperties ups = null;
                 Outlook.UserProperty up = null;
@@ -453,7 +453,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                             // The item is saved before the properties are added and saved again
                             // once they are set.
                             miMail.Save();
-                            if (AddinModule.boRunForwardEvent && miMail.Attachments.Count > 0)
+                            if (AddinManager.boRunForwardEvent && miMail.Attachments.Count > 0)
                             {
                                 up = ups.Add("FORWARDATTACHMENTSFLAG", Outlook.OlUserPropertyType.olYesNo, false, System.Type.Missing);
                                 up.Value = true;
@@ -483,9 +483,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 {
                     // The flags are reset in finally, so a failure while saving still stops later
                     // items from being tagged.
-                    AddinModule.boRunReplyEvent = false;
-                    AddinModule.boRunReplyAllEvent = false;
-                    AddinModule.boRunForwardEvent = false;
+                    AddinManager.boRunReplyEvent = false;
+                    AddinManager.boRunReplyAllEvent = false;
+                    AddinManager.boRunForwardEvent = false;
 
                     if (up != null)
                         obdelixUtils.ReleaseComObject(up);

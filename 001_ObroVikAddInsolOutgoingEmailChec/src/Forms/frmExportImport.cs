@@ -30,7 +30,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
         private ObroVik.AddIns.Templates.DialogTemplate.ClickEventHandler okClickHandler;
         private const int EnabledRuleImageIndex = 0;
         private const int DisabledRuleImageIndex = 1;
-        ObroVik.AddIns.AddinModule currentModule = AddinModule.CurrentInstance;
+        AddinModule currentModule = AddinModule.CurrentInstance;
         public frmExportImport(string fileName)
         {
             // The custom skin assembly is registered before InitializeComponent, which applies the
@@ -134,7 +134,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
                 node.TreeList.FocusedNode = node;
             }
             elementRule = GetSelectedRule();
-            RuleDetails.RefreshRuleDetails(elementRule, string.Empty);
+            RuleDetails.RefreshRuleDetails(elementRule, string.Empty, ObdelixControls.ControlDPIExtensions.GetDPI(this), ObdelixControls.ControlDPIExtensions.GetDPIFactor(this));
         }
 
         // Get the selected Node
