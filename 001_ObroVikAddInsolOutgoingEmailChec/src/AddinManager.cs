@@ -607,20 +607,17 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             this.menuButtonCheckReplyAll.State = curState == OBDELIXMsoButtonState.obdelixMsoButtonUp ?
                 OBDELIXMsoButtonState.obdelixMsoButtonDown : OBDELIXMsoButtonState.obdelixMsoButtonUp;
 
-            this.commandBarButtonCheckReplyAll.State = this.menuButtonCheckReplyAll.State;
+            if (this.commandBarButtonCheckReplyAll != null)
+                this.commandBarButtonCheckReplyAll.State = this.menuButtonCheckReplyAll.State;
 
-            // The option follows the state before the click, while the button shows the opposite,
-            // so the two can disagree.
-            AppOptions.boEnableReplyAllWarning = curState == OBDELIXMsoButtonState.obdelixMsoButtonDown ? true : false;
-
-            // The two options are always set to opposite values here, so releasing one enables the
-            // other.
-            AppOptions.boEnableReplyWarning = AppOptions.boEnableReplyAllWarning ? false : true;
+            AppOptions.boEnableReplyAllWarning = curState == OBDELIXMsoButtonState.obdelixMsoButtonUp;
 
             if (this.menuButtonCheckReplyAll.State == OBDELIXMsoButtonState.obdelixMsoButtonDown)
             {
+                AppOptions.boEnableReplyWarning = false;
                 this.menuButtonReplyWarning.State = OBDELIXMsoButtonState.obdelixMsoButtonUp;
-                this.commandBarButtonReplyWarning.State = OBDELIXMsoButtonState.obdelixMsoButtonUp;
+                if (this.commandBarButtonReplyWarning != null)
+                    this.commandBarButtonReplyWarning.State = OBDELIXMsoButtonState.obdelixMsoButtonUp;
             }
         }
 
@@ -634,16 +631,17 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             this.menuButtonReplyWarning.State = curState == OBDELIXMsoButtonState.obdelixMsoButtonUp ?
                 OBDELIXMsoButtonState.obdelixMsoButtonDown : OBDELIXMsoButtonState.obdelixMsoButtonUp;
 
-            this.commandBarButtonReplyWarning.State = this.menuButtonReplyWarning.State;
+            if (this.commandBarButtonReplyWarning != null)
+                this.commandBarButtonReplyWarning.State = this.menuButtonReplyWarning.State;
 
-            AppOptions.boEnableReplyWarning = curState == OBDELIXMsoButtonState.obdelixMsoButtonDown ? true : false;
-
-            AppOptions.boEnableReplyAllWarning = AppOptions.boEnableReplyWarning ? false : true;
+            AppOptions.boEnableReplyWarning = curState == OBDELIXMsoButtonState.obdelixMsoButtonUp;
 
             if (this.menuButtonReplyWarning.State == OBDELIXMsoButtonState.obdelixMsoButtonDown)
             {
+                AppOptions.boEnableReplyAllWarning = false;
                 this.menuButtonCheckReplyAll.State = OBDELIXMsoButtonState.obdelixMsoButtonUp;
-                this.commandBarButtonCheckReplyAll.State = OBDELIXMsoButtonState.obdelixMsoButtonUp;
+                if (this.commandBarButtonCheckReplyAll != null)
+                    this.commandBarButtonCheckReplyAll.State = OBDELIXMsoButtonState.obdelixMsoButtonUp;
             }
         }
 

@@ -1,0 +1,100 @@
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Office.Interop.Outlook;
+using ObroVik.AddIns.olOutgoingEmailChecker;
+using ObroVik.MSO;
+using Tests.Support;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Job 7: the reply and reply-all warning toggles exclude each other and the options follow
+    /// them. Without a licence the add-in disables the toggles at startup; the tests enable them,
+    /// beginning behind that check.
+    /// </summary>
+    public class WarningToggleTests
+    {
+        private static T field<T>(string name)
+        {
+            return (T)typeof(AddinManager).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)
+                .GetValue(AddinManager.Getinstance());
+        }
+
+        /// <summary>The add-in as a host before version 14 loads it (as AddinFixture, with host 12).</summary>
+        private static AddinModule connect12(MemoryApplication app)
+        {
+            app.MajorVersion = 12;
+            var module = new AddinModule();
+            using (Dialogs.Answer("trialForm", DialogResult.Cancel))
+                module.Connect(app, 12, "Outlook");
+            return module;
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void OnTheRibbonPressingOneReleasesTheOtherAndTheOptionsFollow(bool replyAllFirst)
+        {
+            using (new AddinFixture())
+            {
+                var reply = field<OBDELIXRibbonButton>("ribbonButtonReplyWarning");
+                var replyAll = field<OBDELIXRibbonButton>("ribbonButtonCheckReplyAll");
+                OBDELIXRibbonButton pressed = replyAllFirst ? replyAll : reply;
+                OBDELIXRibbonButton other = replyAllFirst ? reply : replyAll;
+                reply.Enabled = replyAll.Enabled = true;
+                other.Pressed = true;
+                pressed.Pressed = false;
+                AppOptions.boEnableReplyWarning = replyAllFirst;
+                AppOptions.boEnableReplyAllWarning = !replyAllFirst;
+
+                pressed.PerformClick();
+                Assert.True(pressed.Pressed);
+                Assert.False(other.Pressed);
+                Assert.Equal(!replyAllFirst, AppOptions.boEnableReplyWarning);
+                Assert.Equal(replyAllFirst, AppOptions.boEnableReplyAllWarning);
+
+                pressed.PerformClick();
+                Assert.False(pressed.Pressed || other.Pressed);
+                Assert.False(AppOptions.boEnableReplyWarning || AppOptions.boEnableReplyAllWarning);
+            }
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void OnTheMenuOfOldHostsPressingOneReleasesTheOtherAndTheOptionsFollow(bool replyAllFirst)
+        {
+            AddinModule module = connect12(new MemoryApplication());
+            try
+            {
+                var reply = field<OBDELIXCommandBarButton>("menuButtonReplyWarning");
+                var replyAll = field<OBDELIXCommandBarButton>("menuButtonCheckReplyAll");
+                Assert.Null(field<OBDELIXRibbonButton>("ribbonButtonReplyWarning"));
+                OBDELIXCommandBarButton pressed = replyAllFirst ? replyAll : reply;
+                OBDELIXCommandBarButton other = replyAllFirst ? reply : replyAll;
+                reply.Enabled = replyAll.Enabled = true;
+                other.State = OBDELIXMsoButtonState.obdelixMsoButtonDown;
+                pressed.State = OBDELIXMsoButtonState.obdelixMsoButtonUp;
+                AppOptions.boEnableReplyWarning = replyAllFirst;
+                AppOptions.boEnableReplyAllWarning = !replyAllFirst;
+
+                pressed.PerformClick();
+                Assert.Equal(OBDELIXMsoButtonState.obdelixMsoButtonDown, pressed.State);
+                Assert.Equal(OBDELIXMsoButtonState.obdelixMsoButtonUp, other.State);
+                Assert.Equal(!replyAllFirst, AppOptions.boEnableReplyWarning);
+                Assert.Equal(replyAllFirst, AppOptions.boEnableReplyAllWarning);
+
+                pressed.PerformClick();
+                Assert.Equal(OBDELIXMsoButtonState.obdelixMsoButtonUp, pressed.State);
+                Assert.Equal(OBDELIXMsoButtonState.obdelixMsoButtonUp, other.State);
+                Assert.False(AppOptions.boEnableReplyWarning || AppOptions.boEnableReplyAllWarning);
+            }
+            finally
+            {
+                using (Dialogs.Answer("trialForm", DialogResult.Cancel))
+                    module.Disconnect();
+            }
+        }
+    }
+}
