@@ -28,6 +28,7 @@ namespace ObroVik.AddIns.ObdelixControls
     public class Button : System.Windows.Forms.Button
     {
         private static readonly Color prominentColor = Color.FromArgb(0, 114, 198);
+        private static readonly Color disabledProminentColor = Color.FromArgb(153, 199, 232);
 
         private ButtonType buttonType = ButtonType.Standard;
         private bool disableTableStyle;
@@ -206,6 +207,7 @@ namespace ObroVik.AddIns.ObdelixControls
         protected override void OnEnabledChanged(System.EventArgs e)
         {
             base.OnEnabledChanged(e);
+            this.applyStyle();
             this.updateImage();
         }
 
@@ -276,9 +278,9 @@ namespace ObroVik.AddIns.ObdelixControls
             switch (this.buttonType)
             {
                 case ButtonType.Prominent:
-                    this.BackColor = prominentColor;
+                    this.BackColor = this.Enabled ? prominentColor : disabledProminentColor;
                     this.ForeColor = Color.White;
-                    this.FlatAppearance.BorderColor = prominentColor;
+                    this.FlatAppearance.BorderColor = this.BackColor;
                     this.FlatAppearance.MouseOverBackColor = Color.FromArgb(0, 96, 170);
                     break;
                 case ButtonType.Secondary:

@@ -7,8 +7,8 @@ using System.Windows.Forms;
 namespace ObroVik.AddIns.ObdelixControls
 {
     /// <summary>
-    /// The role of a label's text. The designers give each label its own font and colour; the role
-    /// only changes the pointer: Hyperlink shows the hand.
+    /// The role of a label's text. The designers give each label its own font and colour, so the
+    /// role is recorded and not drawn differently.
     /// </summary>
     public enum LabelType
     {
@@ -31,25 +31,14 @@ namespace ObroVik.AddIns.ObdelixControls
         public LabelType LabelType
         {
             get { return this.labelType; }
-            set
-            {
-                this.labelType = value;
-                this.Cursor = value == LabelType.Hyperlink ? Cursors.Hand : Cursors.Default;
-            }
+            set { this.labelType = value; }
         }
 
         [DefaultValue(AutoSizeMode.GrowAndShrink)]
         public AutoSizeMode AutoSizeMode
         {
             get { return this.autoSizeMode; }
-            set
-            {
-                this.autoSizeMode = value;
-                if (this.AutoSize)
-                {
-                    this.Size = this.GetPreferredSize(Size.Empty);
-                }
-            }
+            set { this.autoSizeMode = value; }
         }
 
         public override Size GetPreferredSize(Size proposedSize)

@@ -7,51 +7,27 @@ using System.Windows.Forms;
 namespace ObroVik.AddIns.ObdelixControls
 {
     /// <summary>
-    /// A thin line between parts of a form: the control is the line, docked or placed by its
-    /// parent (a height or width of 1).
+    /// A thin line between parts of a form: the control is the line (a height or width of 1),
+    /// docked or placed by its parent and filled with its BackColor, a light grey unless set.
     /// </summary>
     public class LineSeparator : Control
     {
-        private static readonly Color defaultLineColor = Color.FromArgb(218, 218, 218);
-
-        private bool useDefaultStyle = true;
-
         public LineSeparator()
         {
             this.SetStyle(ControlStyles.Selectable, false);
-            this.SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer, true);
+            this.BackColor = Color.FromArgb(218, 218, 218);
             this.TabStop = false;
         }
 
         /// <summary>
-        /// True draws the line in the library's separator grey; false in BackColor.
+        /// Kept for the designers that set it: the line has only its default look.
         /// </summary>
         [DefaultValue(true)]
-        public bool UseDefaultStyle
-        {
-            get { return this.useDefaultStyle; }
-            set
-            {
-                this.useDefaultStyle = value;
-                this.Invalidate();
-            }
-        }
+        public bool UseDefaultStyle { get; set; } = true;
 
         protected override Size DefaultSize
         {
             get { return new Size(100, 1); }
-        }
-
-        protected override void OnPaint(PaintEventArgs e)
-        {
-            base.OnPaint(e);
-            if (this.useDefaultStyle)
-            {
-                using (Brush brush = new SolidBrush(defaultLineColor))
-                {
-                    e.Graphics.FillRectangle(brush, this.ClientRectangle);
-                }
-            }
         }
     }
 }

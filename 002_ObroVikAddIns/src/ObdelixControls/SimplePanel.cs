@@ -5,13 +5,9 @@ using System.Windows.Forms;
 namespace ObroVik.AddIns.ObdelixControls
 {
     /// <summary>
-    /// A Windows Forms panel that paints without flicker.
+    /// A plain Windows Forms panel.
     /// </summary>
     public class SimplePanel : Panel
     {
-        public SimplePanel()
-        {
-            this.SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.ResizeRedraw, true);
-        }
     }
 }

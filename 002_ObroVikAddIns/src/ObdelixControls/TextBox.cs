@@ -50,7 +50,6 @@ namespace ObroVik.AddIns.ObdelixControls
             this.Controls.Add(this.textBox);
             this.Padding = new Padding(4, 3, 4, 3);
             this.BackColor = SystemColors.Window;
-            this.Size = new Size(100, 24);
         }
 
         /// <summary>
@@ -207,6 +206,11 @@ namespace ObroVik.AddIns.ObdelixControls
         {
             base.OnCreateControl();
             this.updatePlaceholder();
+        }
+
+        protected override Size DefaultSize
+        {
+            get { return new Size(100, 24); }
         }
 
         protected override void OnGotFocus(EventArgs e)

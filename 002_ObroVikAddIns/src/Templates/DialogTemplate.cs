@@ -216,22 +216,9 @@ namespace ObroVik.AddIns.Templates
                 (height - this.btnCancel.Height) / 2);
             this.btnOk.Location = new Point(this.btnCancel.Left - barPadding - this.btnOk.Width,
                 (height - this.btnOk.Height) / 2);
-            // The other buttons take the room left of OK and are centred in the bar's height.
-            int width = Math.Max(0, this.btnOk.Left - barPadding - barPadding);
-            this.barButtons.Bounds = new Rectangle(barPadding - 3, 0, width, height);
-            // The flags, in the order of barButtons.Controls; Visible reads false until the form shows.
             bool[] shown = { true, this.showHelpButton == BarItemVisibility.Always,
                 this.showSupportButton == BarItemVisibility.Always, this.showActivateButton == BarItemVisibility.Always };
-            int contentHeight = 0;
-            for (int i = 0; i < shown.Length; i++)
-            {
-                Control control = this.barButtons.Controls[i];
-                if (shown[i])
-                {
-                    contentHeight = Math.Max(contentHeight, control.Bottom + control.Margin.Bottom);
-                }
-            }
-            this.barButtons.SetBounds(barPadding - 3, (height - contentHeight) / 2, width, contentHeight);
+            ButtonBarLayout.Place(this.barButtons, shown, barPadding - 3, this.btnOk.Left - barPadding - barPadding, height);
         }
 
         private void onBtnOk_Click(object sender, EventArgs e)

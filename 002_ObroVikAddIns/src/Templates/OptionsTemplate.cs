@@ -11,8 +11,8 @@ namespace ObroVik.AddIns.Templates
 {
     /// <summary>
     /// The frame of a dialog: InnerPanel holds the dialog's content; BottomPanel is the bar below
-    /// it, with OK and Cancel on the right (DialogResult OK and Cancel) and, on the left, the Help,
-    /// About, Support and Activate buttons and the product logo where shown. Help raises
+    /// it, with OK and Cancel on the right (DialogResult OK and Cancel) and, on the left, the
+    /// product logo and the Help, About, Support and Activate links where shown. Help raises
     /// ObdelixHelpClick (or, without a handler, opens ThreadInfoProperties.HelpFilename), About
     /// shows the about form, Support opens a support message, Activate shows the trial form and the
     /// logo opens the product page; nothing here activates a licence.
@@ -344,7 +344,7 @@ namespace ObroVik.AddIns.Templates
 
         /// <summary>
         /// OK and Cancel keep their sizes and sit at the right of the bar, centred in its height,
-        /// OK left of Cancel (or in its place while Cancel is hidden); the other buttons sit at the
+        /// OK left of Cancel (or in its place while Cancel is hidden); the logo and links sit at the
         /// left.
         /// </summary>
         private void onBottomPanel_Layout(object sender, LayoutEventArgs e)
@@ -358,22 +358,9 @@ namespace ObroVik.AddIns.Templates
             }
             this.buttonOK.Location = new Point(right - this.buttonOK.Width,
                 (this.bottomPanel.ClientSize.Height - this.buttonOK.Height) / 2);
-            // The links take the room left of OK, in two rows where one is too short, and are
-            // centred in the bar's height.
-            int width = Math.Max(0, this.buttonOK.Left - buttonSpacing - barPadding);
-            this.barButtons.Bounds = new Rectangle(barPadding - 3, 0, width, this.bottomPanel.ClientSize.Height);
-            // The flags, in the order of barButtons.Controls; Visible reads false until the form shows.
             bool[] shown = { this.showLogoButton, this.showHelpButton, this.showAboutButton, this.showSupportButton, this.showActivateButton };
-            int contentHeight = 0;
-            for (int i = 0; i < shown.Length; i++)
-            {
-                Control control = this.barButtons.Controls[i];
-                if (shown[i])
-                {
-                    contentHeight = Math.Max(contentHeight, control.Bottom + control.Margin.Bottom);
-                }
-            }
-            this.barButtons.SetBounds(barPadding - 3, (this.bottomPanel.ClientSize.Height - contentHeight) / 2, width, contentHeight);
+            ButtonBarLayout.Place(this.barButtons, shown, barPadding - 3, this.buttonOK.Left - buttonSpacing - barPadding,
+                this.bottomPanel.ClientSize.Height);
         }
 
         private void onBottomPanel_Paint(object sender, PaintEventArgs e)
