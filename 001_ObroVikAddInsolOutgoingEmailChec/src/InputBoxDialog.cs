@@ -144,9 +144,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
 
         private void on_Load(object sender, EventArgs e)
         {
-            // Zero means no current value, so the box stays empty. Setting the text raises
+            // Zero or less means no current value, so the box stays empty. Setting the text raises
             // TextChanged, which enables OK for a positive value.
-            if (inValue != 0)
+            if (inValue > 0)
                 textBoxValue.Text = inValue.ToString();
         }
 

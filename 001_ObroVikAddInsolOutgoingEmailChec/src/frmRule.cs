@@ -137,6 +137,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         // save input
         this.elementRule = elementRuleParam;
         boRuleNew = boNew;
+        // Finish writes "enabled" from this hidden box: a new rule starts on, an edited one keeps
+        // its state.
+        this.checkBoxRule.Checked = boNew || elementRuleParam.GetAttribute("enabled") == "1";
 
         // create Rule details view
         ruleDetails = new ViewRuleDetails(ruleDescriptionScroll, false);
@@ -1418,12 +1421,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
       if (e.KeyCode == Keys.Enter &&
         e.Modifiers == 0 && this.inRuleWizardPage == 3)
       {
-        // Enter on the last page saves the name and closes without the validation and "enabled"
-        // update that Finish performs.
-        elementRule.ChildNodes[0].InnerText =
-          textBoxRuleName.Text;
-        DialogResult = DialogResult.OK;
-        Close();
+        // Enter on the last page does what Finish does.
+        on_CancelClick(this, EventArgs.Empty);
       }
     }
 
