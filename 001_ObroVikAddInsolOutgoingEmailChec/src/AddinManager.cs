@@ -798,6 +798,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             obdelixOutlookEvents.Dispose();
             AppOptions.Save();
             Logger.Dispose();
+            // The logger is static: a later connect in the same process gets a new one.
+            logger = null;
         }
         #endregion
 

@@ -177,8 +177,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
           xmlNew.XmlResolver = null;
           xmlNew.Load(openFileDialog1.FileName);
           // Checking the root name and then the first child's name stops the import before
-          // anything is merged; the rule file is left untouched and a warning is shown.
-          if (xmlNew.DocumentElement == null || xmlNew.DocumentElement.Name != "IxneNex.OutgoingEmailChecker-Outlook") {
+          // anything is merged; the rule file is left untouched and a warning is shown. The rules
+          // list writes another prefix before this root name, and its files are taken too.
+          if (xmlNew.DocumentElement == null || !xmlNew.DocumentElement.Name.EndsWith(".OutgoingEmailChecker-Outlook")) {
             Messages.ShowWarning(AddinImages.email_checker_all_16_96, String.Format(messages.msgFileWthoutRules, Path.GetFileName(openFileDialog1.FileName)), strings.ProductNameShort);
             return;
           }

@@ -839,7 +839,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
                 // resolved.
                 doc.XmlResolver = null;
                 doc.Load(importFileDialog.FileName);
-                if (doc.DocumentElement == null || doc.DocumentElement.Name != "AbleBits.OutgoingEmailChecker-Outlook")
+                // The settings dialog writes another prefix before this root name; its files are
+                // taken too.
+                if (doc.DocumentElement == null || !doc.DocumentElement.Name.EndsWith(".OutgoingEmailChecker-Outlook"))
                 {
                     Messages.ShowWarning(AddinImages.email_checker_all_16_96,
                         String.Format(messages.msgFileWthoutRules, Path.GetFileName(importFileDialog.FileName)), strings.ProductNameShort);
