@@ -1059,11 +1059,11 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 													foreach (var stringToCheck2 in stValue)
 													{
 														string stringToCheck = (string) stringToCheck2;
-														// Inside distribution lists, a match is recorded
-														// only when conditionInvert is set, and members are
-														// not added to aResult.
-														if (stEmailAddress.IndexOf(stringToCheck, atPositon, StringComparison.CurrentCultureIgnoreCase) >= 0 & conditionInvert)
+														// A list's members count as recipients of their own.
+														if (stEmailAddress.IndexOf(stringToCheck, atPositon, StringComparison.CurrentCultureIgnoreCase) >= 0)
 														{
+															if (!aResult.Contains(stringToCheck))
+																aResult.Add(stringToCheck);
 															AddinManager.Logger.AddMessage("CheckRecipientDomainName " + stringToCheck + " - True");
 															currentResult = true;
 														}
@@ -1072,7 +1072,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 
 													}
 
-													if (!(currentResult ^ conditionInvert))
+													if (!(currentResult ^ conditionInvert) && !conditionAnd)
 													{
 														return false;
 													}
