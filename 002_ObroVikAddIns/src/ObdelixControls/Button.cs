@@ -1,5 +1,3 @@
-// Stands in for the library's ObdelixControls.Button and ButtonType, which are not in the
-// repository: written from the add-in's calls, on the Windows Forms button.
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,5 +1,3 @@
-// Stands in for the library's ObdelixControls.CheckBox, which is not in the repository: written
-// from the add-in's calls, on the Windows Forms check box.
 using System.ComponentModel;
 using System.Windows.Forms;
 

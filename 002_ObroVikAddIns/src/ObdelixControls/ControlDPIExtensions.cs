@@ -1,5 +1,3 @@
-// Stands in for the library's ObdelixControls.ControlDPIExtensions, which is not in the
-// repository: written from the add-in's calls, on Windows Forms and System.Drawing only.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,5 +1,3 @@
-// Stands in for the library's ObdelixControls.LineSeparator, which is not in the repository:
-// written from the add-in's calls, on the Windows Forms control.
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,5 +1,3 @@
-// Stands in for the library's ObdelixControls.LinkLabel and LinkLabelType, which are not in the
-// repository: written from the add-in's calls, on the Windows Forms link label.
 using System.ComponentModel;
 using System.Windows.Forms;
 

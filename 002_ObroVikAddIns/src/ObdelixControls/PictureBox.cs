@@ -1,5 +1,3 @@
-// Stands in for the library's ObdelixControls.PictureBox, which is not in the repository: written
-// from the add-in's calls, on the Windows Forms picture box.
 using System.ComponentModel;
 using ObroVik.AddIns.Styles;
 

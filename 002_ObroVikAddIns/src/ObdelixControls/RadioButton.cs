@@ -1,5 +1,3 @@
-// Stands in for the library's ObdelixControls.RadioButton, which is not in the repository: written
-// from the add-in's calls, on the Windows Forms radio button.
 using System.ComponentModel;
 using System.Windows.Forms;
 

@@ -1,5 +1,3 @@
-// Stands in for the library's ObdelixControls.SimpleListBox, which is not in the repository:
-// written from the add-in's calls, on the Windows Forms list box.
 namespace ObroVik.AddIns.ObdelixControls
 {
     public class SimpleListBox : System.Windows.Forms.ListBox

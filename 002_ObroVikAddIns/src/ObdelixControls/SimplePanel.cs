@@ -1,5 +1,3 @@
-// Stands in for the library's ObdelixControls.SimplePanel, which is not in the repository: written
-// from the add-in's calls, on the Windows Forms panel.
 using System.Windows.Forms;
 
 namespace ObroVik.AddIns.ObdelixControls

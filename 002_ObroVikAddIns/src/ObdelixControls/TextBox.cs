@@ -1,5 +1,3 @@
-// Stands in for the library's ObdelixControls.TextBox and TextBoxErrorMode, which are not in the
-// repository: written from the add-in's calls, as a user control around a Windows Forms text box.
 using System;
 using System.ComponentModel;
 using System.Drawing;

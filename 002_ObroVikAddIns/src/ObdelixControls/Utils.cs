@@ -1,5 +1,3 @@
-// Stands in for the library's ObdelixControls.Utils, which is not in the repository: written from
-// the add-in's calls.
 using System.Windows.Forms;
 
 namespace ObroVik.AddIns.ObdelixControls

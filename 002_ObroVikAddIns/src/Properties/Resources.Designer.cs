@@ -1,5 +1,3 @@
-// Stand-in for the library's missing Properties.Resources class (and its Resources.resx, whose
-// images are blank placeholders): obdelixSkinOL reads its images by name through ResourceManager.
 namespace AddIns.Templates.Properties {
     
     

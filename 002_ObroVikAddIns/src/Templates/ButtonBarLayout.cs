@@ -1,5 +1,3 @@
-// Part of the stand-ins for the library's dialog frames (OptionsTemplate, DialogTemplate), which are
-// not in the repository: the placement both frames give the buttons left of OK.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,5 +1,3 @@
-// Stands in for the library's Templates.DialogTemplate, which is not in the repository: written
-// from the add-in's calls (frmExportImport), on the DevExpress replacement's controls.
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,5 +1,3 @@
-// Stands in for the library's Templates.OptionsTemplate, which is not in the repository: written
-// from the add-in's calls, as a Windows Forms user control.
 using System;
 using System.ComponentModel;
 using System.Diagnostics;

@@ -1,5 +1,3 @@
-// Stands in for the library's Templates.RegistratorInfo, which is not in the repository: written
-// from the add-in's calls (ObdelixThreadInfo.ShowAboutForm and ShowTrialForm).
 namespace ObroVik.AddIns.Templates
 {
     /// <summary>

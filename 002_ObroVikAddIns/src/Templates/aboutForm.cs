@@ -1,5 +1,3 @@
-// Stands in for the library's Templates.aboutForm, which is not in the repository: written from the
-// add-in's calls (ObdelixThreadInfo.ShowAboutForm).
 using System;
 using System.Diagnostics;
 using System.Drawing;

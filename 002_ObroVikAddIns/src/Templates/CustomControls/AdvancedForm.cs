@@ -1,5 +1,3 @@
-// Stands in for the library's Templates.CustomControls.AdvancedForm, which is not in the
-// repository: written from the add-in's calls, on the Windows Forms form.
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;

@@ -1,5 +1,3 @@
-// Stand-in for the library's missing Templates.Localization.messages resource class (and its
-// messages.resx): the one text the add-in reads from it.
 namespace ObroVik.AddIns.Templates.Localization {
     
     
