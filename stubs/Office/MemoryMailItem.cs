@@ -479,6 +479,15 @@ namespace Microsoft.Office.Interop.Outlook
             return recipient;
         }
 
+        /// <summary>
+        /// Takes the recipient at that 1-based index off the item (the host's compose window).
+        /// </summary>
+        public void Remove(int Index)
+        {
+            this.recipients.RemoveAt(Index - 1);
+            this.Touch();
+        }
+
         public bool ResolveAll()
         {
             bool all = true;
