@@ -22,7 +22,7 @@ namespace ObroVik.AddIns.Templates
         private readonly Control centerInControl;
         private FlowLayoutPanel panelText;
         private System.Windows.Forms.Label labelProduct;
-        private System.Windows.Forms.Label labelVersion;
+        protected System.Windows.Forms.Label labelVersion;
         private System.Windows.Forms.Label labelLicence;
         private System.Windows.Forms.LinkLabel linkBuy;
         private FlowLayoutPanel panelButtons;

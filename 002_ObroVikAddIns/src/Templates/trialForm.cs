@@ -18,6 +18,8 @@ namespace ObroVik.AddIns.Templates
             this.info = info;
             this.Name = "trialForm";
             this.Text = info.ProductName;
+            // The trial form is given the product's id, not its version.
+            this.labelVersion.Visible = false;
         }
 
         private readonly RegistratorInfo info;
