@@ -60,6 +60,11 @@ namespace Microsoft.Office.Interop.Outlook
             get { return new MemoryAccounts(this.accounts); }
         }
 
+        public MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType)
+        {
+            return FolderType == OlDefaultFolders.olFolderOutbox ? this.Outbox : FolderType == OlDefaultFolders.olFolderSentMail ? this.SentItems : this.Inbox;
+        }
+
         public MemoryAccount AddAccount(string displayName, string smtpAddress)
         {
             MemoryAccount account = new MemoryAccount((this.accounts.Count + 1).ToString("X8"), displayName, smtpAddress);

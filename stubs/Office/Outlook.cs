@@ -86,6 +86,14 @@ namespace Microsoft.Office.Interop.Outlook
         object GetItemFromID(string EntryIDItem, object EntryIDStore);
         AddressLists AddressLists { get; }
         Accounts Accounts { get; }
+        MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType);
+    }
+
+    public enum OlDefaultFolders
+    {
+        olFolderOutbox = 4,
+        olFolderSentMail = 5,
+        olFolderInbox = 6,
     }
 
     public interface Accounts

@@ -83,8 +83,7 @@ namespace ObroVik.AddIns.Common.OL
                 MAPIFolder outbox = null;
                 try
                 {
-                    outbox = session.GetType().InvokeMember("GetDefaultFolder", BindingFlags.InvokeMethod,
-                        null, session, new object[] { 4 }) as MAPIFolder;
+                    outbox = session.GetDefaultFolder(OlDefaultFolders.olFolderOutbox);
                     if (outbox != null)
                     {
                         ids.Add(outbox.EntryID);
