@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Outlook;
 using ObroVik.AddIns.Common.OL;
@@ -18,12 +17,6 @@ namespace Tests
     /// </summary>
     public class ReplyWarningTests
     {
-        private static object call(string method, object argument)
-        {
-            return typeof(AddinManager).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(AddinManager.Getinstance(), new[] { argument });
-        }
-
         private static MemoryMailItem received(AddinFixture outlook, string to)
         {
             var book = new Dictionary<string, MemoryAddressEntry> { { "Ann", outlook.Ann }, { "Bob", outlook.Bob }, { "Team", outlook.Team } };
@@ -57,7 +50,7 @@ namespace Tests
                 using (Dialogs question = Dialogs.Act("ReplyAllMessageBoxForm",
                     f => ((Button)f.Controls.Find(button ?? "buttonCancel", true)[0]).PerformClick()))
                 {
-                    object answer = call(replyAll ? "checkReplyAllAction" : "check4ReplyAction", item);
+                    object answer = Internals.Call(AddinManager.Getinstance(), replyAll ? "checkReplyAllAction" : "check4ReplyAction", item);
                     Assert.Equal(expected, answer);
                     Assert.Equal(button == null ? 0 : 1, question.Answered);
                 }
@@ -75,7 +68,7 @@ namespace Tests
                 var opened = new List<MailItem>();
                 outlook.App.Inspectors.NewInspector += inspector => opened.Add((MailItem)inspector.CurrentItem);
 
-                call(method, item);
+                Internals.Call(AddinManager.Getinstance(), method, item);
 
                 MailItem response = Assert.Single(opened);
                 Assert.Equal("RE: Plans", response.Subject);

@@ -60,7 +60,7 @@ namespace Tests
                 var link = (System.Windows.Forms.LinkLabel)scroll.Controls[0];
                 using (Dialogs editor = Dialogs.Act(dialog, f => Answer(f, input)))
                 {
-                    R.Call(link, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(link.Links[0]));
+                    Internals.Call(link, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(link.Links[0]));
                     Assert.Equal(1, editor.Answered);
                 }
                 Assert.Equal(new[] { shown }, Labels(scroll));
@@ -95,18 +95,18 @@ namespace Tests
         {
             if (editor is SelectAccountsDialog)
             {
-                TreeList tree = R.Field<TreeList>(editor, "tree");
-                tree.Nodes.First(n => n.GetValue(R.Field<TreeListColumn>(editor, "treeColumnAccount")).ToString().StartsWith(input))
-                    .SetValue(R.Field<TreeListColumn>(editor, "treeColumnCheck"), true);
+                TreeList tree = Internals.Get<TreeList>(editor, "tree");
+                tree.Nodes.First(n => n.GetValue(Internals.Get<TreeListColumn>(editor, "treeColumnAccount")).ToString().StartsWith(input))
+                    .SetValue(Internals.Get<TreeListColumn>(editor, "treeColumnCheck"), true);
             }
             else if (editor is InputBoxDialog)
-                R.Field<Control>(editor, "textBoxValue").Text = input;
+                Internals.Get<Control>(editor, "textBoxValue").Text = input;
             else
             {
-                R.Field<Control>(editor, "textBoxAddText").Text = input;
-                R.Call(editor, "onButtonAdd_Click", null, EventArgs.Empty);
+                Internals.Get<Control>(editor, "textBoxAddText").Text = input;
+                Internals.Call(editor, "onButtonAdd_Click", null, EventArgs.Empty);
             }
-            R.Call(editor, "on_OkClick", null, EventArgs.Empty);
+            Internals.Call(editor, "on_OkClick", null, EventArgs.Empty);
         }
     }
 }

@@ -56,15 +56,15 @@ namespace Tests
                     captions.Add(w.Text);
                     Ui.Name(w).Text = "Existing";
                     finishWithDuplicate = Ui.Template(w).buttonCancel.Enabled;
-                    duplicate = Ui.Messages(DialogResult.OK, () => Ui.Call(w, "on_KeyDown", w, new KeyEventArgs(Keys.Enter)));
+                    duplicate = Ui.Messages(DialogResult.OK, () => Internals.Call(w, "on_KeyDown", w, new KeyEventArgs(Keys.Enter)));
                     Ui.Name(w).Text = "Attachment reminder";
                     Ui.Finish(w);
-                }, () => Ui.Call(options, "addNewRule"));
+                }, () => Internals.Call(options, "addNewRule"));
 
                 Assert.Equal(new[] { "(Step 1 of 4)", "(Step 2 of 4)", "(Step 4 of 4)" }, Steps(captions));
                 Assert.False(finishWithDuplicate);
                 Assert.Equal(new[] { string.Format(messages.msgDuplicateRule, "Existing") }, duplicate);
-                XmlElement rule = (XmlElement)Ui.Get<XmlElement>(options, "elementRules").FirstChild;
+                XmlElement rule = (XmlElement)Internals.Get<XmlElement>(options, "elementRules").FirstChild;
                 Assert.NotEqual("g1", rule.GetAttribute("guid"));
                 Guid.Parse(rule.GetAttribute("guid"));
                 Assert.Equal("1", rule.GetAttribute("enabled"));
@@ -89,11 +89,11 @@ namespace Tests
                 List<string> noCheck = null;
                 Ui.Modal("frmRule", w =>
                 {
-                    rule = Ui.Get<XmlElement>(w, "elementRule");
-                    Ui.Get<RadioButton>(w, "radioRuleEmpty").PerformClick();
-                    Ui.Get<RadioButton>(w, "radioRuleFromTemplate").PerformClick();
+                    rule = Internals.Get<XmlElement>(w, "elementRule");
+                    Internals.Get<RadioButton>(w, "radioRuleEmpty").PerformClick();
+                    Internals.Get<RadioButton>(w, "radioRuleFromTemplate").PerformClick();
                     seen.Add(rule.FirstChild.Value);
-                    Ui.Get<RadioButton>(w, "radioRuleEmpty").PerformClick();
+                    Internals.Get<RadioButton>(w, "radioRuleEmpty").PerformClick();
                     seen.Add(rule.InnerXml + "|" + Ui.Name(w).Text);
                     Ui.Next(w);
                     Ui.Next(w);
@@ -102,7 +102,7 @@ namespace Tests
                     Ui.Next(w);
                     Ui.Name(w).Text = "";
                     Ui.Finish(w);
-                }, () => Ui.Call(options, "addNewRule"));
+                }, () => Internals.Call(options, "addNewRule"));
 
                 Assert.Equal(new[] { "Forgotten attachment", "wblank|New rule 2" }, seen);
                 Assert.Equal(new[] { ui.RuleWizard_msgRuleHaveNotChecking }, noCheck);
@@ -125,19 +125,19 @@ namespace Tests
                 string result = null;
                 Ui.Modal("frmRule", w =>
                 {
-                    XmlElement rule = Ui.Get<XmlElement>(w, "elementRule");
+                    XmlElement rule = Internals.Get<XmlElement>(w, "elementRule");
                     Ui.Next(w);
                     Ui.Toggle(w, "ctNotSubjectEmpty", "trcolCheck");
                     Ui.Back(w);
-                    TreeList tree = Ui.Get<TreeList>(w, "treeList");
+                    TreeList tree = Internals.Get<TreeList>(w, "treeList");
                     asked = Ui.Messages(answer, () => tree.FocusedNode = tree.Nodes[0].Nodes[1]);
                     result = Ui.Name(w).Text + "|" + (rule.SelectSingleNode("Condition[@type='ctNotSubjectEmpty']") != null);
-                    cancelAsked = Ui.Messages(DialogResult.OK, () => Ui.Get<Button>(w, "buttonCancel").PerformClick());
-                }, () => Ui.Call(options, "addNewRule"));
+                    cancelAsked = Ui.Messages(DialogResult.OK, () => Internals.Get<Button>(w, "buttonCancel").PerformClick());
+                }, () => Internals.Call(options, "addNewRule"));
                 Assert.Equal(new[] { ui.RuleWizard_msgDiscardData }, asked);
                 Assert.Equal(expected, result);
                 Assert.Equal(askedOnCancel, cancelAsked.Count);
-                Assert.Equal(1, Ui.Get<XmlElement>(options, "elementRules").ChildNodes.Count);
+                Assert.Equal(1, Internals.Get<XmlElement>(options, "elementRules").ChildNodes.Count);
                 options.Dispose();
             }
         }
@@ -149,7 +149,7 @@ namespace Tests
             {
                 Ui.Options(false);
                 frmOptionPage options = Ui.OptionPage(Existing + "<MailRule guid='g2' enabled='0'>Off<Condition id='80' type='ctHaveAttachment' not='0'/></MailRule>");
-                TreeList rules = Ui.Get<TreeList>(options, "treeViewRules");
+                TreeList rules = Internals.Get<TreeList>(options, "treeViewRules");
                 var captions = new List<string>();
                 Ui.Modal("frmRule", w =>
                 {
@@ -157,17 +157,17 @@ namespace Tests
                     Ui.Next(w);
                     Ui.Toggle(w, "ctNotSubjectEmpty", "trcolNot");
                     Ui.Finish(w);
-                }, () => Ui.Call(options, "showRuleEditor", rules.Nodes[0]));
+                }, () => Internals.Call(options, "showRuleEditor", rules.Nodes[0]));
                 List<string> asked = null;
                 Ui.Modal("frmRule", w =>
                 {
                     Ui.Next(w);
                     Ui.Toggle(w, "ctHaveAttachment", "trcolNot");
-                    asked = Ui.Messages(DialogResult.OK, () => Ui.Get<Button>(w, "buttonCancel").PerformClick());
-                }, () => Ui.Call(options, "showRuleEditor", rules.Nodes[1]));
+                    asked = Ui.Messages(DialogResult.OK, () => Internals.Get<Button>(w, "buttonCancel").PerformClick());
+                }, () => Internals.Call(options, "showRuleEditor", rules.Nodes[1]));
 
                 Assert.Equal(new[] { "(Step 1 of 3)" }, Steps(captions));
-                XmlNodeList saved = Ui.Get<XmlElement>(options, "elementRules").ChildNodes;
+                XmlNodeList saved = Internals.Get<XmlElement>(options, "elementRules").ChildNodes;
                 Assert.Equal("1", ((XmlElement)saved[0]).GetAttribute("enabled"));
                 Assert.Equal("Existing<Condition id=\"70\" type=\"ctNotSubjectEmpty\" not=\"1\" />", saved[0].InnerXml);
                 Assert.Equal(new[] { ui.RuleWizard_msgRuleWasChanged }, asked);
@@ -180,31 +180,9 @@ namespace Tests
     /// <summary>Reflection and modal-dialog helpers for the wizard and value-editor tests.</summary>
     internal static class Ui
     {
-        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly;
-
-        public static T Get<T>(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, Any);
-                if (f != null)
-                    return (T)f.GetValue(o);
-            }
-            throw new MissingFieldException(name);
-        }
-
-        public static object Call(object o, string name, params object[] args)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-                foreach (MethodInfo m in t.GetMethods(Any))
-                    if (m.Name == name && m.GetParameters().Length == args.Length)
-                        return m.Invoke(o, args);
-            throw new MissingMethodException(name);
-        }
-
         public static void Handler(object o, string name)
         {
-            Call(o, name, null, EventArgs.Empty);
+            Internals.Call(o, name, null, EventArgs.Empty);
         }
 
         /// <summary>Runs open, which shows a modal form of that type, and drives it with steps; a failing step closes it and is rethrown.</summary>
@@ -237,11 +215,7 @@ namespace Tests
         public static List<string> Messages(DialogResult answer, Action act)
         {
             var texts = new List<string>();
-            using (Dialogs.Act("MessageBoxForm", f =>
-            {
-                texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
-                f.DialogResult = answer;
-            }, true))
+            using (Dialogs.MessageBoxes(texts, answer))
                 act();
             return texts;
         }
@@ -264,7 +238,7 @@ namespace Tests
 
         public static ObroVik.AddIns.Templates.OptionsTemplate Template(Form f)
         {
-            return Get<ObroVik.AddIns.Templates.OptionsTemplate>(f, "dialogTemplate");
+            return Internals.Get<ObroVik.AddIns.Templates.OptionsTemplate>(f, "dialogTemplate");
         }
 
         public static void Next(Form w)
@@ -279,17 +253,17 @@ namespace Tests
 
         public static void Back(Form w)
         {
-            Get<Button>(w, "buttonPrev").PerformClick();
+            Internals.Get<Button>(w, "buttonPrev").PerformClick();
         }
 
         public static Control Name(Form w)
         {
-            return Get<Control>(w, "textBoxRuleName");
+            return Internals.Get<Control>(w, "textBoxRuleName");
         }
 
         public static TreeListNode Row(Form w, string type)
         {
-            foreach (TreeListNode node in Get<TreeList>(w, "treeList").Nodes)
+            foreach (TreeListNode node in Internals.Get<TreeList>(w, "treeList").Nodes)
             {
                 XmlElement element = node.Tag as XmlElement;
                 ConditionDescr descr = node.Tag as ConditionDescr;
@@ -302,17 +276,17 @@ namespace Tests
         /// <summary>A click on a check-box cell of the condition tree.</summary>
         public static void Toggle(Form w, string type, string column)
         {
-            TreeList tree = Get<TreeList>(w, "treeList");
+            TreeList tree = Internals.Get<TreeList>(w, "treeList");
             TreeListNode node = Row(w, type);
             tree.FocusedNode = node;
-            Call(tree, "toggleCheck", node, Get<TreeListColumn>(w, column));
+            Internals.Call(tree, "toggleCheck", node, Internals.Get<TreeListColumn>(w, column));
         }
 
         /// <summary>A click on the value link of a condition in the rule description.</summary>
         public static void Link(Form w, string key)
         {
-            Control label = Get<Control>(w, "ruleDescriptionScroll").Controls[key];
-            Call(Get<object>(w, "ruleDetails"), "onLinkClicked", label, null);
+            Control label = Internals.Get<Control>(w, "ruleDescriptionScroll").Controls[key];
+            Internals.Call(Internals.Get<object>(w, "ruleDetails"), "onLinkClicked", label, null);
         }
 
         [System.Runtime.InteropServices.DllImport("libX11")]
@@ -333,15 +307,15 @@ namespace Tests
         {
             foreach (string value in values)
             {
-                Get<Control>(d, "textBoxAddText").Text = value;
-                Get<Button>(d, "buttonAdd").PerformClick();
+                Internals.Get<Control>(d, "textBoxAddText").Text = value;
+                Internals.Get<Button>(d, "buttonAdd").PerformClick();
             }
         }
 
         public static List<string> Items(Form d)
         {
             var items = new List<string>();
-            foreach (object item in Get<ListBox>(d, "listBox").Items)
+            foreach (object item in Internals.Get<ListBox>(d, "listBox").Items)
                 items.Add(item.ToString());
             return items;
         }

@@ -30,24 +30,24 @@ namespace Tests
                 using (frmOptionPage list = R.OpenList())
                 {
                     using (R.RuleWizard("N"))
-                        R.Call(list, "onButtonNewRule_Click", null, EventArgs.Empty);
+                        Internals.Call(list, "onButtonNewRule_Click", null, EventArgs.Empty);
                     R.Focus(list, "B");
                     using (R.RuleWizard("B2"))
-                        R.Call(list, "onButtonChangeRule_Click", null, EventArgs.Empty);
+                        Internals.Call(list, "onButtonChangeRule_Click", null, EventArgs.Empty);
                     R.Focus(list, "C");
                     using (Dialogs question = Dialogs.Answer("MessageBoxForm", DialogResult.Yes))
                     {
-                        R.Call(list, "onButtonDelete_Click", null, EventArgs.Empty);
+                        Internals.Call(list, "onButtonDelete_Click", null, EventArgs.Empty);
                         Assert.Equal(1, question.Answered);
                     }
                     R.Focus(list, "B2");
-                    R.Call(list, "onButtonMoveUp_Click", null, EventArgs.Empty);
+                    Internals.Call(list, "onButtonMoveUp_Click", null, EventArgs.Empty);
                     R.Focus(list, "A");
-                    R.Call(list, "onButtonMoveDown_Click", null, EventArgs.Empty);
+                    Internals.Call(list, "onButtonMoveDown_Click", null, EventArgs.Empty);
                     R.Toggle(list, "A");
                     Assert.Equal(new[] { "N", "B2", "A" }, R.Names(list));
                     Assert.Equal(new[] { "A:1", "B:1", "C:0" }, R.SavedRules());
-                    R.Call(list, "on_OkClick", null, EventArgs.Empty);
+                    Internals.Call(list, "on_OkClick", null, EventArgs.Empty);
                 }
                 Assert.Equal(new[] { "N:1", "B2:1", "A:0" }, R.SavedRules());
             }
@@ -66,8 +66,8 @@ namespace Tests
                     R.Toggle(list, "A");
                     list.DialogResult = DialogResult.Cancel;
                     var texts = new List<string>();
-                    using (R.Messages(texts, answer))
-                        R.Call(list, "on_FormClosing", list, new FormClosingEventArgs(CloseReason.UserClosing, false));
+                    using (Dialogs.MessageBoxes(texts, answer))
+                        Internals.Call(list, "on_FormClosing", list, new FormClosingEventArgs(CloseReason.UserClosing, false));
                     Assert.Equal(new[] { messages.msgRulesWasChanged }, texts);
                     Assert.Equal(answer == DialogResult.Yes ? DialogResult.OK : DialogResult.Cancel, list.DialogResult);
                 }
@@ -90,12 +90,12 @@ namespace Tests
                 {
                     var texts = new List<string>();
                     using (R.FileDialog(file))
-                    using (R.Messages(texts, answer, DialogResult.OK))
+                    using (Dialogs.MessageBoxes(texts, answer, DialogResult.OK))
                         list.DoImport();
                     Assert.Equal(string.Format(messages.msgImportExistsFormat, "A"), texts[0]);
                     Assert.Equal(summary, texts.Last());
                     Assert.Equal(names.Split(' '), R.Names(list));
-                    XmlElement a = R.Field<XmlDocument>(list, "xmlRules").SelectSingleNode("//MailRule[starts-with(., 'A')]") as XmlElement;
+                    XmlElement a = Internals.Get<XmlDocument>(list, "xmlRules").SelectSingleNode("//MailRule[starts-with(., 'A')]") as XmlElement;
                     Assert.Equal(replaced, a.InnerXml.Contains("ctForwarded"));
                     Assert.Equal("1", a.GetAttribute("enabled"));
                 }
@@ -114,7 +114,7 @@ namespace Tests
                     R.Toggle(list, "B");
                     var texts = new List<string>();
                     using (R.FileDialog(file))
-                    using (R.Messages(texts, DialogResult.OK))
+                    using (Dialogs.MessageBoxes(texts, DialogResult.OK))
                         list.DoExport();
                     Assert.Equal(new[] { "2 rules have been exported." }, texts);
                 }
@@ -139,7 +139,7 @@ namespace Tests
                 {
                     var texts = new List<string>();
                     using (R.FileDialog(file))
-                    using (R.Messages(texts, DialogResult.OK))
+                    using (Dialogs.MessageBoxes(texts, DialogResult.OK))
                     {
                         if (fromSettings)
                             settings.DoImport();
@@ -180,7 +180,7 @@ namespace Tests
             doc.LoadXml(R.Rules("Rules", Enumerable.Range(1, count).Select(i => R.Rule("R" + i, true)).ToArray()));
             string file = writable ? R.TempFile("") : Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "x.xml");
             var texts = new List<string>();
-            using (R.Messages(texts, DialogResult.OK))
+            using (Dialogs.MessageBoxes(texts, DialogResult.OK))
                 Assert.Equal(writable, Utils.XmlRulesSave(doc, file));
             Assert.StartsWith(message, texts.Single());
             Assert.Equal(writable ? count : 0, writable ? R.SavedRules(file).Length : 0);
@@ -202,7 +202,7 @@ namespace Tests
             {
                 File.Delete(AppOptions.stRulesFileName);
                 using (frmOptionPage list = OpenList())
-                    return Field<XmlDocument>(list, "xmlRules").DocumentElement.Name;
+                    return Internals.Get<XmlDocument>(list, "xmlRules").DocumentElement.Name;
             }
         }
 
@@ -227,17 +227,7 @@ namespace Tests
         /// <summary>Answers the rule wizard: names its rule and presses Finish.</summary>
         public static Dialogs RuleWizard(string name)
         {
-            return Dialogs.Act("frmRule", f => { Field<Control>(f, "textBoxRuleName").Text = name; Call(f, "on_CancelClick", null, EventArgs.Empty); });
-        }
-
-        /// <summary>Answers every message box, recording its text; the answers are used in turn, the last one repeated.</summary>
-        public static Dialogs Messages(List<string> texts, params DialogResult[] answers)
-        {
-            return Dialogs.Act("MessageBoxForm", f =>
-            {
-                texts.Add(Field<string>(f, "msgbox_text"));
-                f.DialogResult = answers[Math.Min(texts.Count, answers.Length) - 1];
-            }, true);
+            return Dialogs.Act("frmRule", f => { Internals.Get<Control>(f, "textBoxRuleName").Text = name; Internals.Call(f, "on_CancelClick", null, EventArgs.Empty); });
         }
 
         /// <summary>Answers an open or save file dialog: types the file name and presses Open/Save.</summary>
@@ -245,9 +235,9 @@ namespace Tests
         {
             return Dialogs.Act("DialogForm", f =>
             {
-                FileDialog dialog = Field<FileDialog>(f, "owner");
-                Field<ComboBox>(dialog, "fileNameComboBox").Text = file;
-                Field<Button>(dialog, "openSaveButton").PerformClick();
+                FileDialog dialog = Internals.Get<FileDialog>(f, "owner");
+                Internals.Get<ComboBox>(dialog, "fileNameComboBox").Text = file;
+                Internals.Get<Button>(dialog, "openSaveButton").PerformClick();
             });
         }
 
@@ -267,38 +257,16 @@ namespace Tests
             return list;
         }
 
-        public static object Call(object target, string method, params object[] args)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (m != null)
-                    return m.Invoke(target, args);
-            }
-            throw new MissingMethodException(method);
-        }
-
-        public static T Field<T>(object target, string name)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (f != null)
-                    return (T)f.GetValue(target);
-            }
-            throw new MissingFieldException(name);
-        }
-
         public static string[] Names(frmOptionPage list)
         {
-            TreeList tree = Field<TreeList>(list, "treeViewRules");
-            return tree.Nodes.Select(n => ((string)n.GetValue(Field<TreeListColumn>(list, "treeColumnRule"))).Trim()).ToArray();
+            TreeList tree = Internals.Get<TreeList>(list, "treeViewRules");
+            return tree.Nodes.Select(n => ((string)n.GetValue(Internals.Get<TreeListColumn>(list, "treeColumnRule"))).Trim()).ToArray();
         }
 
         public static TreeListNode Focus(frmOptionPage list, string name)
         {
-            TreeList tree = Field<TreeList>(list, "treeViewRules");
-            TreeListNode node = tree.Nodes.First(n => ((string)n.GetValue(Field<TreeListColumn>(list, "treeColumnRule"))).Trim() == name);
+            TreeList tree = Internals.Get<TreeList>(list, "treeViewRules");
+            TreeListNode node = tree.Nodes.First(n => ((string)n.GetValue(Internals.Get<TreeListColumn>(list, "treeColumnRule"))).Trim() == name);
             tree.FocusedNode = node;
             return node;
         }
@@ -307,7 +275,7 @@ namespace Tests
         public static void Toggle(frmOptionPage list, string name)
         {
             TreeListNode node = Focus(list, name);
-            Call(Field<TreeList>(list, "treeViewRules"), "toggleCheck", node, Field<TreeListColumn>(list, "treeColumnCheck"));
+            Internals.Call(Internals.Get<TreeList>(list, "treeViewRules"), "toggleCheck", node, Internals.Get<TreeListColumn>(list, "treeColumnCheck"));
         }
     }
 }

@@ -26,13 +26,13 @@ namespace Tests
             {
                 using (Dialogs.Act("frmSettings", f =>
                 {
-                    R.Field<ObroVik.AddIns.ObdelixControls.CheckBox>(f, "checkBoxEnabledLogging").Checked = on;
-                    R.Field<ObroVik.AddIns.Templates.OptionsTemplate>(f, "dialogTemplate").buttonOK.PerformClick();
+                    Internals.Get<ObroVik.AddIns.ObdelixControls.CheckBox>(f, "checkBoxEnabledLogging").Checked = on;
+                    Internals.Get<ObroVik.AddIns.Templates.OptionsTemplate>(f, "dialogTemplate").buttonOK.PerformClick();
                 }))
                     Assert.Equal(DialogResult.OK, settings.ShowDialogEx());
                 string marker = "marker " + Guid.NewGuid();
                 AddinManager.Logger.AddMessage(marker);
-                string folder = R.Field<string>(AddinManager.Logger, "folder");
+                string folder = Internals.Get<string>(AddinManager.Logger, "folder");
                 bool logged = Directory.Exists(folder) && Directory.GetFiles(folder, "*.log").Any(f => File.ReadAllText(f).Contains(marker));
                 Assert.Equal(on, AppOptions.boEnableLogging);
                 Assert.Equal(on, logged);
@@ -58,12 +58,12 @@ namespace Tests
                 {
                     R.Toggle(list, "A");
                     var texts = new List<string>();
-                    using (R.Messages(texts, DialogResult.OK))
+                    using (Dialogs.MessageBoxes(texts, DialogResult.OK))
                     {
                         using (R.FileDialog(export))
-                            R.Call(settings, "onButtonExport_Click", null, EventArgs.Empty);
+                            Internals.Call(settings, "onButtonExport_Click", null, EventArgs.Empty);
                         using (R.FileDialog(import))
-                            R.Call(settings, "onButtonImport_Click", null, EventArgs.Empty);
+                            Internals.Call(settings, "onButtonImport_Click", null, EventArgs.Empty);
                     }
                     Assert.Equal(new[] { messages.msgExportOne, messages.msgImportOne }, texts);
                     Assert.Equal(new[] { fromList ? "A:0" : "A:1" }, R.SavedRules(export));
@@ -85,7 +85,7 @@ namespace Tests
                 string export = R.TempFile(null);
                 File.Delete(AppOptions.stRulesFileName);
                 var texts = new List<string>();
-                using (R.Messages(texts, DialogResult.OK))
+                using (Dialogs.MessageBoxes(texts, DialogResult.OK))
                 {
                     using (var settings = new frmSettings(null))
                     using (R.FileDialog(export))

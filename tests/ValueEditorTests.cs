@@ -34,7 +34,7 @@ namespace Tests
 
             public void Edit(string formType, string key, System.Action<Form> steps)
             {
-                Ui.Modal(formType, steps, () => Ui.Call(this.details, "onLinkClicked", this.scroll.Controls[key], null));
+                Ui.Modal(formType, steps, () => Internals.Call(this.details, "onLinkClicked", this.scroll.Controls[key], null));
             }
 
             public string Condition(string type)
@@ -55,8 +55,8 @@ namespace Tests
                 rule.Edit("ListEditDialog", "ctHaveWords", d =>
                 {
                     warned = Ui.Messages(DialogResult.OK, () => Ui.Add(d, "dog", "CAT"));
-                    Ui.Get<RadioButton>(d, "radioButtonAnd").PerformClick();
-                    Ui.Get<CheckBox>(d, "checkBoxSearchScopeAll").Checked = true;
+                    Internals.Get<RadioButton>(d, "radioButtonAnd").PerformClick();
+                    Internals.Get<CheckBox>(d, "checkBoxSearchScopeAll").Checked = true;
                     shown = Ui.Items(d);
                     Ui.Template(d).buttonOK.PerformClick();
                 });
@@ -77,11 +77,11 @@ namespace Tests
                     }, () =>
                     {
                         Ui.Activate(d);
-                        Ui.Get<Button>(d, "buttonAddressBook").PerformClick();
+                        Internals.Get<Button>(d, "buttonAddressBook").PerformClick();
                     });
                     Ui.Add(d, "carl@example.com");
-                    Ui.Get<ListBox>(d, "listBox").SelectedIndex = 1;
-                    Ui.Get<Button>(d, "buttonRemove").PerformClick();
+                    Internals.Get<ListBox>(d, "listBox").SelectedIndex = 1;
+                    Internals.Get<Button>(d, "buttonRemove").PerformClick();
                     shown = Ui.Items(d);
                     Ui.Template(d).buttonOK.PerformClick();
                 });
@@ -100,7 +100,7 @@ namespace Tests
                 List<string> rows = new List<string>(), warned = null;
                 rule.Edit("SelectAccountsDialog", "ctAccount", d =>
                 {
-                    TreeList tree = Ui.Get<TreeList>(d, "tree");
+                    TreeList tree = Internals.Get<TreeList>(d, "tree");
                     foreach (TreeListNode node in tree.Nodes)
                         rows.Add(node.GetValue(1) + "|" + node.GetValue(0));
                     warned = Ui.Messages(DialogResult.OK, () => Ui.Template(d).buttonOK.PerformClick());
@@ -125,7 +125,7 @@ namespace Tests
                 var states = new List<string>();
                 rule.Edit("InputBoxDialog", "ctAttachmentsSizeLessThan", d =>
                 {
-                    Control box = Ui.Get<Control>(d, "textBoxValue");
+                    Control box = Internals.Get<Control>(d, "textBoxValue");
                     Button ok = Ui.Template(d).buttonOK;
                     foreach (string typed in new[] { "", "0", "1x2y5" })
                     {
@@ -153,10 +153,10 @@ namespace Tests
                 string items = null;
                 Ui.Modal("ListEditDialog", d =>
                 {
-                    Ui.Get<ListBox>(d, "listBox").SelectedIndex = remove;
-                    Ui.Get<Button>(d, "buttonRemove").PerformClick();
+                    Internals.Get<ListBox>(d, "listBox").SelectedIndex = remove;
+                    Internals.Get<Button>(d, "buttonRemove").PerformClick();
                     if (switchLogic)
-                        Ui.Get<RadioButton>(d, and ? "radioButtonOr" : "radioButtonAnd").PerformClick();
+                        Internals.Get<RadioButton>(d, and ? "radioButtonOr" : "radioButtonAnd").PerformClick();
                     items = string.Join("|", Ui.Items(d));
                     Ui.Template(d).buttonOK.PerformClick();
                 }, () => Assert.True(ListEditDialog.Execute("Words", new List<string> { "a", "b", "c" }, result, true, false, ref listAnd, ref scope, true)));
@@ -176,8 +176,8 @@ namespace Tests
                 List<string> warned = null;
                 Ui.Modal("ListEditDialog", d =>
                 {
-                    Ui.Get<ListBox>(d, "listBox").SelectedIndex = 0;
-                    Ui.Get<Button>(d, "buttonRemove").PerformClick();
+                    Internals.Get<ListBox>(d, "listBox").SelectedIndex = 0;
+                    Internals.Get<Button>(d, "buttonRemove").PerformClick();
                     warned = Ui.Messages(DialogResult.OK, () => Ui.Template(d).buttonOK.PerformClick());
                     Ui.Template(d).buttonCancel.PerformClick();
                 }, () => confirmed = ListEditDialog.Execute("Words", new List<string> { "a" }, result, true, false, ref listAnd, ref scope, true));
@@ -199,7 +199,7 @@ namespace Tests
                 int result = 0;
                 Ui.Modal("InputBoxDialog", d =>
                 {
-                    state = Ui.Get<Control>(d, "textBoxValue").Text + "|" + Ui.Template(d).buttonOK.Enabled;
+                    state = Internals.Get<Control>(d, "textBoxValue").Text + "|" + Ui.Template(d).buttonOK.Enabled;
                     Ui.Template(d).buttonCancel.PerformClick();
                 }, () => result = InputBoxDialog.InputValue(stored));
                 Assert.Equal(shown, state);

@@ -1,4 +1,3 @@
-using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Outlook;
 using ObroVik.AddIns.olOutgoingEmailChecker;
@@ -15,12 +14,6 @@ namespace Tests
     /// </summary>
     public class WarningToggleTests
     {
-        private static T field<T>(string name)
-        {
-            return (T)typeof(AddinManager).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)
-                .GetValue(AddinManager.Getinstance());
-        }
-
         /// <summary>The add-in as a host before version 14 loads it (as AddinFixture, with host 12).</summary>
         private static AddinModule connect12(MemoryApplication app)
         {
@@ -38,8 +31,8 @@ namespace Tests
         {
             using (new AddinFixture())
             {
-                var reply = field<OBDELIXRibbonButton>("ribbonButtonReplyWarning");
-                var replyAll = field<OBDELIXRibbonButton>("ribbonButtonCheckReplyAll");
+                var reply = Internals.Get<OBDELIXRibbonButton>(AddinManager.Getinstance(), "ribbonButtonReplyWarning");
+                var replyAll = Internals.Get<OBDELIXRibbonButton>(AddinManager.Getinstance(), "ribbonButtonCheckReplyAll");
                 OBDELIXRibbonButton pressed = replyAllFirst ? replyAll : reply;
                 OBDELIXRibbonButton other = replyAllFirst ? reply : replyAll;
                 reply.Enabled = replyAll.Enabled = true;
@@ -68,9 +61,9 @@ namespace Tests
             AddinModule module = connect12(new MemoryApplication());
             try
             {
-                var reply = field<OBDELIXCommandBarButton>("menuButtonReplyWarning");
-                var replyAll = field<OBDELIXCommandBarButton>("menuButtonCheckReplyAll");
-                Assert.Null(field<OBDELIXRibbonButton>("ribbonButtonReplyWarning"));
+                var reply = Internals.Get<OBDELIXCommandBarButton>(AddinManager.Getinstance(), "menuButtonReplyWarning");
+                var replyAll = Internals.Get<OBDELIXCommandBarButton>(AddinManager.Getinstance(), "menuButtonCheckReplyAll");
+                Assert.Null(Internals.Get<OBDELIXRibbonButton>(AddinManager.Getinstance(), "ribbonButtonReplyWarning"));
                 OBDELIXCommandBarButton pressed = replyAllFirst ? replyAll : reply;
                 OBDELIXCommandBarButton other = replyAllFirst ? reply : replyAll;
                 reply.Enabled = replyAll.Enabled = true;

@@ -106,6 +106,16 @@ namespace Tests.Support
             return new Dialogs(formTypeName, action, repeat);
         }
 
+        /// <summary>Answers every message box, recording its text; the answers are used in turn, the last one repeated.</summary>
+        public static Dialogs MessageBoxes(System.Collections.Generic.List<string> texts, params DialogResult[] answers)
+        {
+            return Act("MessageBoxForm", f =>
+            {
+                texts.Add(Internals.Get<string>(f, "msgbox_text"));
+                f.DialogResult = answers[Math.Min(texts.Count, answers.Length) - 1];
+            }, true);
+        }
+
         public void Dispose()
         {
             this.timer.Stop();
