@@ -29,15 +29,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         /// <summary>
         /// The rules file and the log live in the user's application-data folder.
         /// </summary>
-        private static string stDataFolder
-        {
-            get
-            {
-                string stFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Consts.ProductDirFull);
-                Directory.CreateDirectory(stFolder);
-                return stFolder;
-            }
-        }
+        private static readonly string stDataFolder = Directory.CreateDirectory(
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Consts.ProductDirFull)).FullName;
 
         public static string stRulesFileName
         {

@@ -54,7 +54,6 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
             this.dialogTemplate.InnerPanel.Controls.Add(this.labelText);
             this.buttonAlternate.ButtonType = ButtonType.Secondary;
             this.buttonAlternate.Name = "buttonAlternate";
-            this.buttonAlternate.Size = this.dialogTemplate.buttonCancel.Size;
             this.buttonAlternate.Click += new EventHandler(this.onAlternateClick);
             this.dialogTemplate.BottomPanel.Controls.Add(this.buttonAlternate);
             this.dialogTemplate.Dock = DockStyle.Fill;
