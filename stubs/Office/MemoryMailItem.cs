@@ -306,8 +306,8 @@ namespace Microsoft.Office.Interop.Outlook
 
         /// <summary>
         /// Resolves the recipients, tells the application's listeners (ItemSend) and then the
-        /// item's (Send); either may cancel. A sent item closes its inspector and moves to Sent
-        /// Items.
+        /// item's (Send); either may cancel. A sent item has the account it went through as its
+        /// sender, closes its inspector and moves to Sent Items.
         /// </summary>
         public void Send()
         {
@@ -323,6 +323,11 @@ namespace Microsoft.Office.Interop.Outlook
 
             this.Sent = true;
             this.receivedTime = DateTime.Now;
+            if (this.sendUsingAccount != null)
+            {
+                this.senderName = this.sendUsingAccount.DisplayName;
+                this.senderEmailAddress = this.sendUsingAccount.SmtpAddress;
+            }
             if (this.inspector != null)
             {
                 MemoryInspector closing = this.inspector;
