@@ -54,16 +54,23 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(DialogResult.Yes, "A:0")]
-        [InlineData(DialogResult.No, "A:1")]
-        public void ClosingWithChangesAsksWhetherToSave(DialogResult answer, string saved)
+        [InlineData(DialogResult.Yes, "A:0", false)]
+        [InlineData(DialogResult.No, "A:1", false)]
+        [InlineData(DialogResult.Yes, "A:0", true)]
+        public void ClosingWithChangesAsksWhetherToSave(DialogResult answer, string saved, bool bySpaceKey)
         {
             using (new AddinFixture())
             {
                 R.WriteRules(R.Rule("A", true));
                 using (frmOptionPage list = R.OpenList())
                 {
-                    R.Toggle(list, "A");
+                    if (bySpaceKey)
+                    {
+                        R.Focus(list, "A");
+                        Internals.Call(list, "onTree_KeyUp", Internals.Get<TreeList>(list, "treeViewRules"), new KeyEventArgs(Keys.Space));
+                    }
+                    else
+                        R.Toggle(list, "A");
                     list.DialogResult = DialogResult.Cancel;
                     var texts = new List<string>();
                     using (Dialogs.MessageBoxes(texts, answer))

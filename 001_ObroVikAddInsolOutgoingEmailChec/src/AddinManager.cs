@@ -1134,6 +1134,11 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     obdelixUtils.ReleaseComObject(activeItem);
                     activeItem = null;
                 }
+                if (closingItem != null)
+                {
+                    obdelixUtils.ReleaseComObject(closingItem);
+                    closingItem = null;
+                }
             }
             return false;
         }
@@ -1535,9 +1540,11 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
 
         public void ShowAddinSettings()
         {
-            frmSettings frm = new frmSettings(null);
-            frm.ShowInTaskbar = false;
-            frm.ShowDialogEx(null);
+            using (frmSettings frm = new frmSettings(null))
+            {
+                frm.ShowInTaskbar = false;
+                frm.ShowDialogEx(null);
+            }
         }
 
         #endregion

@@ -76,7 +76,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
     #region Public methods
     /// <summary>
     /// This is a substring match, not a whole-word match, so "cat" is found in "Concatenate". Null
-    /// or empty text never matches.
+    /// or empty text never matches, and empty search values are skipped.
     /// </summary>
     public bool FindValuesInText(string s)
     {
@@ -87,7 +87,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
 
       foreach (string item in this)
       {
-        if (s.IndexOf(item, System.StringComparison.InvariantCultureIgnoreCase) >= 0) 
+        if (!string.IsNullOrEmpty(item) && s.IndexOf(item, System.StringComparison.InvariantCultureIgnoreCase) >= 0) 
         { 
           return true; 
         }

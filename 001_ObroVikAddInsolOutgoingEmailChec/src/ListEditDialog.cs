@@ -489,7 +489,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
         }
 
         private void onDialogTemplate_Load(object sender, EventArgs e) {
-            // The handler is muted while the saved state is loaded into the controls. Otherwise
+            // The handlers are muted while the saved state is loaded into the controls. Otherwise
             // the list would be rewrapped and OK enabled before any user action.
             raiseRadioButtonCheckedChanged = false;
             radioButtonAnd.Checked = (_boListAnd);
@@ -503,6 +503,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
         }
 
         private void onCheckBoxSearchScopeAll_CheckedChanged(object sender, System.EventArgs e) {
+            if (!raiseRadioButtonCheckedChanged) {
+                return;
+            }
+
             _boSearchScopeAll = checkBoxSearchScopeAll.Checked;
             dialogTemplate.buttonOK.Enabled = true;
         }

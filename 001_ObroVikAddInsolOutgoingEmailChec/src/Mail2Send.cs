@@ -1338,6 +1338,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					finally
 					{
 						ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(addressEntry);
+						addressEntry = null;
 					}
 				}
 			}
@@ -1358,8 +1359,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 		}
 
 		/// <summary>
-		/// OLE attachments are skipped. A name matches when it contains stValue, case-insensitive.
-		/// A failed read of the hidden flag leaves attHidden true.
+		/// OLE and hidden attachments are skipped. A name matches when it contains stValue,
+		/// case-insensitive. A failed read of the hidden flag counts the attachment as visible.
 		/// </summary>
 		private bool CheckAttachmentName(string stValue, bool not)
 		{
@@ -1382,15 +1383,18 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					Object propertyAccessor = oAttachment.MAPIOBJECT;
 					try
 					{
-						bool attHidden = true;
+						bool attHidden = false;
 						try {
 							attHidden = ObroVik.AddIns.Common.OL.MAPIFunctions.GetBoolMAPIProp(propertyAccessor, 2147352587U);
 						}
 						catch (Exception exc)
 						{ AddinManager.Logger.AddException("CheckAttachmentName - Exception: ", exc); }
 
-						if (!attHidden)
+						if (attHidden)
+						{
+							ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oAttachment);
 							continue;
+						}
 					}
 					finally
 					{

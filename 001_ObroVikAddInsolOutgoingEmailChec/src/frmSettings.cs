@@ -39,6 +39,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
       
       this.OwnerForm = owner;
       this.checkBoxEnabledLogging.Checked = AppOptions.boEnableLogging;
+      this.buttonViewLog.Enabled = this.checkBoxEnabledLogging.Checked;
 
       this.CancelButton = dialogTemplate.buttonCancel;
       this.ActiveControl = dialogTemplate.buttonOK;

@@ -49,7 +49,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                             }
                             finally
                             {
-                                ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(ioleWindow);
+                                // The cast gives the explorer's own wrapper, released below.
                                 ioleWindow = null;
                             }
                         }

@@ -378,6 +378,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
                 if (node != null && e.KeyCode == Keys.Space && e.Modifiers == Keys.None)
                 {
                     node.SetValue(treeColumnCheck, !(bool)node.GetValue(treeColumnCheck));
+                    ((XmlElement)node.Tag).SetAttribute("enabled", (bool)node.GetValue(treeColumnCheck) ? "1" : "0");
                 }
             }
         }
@@ -965,9 +966,11 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
 
         private void onButtonOptions_Click(object sender, EventArgs e)
         {
-            frmSettings frm = new frmSettings(this);
-            frm.ShowInTaskbar = false;
-            frm.ShowDialogEx();
+            using (frmSettings frm = new frmSettings(this))
+            {
+                frm.ShowInTaskbar = false;
+                frm.ShowDialogEx();
+            }
         }
 
         private void on_HelpClick(object sender, EventArgs e)
