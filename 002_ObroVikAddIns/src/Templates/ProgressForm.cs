@@ -160,8 +160,10 @@ namespace ObroVik.AddIns.Templates {
 		public static DialogResult DialogExecute(ProgressMethod progressMethod, bool showProgressDialog, object ADataObj, string AFormText)
 		{
 			// In the no-dialog path the handle stays zero, so progress updates from progressMethod
-			// are dropped. e.Cancel reads the shared static flag.
+			// are dropped. e.Cancel reads the shared static flag, cleared so a cancel from an
+			// earlier run does not carry over.
 			CurrentHandle = IntPtr.Zero;
+			cancel = false;
 			DialogResult result = DialogResult.OK;
 			if (!showProgressDialog) 
 			{
@@ -226,11 +228,12 @@ namespace ObroVik.AddIns.Templates {
 			} 
 			else 
 			{
-				// Only the dialog thread sets ee. This thread does not wait for it, so updates
-				// posted before the handle is published are dropped.
+				// Only the dialog thread sets ee. This thread waits for it, so the work's updates
+				// and the closing command below go to the published handle.
 				ee.Reset();
 				// The dialog thread copies this look-and-feel into its own default.
 				thread.Start(new ThreadStartData(DevExpress.LookAndFeel.UserLookAndFeel.Default));
+				ee.WaitOne();
 
 				if (progressMethod != null) 
 				{
@@ -245,11 +248,12 @@ namespace ObroVik.AddIns.Templates {
 					}
 				}
 			}
-			// Closes the background dialog if its thread is still running. ShowDialog there then
-			// returns OK.
-			if (thread.ThreadState == ThreadState.Running) 
+			// Closes the background dialog unless the user has closed it already (its handle is
+			// then zero). ShowDialog there then returns OK.
+			IntPtr handle = CurrentHandle;
+			if (handle != IntPtr.Zero) 
 			{
-				MsgProgressCommand.PostMessage(CurrentHandle, new IntPtr((long) ProgressCommand.cmdTerminateThread), IntPtr.Zero);
+				MsgProgressCommand.PostMessage(handle, new IntPtr((long) ProgressCommand.cmdTerminateThread), IntPtr.Zero);
 			}
 			thread = null;
 			return result;
@@ -277,6 +281,7 @@ namespace ObroVik.AddIns.Templates {
                 progressForm.TopMost = true;
                 progressForm.ShowDialog();
                 CurrentHandle = IntPtr.Zero;
+                threadStartData.MainLookAndFeel.StyleChanged -= new EventHandler(progressForm.MainLookAndFeel_StyleChanged);
             }
 			mutex.ReleaseMutex();
 		}
@@ -303,6 +308,9 @@ namespace ObroVik.AddIns.Templates {
 			{
 				progressBar.Properties.Maximum = maxValue;
 			}
+			// As in WndProc, a MaxValue of 0 or less shows the marquee bar instead.
+			progressBar.Visible = maxValue > 0;
+			marqueeProgressBarControl.Visible = maxValue <= 0;
 			progressBar.Position = pValue;
 			Application.DoEvents();
 		}
@@ -323,7 +331,11 @@ namespace ObroVik.AddIns.Templates {
 					progressArgs.DataObj = dataObj;
 					OnProgressMethod(progressArgs);
 				}
-				this.DialogResult = System.Windows.Forms.DialogResult.OK;
+				// A Cancel set by the user while the work ran is kept.
+				if (this.DialogResult == System.Windows.Forms.DialogResult.None)
+				{
+					this.DialogResult = System.Windows.Forms.DialogResult.OK;
+				}
 			}
 		}
 
@@ -400,6 +412,10 @@ namespace ObroVik.AddIns.Templates {
 			if(disposing && components != null)
 			{
 				components.Dispose();
+			}
+			if(disposing)
+			{
+				DevExpress.LookAndFeel.UserLookAndFeel.Default.StyleChanged -= new EventHandler(DefaultLookAndFeel_StyleChanged);
 			}
 			base.Dispose(disposing);
 		}

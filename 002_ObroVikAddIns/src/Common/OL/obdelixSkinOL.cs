@@ -184,7 +184,7 @@ namespace ObroVik.AddIns.Common.OL {
             /// </summary>
             public static void ApplyTreelistAppearance(TreeList treelist) {
                 treelist.Appearance.FocusedCell.BackColor = TreelistFocusedCellBackColor;
-                treelist.Appearance.FocusedRow.ForeColor = Color.Empty;
+                treelist.Appearance.FocusedCell.ForeColor = Color.Empty;
 
                 treelist.Appearance.FocusedRow.BackColor = TreelistFocusedRowBackColor;
                 treelist.Appearance.FocusedRow.ForeColor = Color.Empty;
