@@ -248,6 +248,11 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     obdelixUtils.ReleaseComObject(acItem);
                     acItem = null;
                 }
+                if (iItem != null)
+                {
+                    obdelixUtils.ReleaseComObject(iItem);
+                    iItem = null;
+                }
             }
 
             return false;
@@ -382,9 +387,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     e.Cancel = true;
                     break;
             }
-            // Setting this flag to true means the ReplyAll call above, or a reply created
-            // elsewhere, will have its body saved when it opens.
-            AddinManager.boRunReplyAllEvent = true;
+            // Set only when the built-in reply goes ahead, so that reply has its body saved when it
+            // opens; after a cancel, or a reply-all already opened above, no flag is left behind.
+            AddinManager.boRunReplyAllEvent = !e.Cancel;
         }
 
         /// <summary>
@@ -410,7 +415,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     e.Cancel = true;
                     break;
             }
-            AddinManager.boRunReplyEvent = true;
+            AddinManager.boRunReplyEvent = !e.Cancel;
         }
 
         /// <summary>
@@ -424,7 +429,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
 
         public override void ProcessOpen(OBDELIXCancelEventArgs e)
         {
-            SavePropReplyBody((Outlook.MailItem)base.ItemObj);
+            SavePropReplyBody(base.ItemObj as Outlook.MailItem);
         }
 
         /// <summary>
