@@ -23,6 +23,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                DevExpress.LookAndFeel.UserLookAndFeel.Default.StyleChanged -= DefaultLookAndFeel_StyleChanged;
             if (disposing && (components != null)) components.Dispose();
             base.Dispose(disposing);
         }
