@@ -157,6 +157,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
             // up ahead of the root added below.
             xmlDocument.InsertBefore(xmldecl, xmlDocument.DocumentElement);
 
+            // The root copies the loaded root's name and attributes, and MailRules becomes its
+            // first child, the shape the constructor reads back on import.
+            XmlNode outputRoot = xmlDocument.ImportNode(xmlRules.DocumentElement, false);
             XmlElement outputMailRules = xmlDocument.CreateElement("MailRules");
 
             foreach (TreeListNode node in treeViewRul.Nodes)
@@ -173,7 +176,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
               }
             }
 
-            xmlDocument.AppendChild(outputMailRules);
+            outputRoot.AppendChild(outputMailRules);
+            xmlDocument.AppendChild(outputRoot);
             return xmlDocument;
         }
 
@@ -200,8 +204,14 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
                     // Show export file dialog
                     if (exportFileDialog.ShowDialog() == DialogResult.OK)
                     {
-                        ExportXmlRules(GetCheckedRules(), exportFileDialog.FileName);
-                        DialogResult = DialogResult.OK;
+                        if (ExportXmlRules(GetCheckedRules(), exportFileDialog.FileName))
+                            DialogResult = DialogResult.OK;
+                        else
+                        {
+                            // The file could not be written: say so and keep the dialog open.
+                            wUtils.wMessageBox(this, Localization.messages.msgErrRulesXMLCanNotBeWritten, MessageBoxIcon.Warning);
+                            DialogResult = DialogResult.None;
+                        }
                     }
                     else
                     {
@@ -335,7 +345,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
         {
             try
             {
-                // Any failure while saving is caught and reported only as a false return.
+                // Any failure while saving is caught and returned as false for the caller to report.
                 xmlRules.Save(fileName);
             }
 
