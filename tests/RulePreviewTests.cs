@@ -48,6 +48,10 @@ namespace Tests
             "Expect messages with [['a' or 'b']] in the subject or body")]
         [InlineData("<Condition id=\"20\" type=\"ctRecipientTO\" and=\"0\" not=\"0\"><Value>x</Value></Condition>", "ListEditDialog", "y",
             "Expect messages with [['x' or 'y']] in the To field")]
+        [InlineData("<Condition id=\"40\" type=\"ctHaveWords\" not=\"0\"><Value>a</Value></Condition>", "ListEditDialog", "b",
+            "Expect messages with [['a' or 'b']] in the subject or body")]
+        [InlineData("<Condition id=\"20\" type=\"ctRecipientTO\" not=\"0\"><Value>x</Value></Condition>", "ListEditDialog", "y",
+            "Expect messages with [['x' or 'y']] in the To field")]
         [InlineData("<Condition id=\"90\" type=\"ctAttachmentsSizeLessThan\" not=\"0\" size=\"100\" />", "InputBoxDialog", "250",
             "Expect messages with attachments smaller than [[250]] KB")]
         [InlineData("<Condition id=\"15\" type=\"ctAccount\" not=\"0\" />", "SelectAccountsDialog", "Home",

@@ -392,7 +392,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                         lstValues.Add(xeValue.InnerText);
                     }
 
-                    bool boAnd = (xeCondition.GetAttribute("and") != "0");
+                    // A missing attribute is OR, as the description shows it.
+                    bool boAnd = (xeCondition.GetAttribute("and") == "1");
                     bool boIsEntireLinkType = false;
                     if (xeCondition.GetAttribute("linktype") != string.Empty)
                     {
