@@ -226,8 +226,12 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             elementRule = elementRuleParam;
             stRuleTemplateExample = stExample;
 
-            // Old labels are removed even when no rule is given, so a null rule leaves the area
-            // empty.
+            // Old labels are disposed and removed even when no rule is given, so a null rule leaves
+            // the area empty.
+            for (int i = scrlctlRuleDescription.Controls.Count - 1; i >= 0; i--)
+            {
+                scrlctlRuleDescription.Controls[i].Dispose();
+            }
             scrlctlRuleDescription.Controls.Clear();
             if (elementRule == null)
             {

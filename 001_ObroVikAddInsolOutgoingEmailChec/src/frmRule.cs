@@ -50,6 +50,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
     private int panelMainTop = 161;
     private int previewHeight;
     private const int constY_Up_For_2013 = 12;
+    private Font fontGroupBold;
     #endregion
 
     #region Factory method
@@ -500,12 +501,6 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         // 1..3, and the total in the caption grows by one.
         int inTemplateFlag = boRuleTemplates ? 1 : 0;
 
-        Text = string.Format(
-          Localization.strings.captionWizardHeader,
-          Localization.strings.ProductNameShort,
-          inPage + inTemplateFlag,
-          3 + inTemplateFlag);
-
         // Both tree event flags are cleared while the page is rebuilt, so focus changes caused by
         // refilling the tree neither prompt the user nor rebuild the rule.
         this.boFire_BeforeFocusNode = false;
@@ -519,6 +514,12 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             return false;
           }
         }
+
+        Text = string.Format(
+          Localization.strings.captionWizardHeader,
+          Localization.strings.ProductNameShort,
+          inPage + inTemplateFlag,
+          3 + inTemplateFlag);
 
         if (inPage == 1 || inPage == 2)
         {
@@ -1594,6 +1595,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
       else
         fillBrush = new SolidBrush(e.Appearance.BackColor);
       e.Graphics.FillRectangle(fillBrush, e.Bounds);
+      fillBrush.Dispose();
 
       string stRow = e.CellText;
       Rectangle rectText = new Rectangle(
@@ -1660,6 +1662,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                   TextFormatFlags.NoPrefix |
                   TextFormatFlags.VerticalCenter |
                   TextFormatFlags.NoPadding);
+                if (j == 1)
+                  drawFont.Dispose();
 
                 rectText = new Rectangle(
                   rectText.X + size.Width,
@@ -1706,8 +1710,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
     {
       if (inRuleWizardPage == 0 && e.Node.Tag == null)
       {
-        e.Appearance.Font = new Font(
-          e.Appearance.Font, FontStyle.Bold);
+        if (this.fontGroupBold == null)
+          this.fontGroupBold = new Font(
+            e.Appearance.Font, FontStyle.Bold);
+        e.Appearance.Font = this.fontGroupBold;
       }
     }
 
@@ -1905,6 +1911,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         if (components != null)
         {
           components.Dispose();
+        }
+        if (this.fontGroupBold != null)
+        {
+          this.fontGroupBold.Dispose();
         }
       }
       base.Dispose(disposing);
