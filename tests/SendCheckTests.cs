@@ -94,6 +94,7 @@ namespace Tests
         [InlineData("To=Team", "ctRecipientTO", "bob@", "0", "0", true)]
         [InlineData("To=Ann", "ctRecipientTO", "ann@,bob@", "1", "0", false)]
         [InlineData("To=Ann;To=Bob", "ctRecipientTO", "ann@,bob@", "1", "0", true)]
+        [InlineData("To=Ann", "ctRecipientTO", "ann@,bob@", "", "0", true)]
         [InlineData("To=Ann", "ctRecipientTO", "ann@", "0", "1", false)]
         [InlineData("To=Bob", "ctRecipientTO", "ann@", "0", "1", true)]
         [InlineData("To=Ann", "ctRecipientTODomainName", "contoso.example", "0", "0", true)]
