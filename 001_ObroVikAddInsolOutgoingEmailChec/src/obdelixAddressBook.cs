@@ -23,6 +23,15 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
 
         public List<obdelixRecipient> SelectedRecipients;
 
+        // Lists and property arrays handed to IAddrBook.ResolveName and Address must come from the
+        // MAPI allocator, since MAPI frees and replaces them with MAPIFreeBuffer.
+        [DllImport("MAPI32.DLL", EntryPoint = "MAPIAllocateBuffer@8")]
+        private static extern int MAPIAllocateBuffer(uint cbSize, out IntPtr lppBuffer);
+        [DllImport("MAPI32.DLL", EntryPoint = "FreePadrlist@4")]
+        private static extern void FreePadrlist(IntPtr lpAdrList);
+        [DllImport("MAPI32.DLL", EntryPoint = "MAPIUninitialize@0")]
+        private static extern void MAPIUninitialize();
+
         /// <summary>
         /// The list is wrapped read-only, so callers cannot reorder or change the captions and
         /// break the index mapping.
@@ -128,15 +137,15 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         }
 
         /// <summary>
-        /// Returns an address list only when result stays true; that list is then owned by the
-        /// caller and must be released. In every other case the lists are released here and null is
-        /// returned.
+        /// Returns the list flagged IsInitialAddressList (result is then true); that list is owned by
+        /// the caller and must be released. In every other case the lists are released here and null
+        /// is returned.
         /// </summary>
         private object getInitialAddressList(NameSpace ns)
         {
             AddressLists addrLists = null;
             AddressList test_address_list = null;
-            bool result = true;
+            bool result = false;
             try
             {
                 addrLists = ns.AddressLists;
@@ -151,9 +160,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     AddressList addrList = null;
                     try
                     {
-                        // Only the first list is fetched and checked. When its
-                        // IsInitialAddressList flag is false the loop continues, and later passes
-                        // read the same flag again.
+                        // The first list is kept in test_address_list; a later list whose
+                        // IsInitialAddressList flag is set takes its place, and the first is released.
                         if (i == 1)
                         {
                             test_address_list = addrLists[i];
@@ -161,14 +169,17 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                             {
                                 continue;
                             }
-                            result = false;
+                            result = true;
                             break;
 
                         }
                         addrList = addrLists[i];
-                        if (test_address_list.IsInitialAddressList)
+                        if (addrList.IsInitialAddressList)
                         {
-                            result = false;
+                            obdelixUtils.ReleaseComObject(test_address_list);
+                            test_address_list = addrList;
+                            addrList = null;
+                            result = true;
                             break;
                         }
                     }
@@ -403,6 +414,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             result = false;
             int iButtons = buttonCaptions.Count;
             IntPtr session = IntPtr.Zero;
+            bool boInitialized = false;
             //start MAPI session
             try
             {
@@ -410,6 +422,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 // method with result false.
                 if (MAPI.MAPIInitialize(IntPtr.Zero) == 0)
                 {
+                    boInitialized = true;
                     MAPI.MAPILogonEx(0, null, null, 0, out session);
                     if (session != IntPtr.Zero)
                     {
@@ -445,6 +458,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                                                 rgulDestComps[i] = buttonCaptions[i].RecipientType;
                                             }
 
+                                            // The modal dialog reads both arrays, so they stay
+                                            // pinned until the memory is freed below.
+                                            GCHandle hDestTitles = GCHandle.Alloc(rgLpszDestTitles, GCHandleType.Pinned);
+                                            GCHandle hDestComps = GCHandle.Alloc(rgulDestComps, GCHandleType.Pinned);
                                             ADRPARM adrParm = AdrParm(sCaption, rgLpszDestTitles, rgulDestComps, iButtons);
                                             uint uiParm = 0;
                                             IntPtr addrParmPtr = IntPtr.Zero;
@@ -469,17 +486,24 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                                                 }
                                                 catch (ArithmeticException e)
                                                 {
-                                                    e.ToString();
+                                                    AddinManager.Logger.AddException("obdelixAddressBook.ShowRecipientsDailogAdw10", e);
                                                 }
                                             }
-                                            catch
-                                            { 
+                                            catch (System.Exception ex)
+                                            {
+                                                AddinManager.Logger.AddException("obdelixAddressBook.ShowRecipientsDailogAdw10", ex);
                                             }
 
                                             #region free unmanaged memory
                                             // The caption and destination titles were allocated
                                             // with StringToHGlobalAnsi and must be freed here,
-                                            // whether the dialog succeeded or not.
+                                            // whether the dialog succeeded or not, and so must the
+                                            // MAPI-allocated address list the dialog holds.
+                                            if (lpAdrList != IntPtr.Zero)
+                                            {
+                                                FreePadrlist(lpAdrList);
+                                            }
+
                                             if (adrParm.lpszCaption != IntPtr.Zero)
                                             {
                                                 Marshal.FreeHGlobal(adrParm.lpszCaption);
@@ -489,6 +513,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                                             {
                                                 Marshal.FreeHGlobal(addrParmPtr);
                                             }
+
+                                            hDestTitles.Free();
+                                            hDestComps.Free();
 
                                             if (rgLpszDestTitles.Length > 0)
                                             {
@@ -526,13 +553,15 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                                         {
                                             //SMTP address
                                             obdelixRecipient adrRecipient = SelectedRecipients[i];
-                                            // GetSMTPAddress10 releases addressBookPtr in its
-                                            // finally block, and here it is called once for each
-                                            // EX recipient with the same pointer.
+                                            // GetSMTPAddress10 only borrows addressBookPtr; it is
+                                            // released below, after the loop.
                                             adrRecipient.SMTPAddress = GetSMTPAddress10(SelectedRecipients[i].EMailAddress, addressBookPtr);
                                             SelectedRecipients[i] = adrRecipient;
                                         }
                                     }
+                                    // The reference OpenAddressBook returned is released
+                                    // once, after every lookup.
+                                    Marshal.Release(addressBookPtr);
                                 }
                             }
                             return;
@@ -562,6 +591,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 {
                     // The session is released whenever logon returned one, on every exit path.
                     Marshal.Release(session);
+                }
+                if (boInitialized)
+                {
+                    MAPIUninitialize();
                 }
                 #endregion
             }
@@ -674,8 +707,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         }
 
         /// <summary>
-        /// Builds a five-property ADRENTRY from the one-off address. The property memory and its
-        /// strings are allocated here, and the caller owns them.
+        /// Builds a five-property ADRENTRY from the one-off address. The property array (MAPI
+        /// allocator, as ResolveName may replace it) and its strings are allocated here, and the
+        /// caller owns them.
         /// </summary>
         private ADRENTRY AddrEntryOneOffAddress(obdelixRecipient recipient)
         {
@@ -686,7 +720,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             IntPtr rgPropVals;
             // Room for five 16-byte SPropValues plus 8 spare bytes. The properties are written one
             // after another at 16-byte steps, so property 5 starts at offset 64.
-            ptr = rgPropVals = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(SPropValue)) * 5 + 8);
+            MAPIAllocateBuffer((uint)(Marshal.SizeOf(typeof(SPropValue)) * 5 + 8), out rgPropVals);
+            ptr = rgPropVals;
             IntPtr temp = IntPtr.Zero;
             adrEntry.ulReserved = 0;
             adrEntry.cValues = 5;
@@ -749,7 +784,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             IntPtr rgPropVals;
             // Same layout as in AddrEntryOneOffAddress: five 16-byte properties plus 8 spare
             // bytes. The order is email, display name, address type, display type, recipient type.
-            IntPtr ptr = rgPropVals = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(SPropValue)) * 5 + 8);
+            MAPIAllocateBuffer((uint)(Marshal.SizeOf(typeof(SPropValue)) * 5 + 8), out rgPropVals);
+            IntPtr ptr = rgPropVals;
             IntPtr temp = IntPtr.Zero;
             adrEntry.ulReserved = 0;
             adrEntry.cValues = 5;
@@ -798,8 +834,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         }
 
         /// <summary>
-        /// Returns a resolved ADRLIST for the recipients, or IntPtr.Zero when the list is null or
-        /// the final resolve fails.
+        /// Returns a resolved ADRLIST for the recipients (MAPI-allocated, freed with FreePadrlist),
+        /// or IntPtr.Zero when the list is null or the final resolve fails.
         /// </summary>
         private IntPtr SetlpAddressList(List<obdelixRecipient> addreses, IntPtr addrBookPtr)
         {
@@ -812,7 +848,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 int adrEntrySize = Marshal.SizeOf(typeof(ADRENTRY));
                 // ADRLIST layout: a 4-byte entry count followed by one ADRENTRY per recipient. For
                 // 3 recipients that is 4 + 3 * Marshal.SizeOf(ADRENTRY) bytes.
-                IntPtr lpAdrList = Marshal.AllocHGlobal(4 + (adrEntrySize * iRecipientCount));
+                IntPtr lpAdrList;
+                MAPIAllocateBuffer((uint)(4 + (adrEntrySize * iRecipientCount)), out lpAdrList);
                 Marshal.WriteInt32(lpAdrList, iRecipientCount);
 
                 //Loop through one row at the time, ccreate a variable row, 
@@ -829,10 +866,12 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     Marshal.StructureToPtr(adrEntry, ptrTemp, true);
                     try
                     {
-                        // When the single-entry resolve succeeds, the entry built here is copied
-                        // into the combined list and the write pointer moves on by one ADRENTRY.
+                        // When the single-entry resolve succeeds, the resolved entry (ResolveName
+                        // replaces its property array) is copied into the combined list and the
+                        // write pointer moves on by one ADRENTRY. A failed resolve goes to the catch.
                         if (LpAdrBook.ResolveName(0, 0, null, variableSet) == 0)
                         {
+                            adrEntry = (ADRENTRY)Marshal.PtrToStructure(ptrTemp, typeof(ADRENTRY));
                             //Structure to memory pointer:
                             Marshal.StructureToPtr(adrEntry, ptr, true);
                             int size = Marshal.SizeOf(typeof(ADRENTRY));
@@ -842,6 +881,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                             {
                                 Marshal.FreeHGlobal(variableSet);
                             }
+                        }
+                        else
+                        {
+                            throw new COMException("ResolveName failed");
                         }
                     }
                     catch 
@@ -853,12 +896,12 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
 
                         if (adrEntry.rgPropVals != IntPtr.Zero)
                         {
-                            Marshal.FreeHGlobal(adrEntry.rgPropVals);
+                            MAPI.MAPIFreeBuffer(adrEntry.rgPropVals);
                         }
 
-                        // If resolving throws, the entry is rebuilt from the one-off address so
-                        // the slot is still filled. This keeps the written entries in step with
-                        // the count at the list head.
+                        // If resolving fails or throws, the entry is rebuilt from the one-off
+                        // address so the slot is still filled. This keeps the written entries in
+                        // step with the count at the list head.
                         adrEntry = AddrEntryOneOffAddress(addreses[j]);
                         Marshal.StructureToPtr(adrEntry, ptr, true);
                         int size = Marshal.SizeOf(typeof(ADRENTRY));
@@ -870,7 +913,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 try
                 {
                     // The whole list is resolved once more, and the list is returned only on a
-                    // zero result; any other result or an exception gives IntPtr.Zero.
+                    // zero result; any other result or an exception frees it and gives IntPtr.Zero.
                     if (LpAdrBook.ResolveName(0, 0, null, lpAdrList) == 0)
                     {
                         //success
@@ -878,11 +921,13 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     }
                     else
                     {
+                        FreePadrlist(lpAdrList);
                         return IntPtr.Zero;
                     }
                 }
                 catch 
                 {
+                    FreePadrlist(lpAdrList);
                     return IntPtr.Zero;
                 }
             }
@@ -912,7 +957,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     //Temp SPropValue var:
                     //our variable length SPropValue struct is equal to:
                     //4byte + 4byte + 8byte = 16 bytes:
-                    IntPtr spVar = Marshal.AllocHGlobal(16);
+                    //MAPI allocator, as ResolveName may free it and put its own array in its place:
+                    IntPtr spVar;
+                    MAPIAllocateBuffer(16, out spVar);
                     //Resolve only a single property struct:
                     IntPtr adrBookCombinedStructVar = Marshal.AllocHGlobal(16);
 
@@ -975,11 +1022,11 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                                                 IntPtr lpsAPropValues = new IntPtr((int)(propDefAdr.Value >> 32));
                                                 for (int z = 0; z < cValues; z++)
                                                 {
-                                                    smtpAddress = Marshal.PtrToStringAnsi(new IntPtr(Marshal.ReadInt32(new IntPtr(lpsAPropValues.ToInt32() + (4 * z)))));
-                                                    if (smtpAddress.IndexOf("SMTP:") == 0)
+                                                    string stProxy = Marshal.PtrToStringAnsi(new IntPtr(Marshal.ReadInt32(new IntPtr(lpsAPropValues.ToInt32() + (4 * z)))));
+                                                    if (stProxy.IndexOf("SMTP:") == 0)
                                                     {
                                                         //assign found SMTP:
-                                                        smtpAddress = smtpAddress.Substring(5, smtpAddress.Length - 5);
+                                                        smtpAddress = stProxy.Substring(5, stProxy.Length - 5);
                                                         break;
                                                     }
                                                 }
@@ -994,7 +1041,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                                 finally
                                 {
                                     if(modProps != IntPtr.Zero)
-                                        Marshal.Release(modProps);
+                                        MAPI.MAPIFreeBuffer(modProps);
 
                                     if (resultAddressEntry != IntPtr.Zero)
                                         Marshal.Release(resultAddressEntry);
@@ -1005,7 +1052,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     finally
                     {
                         // All three allocations made above are freed whether or not resolving
-                        // succeeded.
+                        // succeeded; in place of spVar, the property array the entry holds now
+                        // (spVar itself, or the one ResolveName put in its place) goes to MAPI.
                         if (EMailAddressPtr != IntPtr.Zero)
                         {
                             Marshal.FreeHGlobal(EMailAddressPtr);
@@ -1013,7 +1061,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
 
                         if (spVar != IntPtr.Zero)
                         {
-                            Marshal.FreeHGlobal(spVar);
+                            MAPI.MAPIFreeBuffer(new IntPtr(Marshal.ReadInt32(new IntPtr(adrBookCombinedStructVar.ToInt32() + 12))));
                         }
 
                         if (adrBookCombinedStructVar != IntPtr.Zero)
@@ -1025,14 +1073,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             }
             finally
             {
-                // This releases the address-book pointer passed in by the caller. After this call
-                // the caller must not use addrBookPtr again.
+                // Only the wrapper made here is released; the caller owns addrBookPtr and
+                // releases it.
                 obdelixUtils.ReleaseComObject(adrBook);
-
-                if (addrBookPtr != IntPtr.Zero)
-                {
-                    Marshal.Release(addrBookPtr);
-                }
             }
             return smtpAddress;
         }
