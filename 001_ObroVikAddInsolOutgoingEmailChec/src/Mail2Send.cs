@@ -839,7 +839,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 		/// Evaluates a list of values under and/or and the not flag. When boAnd XOR boNotHave is
 		/// true, every value must give boResultCondition XOR boNotHave true, and any miss fails the
 		/// condition. Otherwise the first hit passes it. The and flag is on only when the attribute
-		/// is exactly "1", as the rule description shows it. An empty value list passes in the first mode and fails in the second.
+		/// is exactly "1", as the rule description shows it. An empty value list passes in the first
+		/// mode and fails in the second.
 		/// Domain-name values are only collected here and are judged together afterwards.
 		/// </summary>
 		private bool CheckCondition4Many(CheckConditionType cctType, bool boNotHave, XmlElement elementCondition, uint uinParam = 0)
