@@ -4,7 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 exe=stubs/OutlookHost/bin/Debug/net48/OutlookHost.exe
-if [ ! -f "$exe" ] || [ -n "$(find olOutgoingEmailChecker 002_ObroVikAddIns stubs \( -path '*/bin' -o -path '*/obj' \) -prune -o -type f -newer "$exe" -print -quit)" ]; then
+if [ ! -f "$exe" ] || [ -n "$(find olOutgoingEmailChecker ObroVikAddIns stubs \( -path '*/bin' -o -path '*/obj' \) -prune -o -type f -newer "$exe" -print -quit)" ]; then
     dotnet build stubs/OutlookHost/OutlookHost.csproj -nologo -v q
 fi
 export MONO_IOMAP=all
