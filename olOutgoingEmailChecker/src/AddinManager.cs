@@ -113,7 +113,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         }
 
         #endregion   
-        #region Outloof events handlers
+        #region Outlook events handlers
 
         private void events_ItemSend(object sender, ObroVik.MSO.OBDELIXOlItemSendEventArgs e)
         {
@@ -172,7 +172,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             {
                 // This one mapped error code is only logged and swallowed, so the send goes on;
                 // every other COM error is logged and rethrown to the host.
-                if (obdelixOutlookUtils.OutlookErrorToMAPIError(exc.ErrorCode) == -2147467260)
+                if (obdelixOutlookUtils.OutlookErrorToMAPIError(exc.ErrorCode) == obdelixOutlookUtils.E_OUTLOOK_OPERATION_ABORTED)
                     Logger.AddMessage("E_OUTLOOK_OPERATION_ABORTED");
                 else
                 {
@@ -316,9 +316,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                         }
                         else
                         {
-                            // 1301 is read back in module_OnSendMessage as the request to run the
+                            // MSG_REPLY is read back in module_OnSendMessage as the request to run the
                             // built-in Reply command.
-                            this.module.SendMessage(1301);
+                            this.module.SendMessage(Consts.MSG_REPLY);
                         }
 
                         // selfReply is only cleared on the normal path. If reply throws, that
@@ -409,9 +409,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                         }
                         else
                         {
-                            // 1302 is read back in module_OnSendMessage as the request to run the
+                            // MSG_REPLY_ALL is read back in module_OnSendMessage as the request to run the
                             // built-in ReplyAll command.
-                            this.module.SendMessage(1302);
+                            this.module.SendMessage(Consts.MSG_REPLY_ALL);
                         }
 
                         selfReply = false;
@@ -450,9 +450,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         /// </summary>
         private void module_OnSendMessage(object sender, OBDELIXSendMessageEventArgs e)
         {
-            if (e.Message == 1301)
+            if (e.Message == Consts.MSG_REPLY)
                 this.executeMSO("Reply");
-            else if (e.Message == 1302)
+            else if (e.Message == Consts.MSG_REPLY_ALL)
                 this.executeMSO("ReplyAll");
         }
 
