@@ -40,7 +40,7 @@ namespace Tests
                 using (Dialogs results = Dialogs.Answer("frmCheckingResults", DialogResult.Cancel))
                 {
                     typeof(AddinManager).GetMethod("events_ItemSend", BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Invoke(AddinManager.Getinstance(), new object[] { outlook.App, args });
+                        .Invoke(AddinManager.GetInstance(), new object[] { outlook.App, args });
                     Assert.Equal(not == "1" ? 1 : 0, results.Answered);
                 }
                 Assert.Equal(not == "1", args.Cancel);

@@ -50,7 +50,7 @@ namespace Tests
                 using (Dialogs question = Dialogs.Act("ReplyAllMessageBoxForm",
                     f => ((Button)f.Controls.Find(button ?? "buttonCancel", true)[0]).PerformClick()))
                 {
-                    object answer = Internals.Call(AddinManager.Getinstance(), replyAll ? "checkReplyAllAction" : "check4ReplyAction", item);
+                    object answer = Internals.Call(AddinManager.GetInstance(), replyAll ? "checkReplyAllAction" : "check4ReplyAction", item);
                     Assert.Equal(expected, answer);
                     Assert.Equal(button == null ? 0 : 1, question.Answered);
                 }
@@ -68,7 +68,7 @@ namespace Tests
                 var opened = new List<MailItem>();
                 outlook.App.Inspectors.NewInspector += inspector => opened.Add((MailItem)inspector.CurrentItem);
 
-                Internals.Call(AddinManager.Getinstance(), method, item);
+                Internals.Call(AddinManager.GetInstance(), method, item);
 
                 MailItem response = Assert.Single(opened);
                 Assert.Equal("RE: Plans", response.Subject);

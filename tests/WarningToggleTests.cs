@@ -31,8 +31,8 @@ namespace Tests
         {
             using (new AddinFixture())
             {
-                var reply = Internals.Get<OBDELIXRibbonButton>(AddinManager.Getinstance(), "ribbonButtonReplyWarning");
-                var replyAll = Internals.Get<OBDELIXRibbonButton>(AddinManager.Getinstance(), "ribbonButtonCheckReplyAll");
+                var reply = Internals.Get<OBDELIXRibbonButton>(AddinManager.GetInstance(), "ribbonButtonReplyWarning");
+                var replyAll = Internals.Get<OBDELIXRibbonButton>(AddinManager.GetInstance(), "ribbonButtonCheckReplyAll");
                 OBDELIXRibbonButton pressed = replyAllFirst ? replyAll : reply;
                 OBDELIXRibbonButton other = replyAllFirst ? reply : replyAll;
                 reply.Enabled = replyAll.Enabled = true;
@@ -61,9 +61,9 @@ namespace Tests
             AddinModule module = connect12(new MemoryApplication());
             try
             {
-                var reply = Internals.Get<OBDELIXCommandBarButton>(AddinManager.Getinstance(), "menuButtonReplyWarning");
-                var replyAll = Internals.Get<OBDELIXCommandBarButton>(AddinManager.Getinstance(), "menuButtonCheckReplyAll");
-                Assert.Null(Internals.Get<OBDELIXRibbonButton>(AddinManager.Getinstance(), "ribbonButtonReplyWarning"));
+                var reply = Internals.Get<OBDELIXCommandBarButton>(AddinManager.GetInstance(), "menuButtonReplyWarning");
+                var replyAll = Internals.Get<OBDELIXCommandBarButton>(AddinManager.GetInstance(), "menuButtonCheckReplyAll");
+                Assert.Null(Internals.Get<OBDELIXRibbonButton>(AddinManager.GetInstance(), "ribbonButtonReplyWarning"));
                 OBDELIXCommandBarButton pressed = replyAllFirst ? replyAll : reply;
                 OBDELIXCommandBarButton other = replyAllFirst ? reply : replyAll;
                 reply.Enabled = replyAll.Enabled = true;

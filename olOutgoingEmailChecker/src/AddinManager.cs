@@ -50,7 +50,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         private ObroVik.MSO.OBDELIXCommandBarButton commandBarButtonCheckReplyAll;
         private ObroVik.MSO.OBDELIXCommandBarButton commandBarButtonReplyWarning;
 
-        internal static AddinManager Getinstance() 
+        internal static AddinManager GetInstance() 
         { 
             return instance; 
         }
@@ -1096,7 +1096,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
 
             try
             {
-                Microsoft.Office.Interop.Outlook._Application olApplication = AddinManager.Getinstance().Module.HostApplication as Microsoft.Office.Interop.Outlook._Application;
+                Microsoft.Office.Interop.Outlook._Application olApplication = AddinManager.GetInstance().Module.HostApplication as Microsoft.Office.Interop.Outlook._Application;
                 if (olApplication == null)
                     return false;
 
@@ -1161,7 +1161,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     // The preferences key is built from the host major version, so a host
                     // reporting 15 reads the key under "15.0".
                     string ptPreferences = string.Format("Software\\Microsoft\\Office\\{0}.0\\Outlook\\Preferences",
-                     AddinManager.Getinstance().Module.HostMajorVersion.ToString());
+                     AddinManager.GetInstance().Module.HostMajorVersion.ToString());
                     using (Microsoft.Win32.RegistryKey readKey =
                            Microsoft.Win32.Registry.CurrentUser.OpenSubKey(ptPreferences, false))
                     {
@@ -1201,7 +1201,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 if (mailItem.Saved && mailItemInspector != null)
                 {
                     string ptPreferences = string.Format("Software\\Microsoft\\Office\\{0}.0\\Outlook\\Preferences",
-                     AddinManager.Getinstance().Module.HostMajorVersion.ToString());
+                     AddinManager.GetInstance().Module.HostMajorVersion.ToString());
                     using (Microsoft.Win32.RegistryKey readKey =
                            Microsoft.Win32.Registry.CurrentUser.OpenSubKey(ptPreferences, false))
                     {

@@ -155,7 +155,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			NameSpace oNameSpace = null;
 			try
 			{
-				Microsoft.Office.Interop.Outlook._Application app = (AddinManager.Getinstance().Module.HostApplication as Microsoft.Office.Interop.Outlook._Application);
+				Microsoft.Office.Interop.Outlook._Application app = (AddinManager.GetInstance().Module.HostApplication as Microsoft.Office.Interop.Outlook._Application);
 				if (app == null)
 					return null;
 				oNameSpace = app.Session;
@@ -1481,7 +1481,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 		{
 			string accountName = string.Empty;
 
-			if (AddinManager.Getinstance().IsOutlookVersionLess(12))
+			if (AddinManager.GetInstance().IsOutlookVersionLess(12))
 			{
 				accountName = GetMAPIProp(item.MAPIOBJECT, 237502494);
 			}
@@ -1526,7 +1526,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 							{
 								try
 								{
-									if (AddinManager.Getinstance().IsOutlookVersionLess(12))
+									if (AddinManager.GetInstance().IsOutlookVersionLess(12))
 									{
 										lSize = lSize + GetMAPIPropLong(((Microsoft.Office.Interop.Outlook.Attachment)oAttachment).MAPIOBJECT,
 											PR_ATTACH_SIZE);

@@ -12,7 +12,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
             MailAccount retVal = null;
             // When the host major version is 9, accounts are matched without regard to profile.
             // Otherwise, the profile name must also match.
-            if (AddinManager.Getinstance().Module.HostMajorVersion == 9) {
+            if (AddinManager.GetInstance().Module.HostMajorVersion == 9) {
                 foreach (MailAccount account in this) {
                     // The first match wins, so duplicate names across the list resolve to the
                     // earliest entry.
@@ -37,7 +37,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
         /// </summary>
         public MailAccount FindByAccountNumber(string AccountNumber, string ProfileName) {
             MailAccount retVal = null;
-            if (AddinManager.Getinstance().Module.HostMajorVersion == 9) {
+            if (AddinManager.GetInstance().Module.HostMajorVersion == 9) {
                 foreach (MailAccount account in this) {
                     // The account number is compared as a string, ignoring case.
                     if (account.AccountNumber.Equals(AccountNumber, StringComparison.CurrentCultureIgnoreCase)) {
@@ -61,7 +61,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
         /// </summary>
         public MailAccount FindByAccountMiniUID(uint AccountMiniUID, string ProfileName) {
             MailAccount retVal = null;
-            if (AddinManager.Getinstance().Module.HostMajorVersion == 9) {
+            if (AddinManager.GetInstance().Module.HostMajorVersion == 9) {
                 foreach (MailAccount account in this) {
                     // The identifier is compared exactly. As with the other finders, the result is
                     // null when nothing matches.

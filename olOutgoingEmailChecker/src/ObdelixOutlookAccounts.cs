@@ -12,8 +12,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         public void Load()
         {
             this.Clear();
-            Microsoft.Office.Interop.Outlook._Application olApp = AddinManager.Getinstance().Module.HostApplication as Microsoft.Office.Interop.Outlook._Application;
-            string stProfileName = AddinManager.Getinstance().Module.OutlookProfileName;
+            Microsoft.Office.Interop.Outlook._Application olApp = AddinManager.GetInstance().Module.HostApplication as Microsoft.Office.Interop.Outlook._Application;
+            string stProfileName = AddinManager.GetInstance().Module.OutlookProfileName;
             Microsoft.Office.Interop.Outlook.Accounts accounts = olApp.Session.Accounts;
             for (int i = 1; i <= accounts.Count; i++)
             {

@@ -150,7 +150,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
           // The " (default)" suffix appears only for the default account of the profile the add-in
           // is currently running in. setCheckedItems relies on this exact text to strip it off
           // again.
-          newItem.SetValue(this.treeColumnAccount, account.AccountName + ((account.Default && AddinManager.Getinstance().Module.OutlookProfileName == account.ProfileName)? " (default)": string.Empty));
+          newItem.SetValue(this.treeColumnAccount, account.AccountName + ((account.Default && AddinManager.GetInstance().Module.OutlookProfileName == account.ProfileName)? " (default)": string.Empty));
           newItem.SetValue(this.treeColumnType, account.ProfileName);
           newItem.Tag = account;
         }

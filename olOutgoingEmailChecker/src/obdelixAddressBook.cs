@@ -59,7 +59,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         {
             // The host's major version decides which dialog path runs: 12 and above use the object
             // model, and lower versions use MAPI directly.
-            nVersion = AddinManager.Getinstance().Module.HostMajorVersion;
+            nVersion = AddinManager.GetInstance().Module.HostMajorVersion;
             SelectedRecipients = new List<obdelixRecipient>();
         }
         private ADRPARM AdrParm(string sCaption, IntPtr[] rglpszDestTitles, uint[] rgulDestComps, int RecipientSelectors)
@@ -231,7 +231,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             result = false;
             try
             {
-                _Application apllication = AddinManager.Getinstance().Module.HostApplication as _Application;
+                _Application apllication = AddinManager.GetInstance().Module.HostApplication as _Application;
                 NameSpace outlookNS = null;
                 object selectNamesDailog = null;
                 object initialAddressList = null;

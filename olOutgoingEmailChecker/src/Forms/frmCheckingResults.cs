@@ -206,7 +206,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
 
             // This only runs when the host's major version is 11, to bring the dialog to the
             // front.
-            if (AddinManager.Getinstance().Module.HostMajorVersion == 11)
+            if (AddinManager.GetInstance().Module.HostMajorVersion == 11)
             {
                 NativeMethods.WinAPI.SetForegroundWindow(this.Handle);
             }

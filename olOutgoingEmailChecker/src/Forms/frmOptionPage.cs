@@ -28,7 +28,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
         /// </summary>
         public static bool Execute()
         {
-            if (!obdelixOfficeUtils.CheckSupportedOfficeVersion(AddinManager.Getinstance().Module, strings.ProductNameShort, Consts.msgNotSupportedVersion, AddinImages.email_checker_all_16_96)) return false;
+            if (!obdelixOfficeUtils.CheckSupportedOfficeVersion(AddinManager.GetInstance().Module, strings.ProductNameShort, Consts.msgNotSupportedVersion, AddinImages.email_checker_all_16_96)) return false;
 
             bool boRes = false;
             frmOptionPage frm = null;
