@@ -39,7 +39,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 Outlook.Recipients recipients = null;
                 try
                 {
-                    recipients = ((Outlook._MailItem)(base.ItemObj as Outlook.MailItem)).Recipients;
+                    recipients = (base.ItemObj as Outlook.MailItem).Recipients;
                     // A single recipient can still stand for many people when it is a To address
                     // whose entry expands to more than one member, so that case is looked into
                     // before the plain count check below.
@@ -136,7 +136,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 Outlook.Recipients recipients = null;
                 try
                 {
-                    recipients = ((Outlook._MailItem)(base.ItemObj as Outlook.MailItem)).Recipients;
+                    recipients = (base.ItemObj as Outlook.MailItem).Recipients;
                     if (recipients.Count == 1)
                     {
                         Outlook.Recipient recipient = null;
@@ -231,7 +231,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
 
                 // EntryID is compared with an ordinal, case-sensitive compare, so a match means
                 // both windows hold the same stored item.
-                if (string.Compare(((Outlook._MailItem)(iItem as Outlook.MailItem)).EntryID, ((Outlook._MailItem)(acItem as Outlook.MailItem)).EntryID) == 0)
+                if (string.Compare((iItem as Outlook.MailItem).EntryID, (acItem as Outlook.MailItem).EntryID) == 0)
                     return true;
             }
             finally
