@@ -1091,8 +1091,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 return false;
 
             Microsoft.Office.Interop.Outlook._Inspector inspector = null;
+            object inspectorItem = null;
             object activeItem = null;
-            object closingItem = null;
 
             try
             {
@@ -1104,18 +1104,18 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 if (inspector == null)
                     return false;
 
-                activeItem = mailItemInspector.CurrentItem;
-                if (activeItem == null || !(activeItem is Microsoft.Office.Interop.Outlook.MailItem))
+                inspectorItem = mailItemInspector.CurrentItem;
+                if (inspectorItem == null || !(inspectorItem is Microsoft.Office.Interop.Outlook.MailItem))
                     return false;
 
-                closingItem = inspector.CurrentItem;
-                if (closingItem == null || !(closingItem is Microsoft.Office.Interop.Outlook.MailItem))
+                activeItem = inspector.CurrentItem;
+                if (activeItem == null || !(activeItem is Microsoft.Office.Interop.Outlook.MailItem))
                     return false;
 
                 // Both items must have EntryIDs for a match; two null EntryIDs also compare equal
                 // here.
-                if (string.Compare((closingItem as Microsoft.Office.Interop.Outlook.MailItem).EntryID,
-                    (activeItem as Microsoft.Office.Interop.Outlook.MailItem).EntryID) == 0)
+                if (string.Compare((activeItem as Microsoft.Office.Interop.Outlook.MailItem).EntryID,
+                    (inspectorItem as Microsoft.Office.Interop.Outlook.MailItem).EntryID) == 0)
                     return true;
             }
             catch (System.Exception exc)
@@ -1129,15 +1129,15 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     obdelixUtils.ReleaseComObject(inspector);
                     inspector = null;
                 }
+                if (inspectorItem != null)
+                {
+                    obdelixUtils.ReleaseComObject(inspectorItem);
+                    inspectorItem = null;
+                }
                 if (activeItem != null)
                 {
                     obdelixUtils.ReleaseComObject(activeItem);
                     activeItem = null;
-                }
-                if (closingItem != null)
-                {
-                    obdelixUtils.ReleaseComObject(closingItem);
-                    closingItem = null;
                 }
             }
             return false;

@@ -211,47 +211,47 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             if (mailItemInspector == null)
                 return false;
 
-            Outlook._Inspector aInspector = null;
-            object acItem = null;
-            object iItem = null;
+            Outlook._Inspector activeInspector = null;
+            object inspectorItem = null;
+            object activeItem = null;
 
             try
             {
-                aInspector = AddinModule.CurrentInstance.OutlookApp.ActiveInspector();
-                if (aInspector == null)
+                activeInspector = AddinModule.CurrentInstance.OutlookApp.ActiveInspector();
+                if (activeInspector == null)
                     return false;
 
-                acItem = mailItemInspector.CurrentItem;
-                if ((acItem == null) || (!((acItem) is Outlook.MailItem)))
+                inspectorItem = mailItemInspector.CurrentItem;
+                if ((inspectorItem == null) || (!((inspectorItem) is Outlook.MailItem)))
                     return false;
 
-                iItem = aInspector.CurrentItem;
-                if ((iItem == null) || (!((iItem) is Outlook.MailItem)))
+                activeItem = activeInspector.CurrentItem;
+                if ((activeItem == null) || (!((activeItem) is Outlook.MailItem)))
                     return false;
 
                 // EntryID is compared with an ordinal, case-sensitive compare, so a match means
                 // both windows hold the same stored item.
-                if (string.Compare((iItem as Outlook.MailItem).EntryID, (acItem as Outlook.MailItem).EntryID) == 0)
+                if (string.Compare((activeItem as Outlook.MailItem).EntryID, (inspectorItem as Outlook.MailItem).EntryID) == 0)
                     return true;
             }
             finally
             {
                 // Only the objects fetched here are released. The caller's inspector stays with
                 // the caller and stays usable.
-                if (aInspector != null)
+                if (activeInspector != null)
                 {
-                    obdelixUtils.ReleaseComObject(aInspector);
-                    aInspector = null;
+                    obdelixUtils.ReleaseComObject(activeInspector);
+                    activeInspector = null;
                 }
-                if (acItem != null)
+                if (inspectorItem != null)
                 {
-                    obdelixUtils.ReleaseComObject(acItem);
-                    acItem = null;
+                    obdelixUtils.ReleaseComObject(inspectorItem);
+                    inspectorItem = null;
                 }
-                if (iItem != null)
+                if (activeItem != null)
                 {
-                    obdelixUtils.ReleaseComObject(iItem);
-                    iItem = null;
+                    obdelixUtils.ReleaseComObject(activeItem);
+                    activeItem = null;
                 }
             }
 
