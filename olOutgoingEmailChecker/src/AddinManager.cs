@@ -815,10 +815,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
 			return System.Convert.ToInt32(sOutlookVersion.Substring(0, sOutlookVersion.IndexOf(".")));
 		}
 
-		internal bool IsOutlookVersionLess(int VersionLessThen)
+		internal bool IsOutlookVersionLess(int VersionLessThan)
 		{
 			int iVersionMajor = GetOutlookVersionMajor();
-			if (iVersionMajor < VersionLessThen)
+			if (iVersionMajor < VersionLessThan)
 				return true;
 			else
 				return false;
@@ -829,19 +829,19 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         /// </summary>
         private bool deleteUserProperty(Microsoft.Office.Interop.Outlook.MailItem mail, string stUserPropertyName)
         {
-            Microsoft.Office.Interop.Outlook.UserProperty pop = null;
+            Microsoft.Office.Interop.Outlook.UserProperty userProperty = null;
             bool boReturn = false;
 
-            Microsoft.Office.Interop.Outlook.UserProperties m_UserProperties = mail.UserProperties;
+            Microsoft.Office.Interop.Outlook.UserProperties userProperties = mail.UserProperties;
 
-            if (m_UserProperties != null)
+            if (userProperties != null)
             {
                 try
                 {
-                    pop = m_UserProperties.Find(stUserPropertyName, Type.Missing);
-                    if (pop != null)
+                    userProperty = userProperties.Find(stUserPropertyName, Type.Missing);
+                    if (userProperty != null)
                     {
-                        pop.Delete();
+                        userProperty.Delete();
                         boReturn = true;
                     }
                 }
@@ -852,9 +852,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 }
                 finally
                 {
-                    if (pop != null)
-                        obdelixUtils.ReleaseComObject(pop);
-                    obdelixUtils.ReleaseComObject(m_UserProperties);
+                    if (userProperty != null)
+                        obdelixUtils.ReleaseComObject(userProperty);
+                    obdelixUtils.ReleaseComObject(userProperties);
                 }
             }
             return boReturn;
@@ -1241,8 +1241,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             if (boRunReplyEvent || boRunForwardEvent || boRunReplyAllEvent)
             {
                 Microsoft.Office.Interop.Outlook.UserProperties oUserProperties = null;
-                Microsoft.Office.Interop.Outlook.UserProperty oUserProperty = null;
-                Microsoft.Office.Interop.Outlook.UserProperty oUserProperty1 = null;
+                Microsoft.Office.Interop.Outlook.UserProperty oForwardedProperty = null;
+                Microsoft.Office.Interop.Outlook.UserProperty oForwardAttachmentsProperty = null;
 
                 try
                 {
@@ -1256,17 +1256,17 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
 
                             if (boRunForwardEvent)
                             {
-                                oUserProperty = oUserProperties.Add("ISOEMFORWARDED", Microsoft.Office.Interop.Outlook.OlUserPropertyType.olYesNo,
+                                oForwardedProperty = oUserProperties.Add("ISOEMFORWARDED", Microsoft.Office.Interop.Outlook.OlUserPropertyType.olYesNo,
                                    false, Type.Missing);
-                                oUserProperty.Value = true;
+                                oForwardedProperty.Value = true;
                             }
                             // A forward with zero attachments gets no FORWARDATTACHMENTSFLAG, so
                             // events_ItemSend finds nothing to delete for it.
                             if (boRunForwardEvent && miMail.Attachments.Count > 0)
                             {
-                                oUserProperty1 = oUserProperties.Add("FORWARDATTACHMENTSFLAG", Microsoft.Office.Interop.Outlook.OlUserPropertyType.olYesNo,
+                                oForwardAttachmentsProperty = oUserProperties.Add("FORWARDATTACHMENTSFLAG", Microsoft.Office.Interop.Outlook.OlUserPropertyType.olYesNo,
                                     false, Type.Missing);
-                                oUserProperty1.Value = true;
+                                oForwardAttachmentsProperty.Value = true;
                             }
                         }
                         else
@@ -1291,10 +1291,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     boRunReplyAllEvent = false;
                     boRunForwardEvent = false;
 
-                    if (oUserProperty != null)
-                        obdelixUtils.ReleaseComObject(oUserProperty);
-                    if (oUserProperty1 != null)
-                        obdelixUtils.ReleaseComObject(oUserProperty1);
+                    if (oForwardedProperty != null)
+                        obdelixUtils.ReleaseComObject(oForwardedProperty);
+                    if (oForwardAttachmentsProperty != null)
+                        obdelixUtils.ReleaseComObject(oForwardAttachmentsProperty);
                     if (oUserProperties != null)
                         obdelixUtils.ReleaseComObject(oUserProperties);
                 }
