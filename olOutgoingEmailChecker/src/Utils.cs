@@ -22,7 +22,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
         /// </summary>
         /// <param name="str">Text to process</param>
         /// <returns>String without brackets</returns>
-        private static string GetTextWitoutBrackets(string str) {
+        private static string GetTextWithoutBrackets(string str) {
             str = str.Replace("[", "");
             str = str.Replace("]", "");
             return str;
@@ -76,7 +76,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
                     if (boNot) { stMask = condDescr.NameNot; } else { stMask = condDescr.Name; }
                 }
 
-                stMask = stPrefix + GetTextWitoutBrackets(stMask);
+                stMask = stPrefix + GetTextWithoutBrackets(stMask);
 
                 // Masks have the form "before~default value~after". The default fills in only when
                 // no values were collected and the mask has at least three parts.

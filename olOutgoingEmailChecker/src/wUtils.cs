@@ -52,7 +52,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             }
         }
 
-        private static string GetTextWitoutBrackets(string str)
+        private static string GetTextWithoutBrackets(string str)
         {
             str = str.Replace("[", "");
             str = str.Replace("]", "");
@@ -69,7 +69,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         {
             if (AppOptions.boEnableLogging)
             {
-                bool boMulty = false;
+                bool boMulti = false;
                 bool boLinkAnd = (elementCondition.GetAttribute("and") == "1" ? true : false);
                 bool boNot = (elementCondition.GetAttribute("not") == "1" ? true : false);
 
@@ -78,7 +78,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 ConditionDescr condTypeDescr = Consts.GetConditionDescr4Type(stConditionType);
 
                 string stValue = string.Empty;
-                string stSender = string.Empty;
+                string stLeadingText = string.Empty;
                 string stAddValue = string.Empty;
 
                 // A size condition takes its value from the size attribute instead of from child
@@ -91,21 +91,21 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 {
 
                   string stLinkType = (boLinkAnd ? " and " : " or ");
-                    string tmpStr;
+                    string stNodeValue;
 
                     foreach (XmlNode node in elementCondition.ChildNodes)
                     {
-                        tmpStr = node.InnerText;
+                        stNodeValue = node.InnerText;
                         if (stValue != string.Empty)
                         {
                             stValue += stLinkType;
-                            boMulty = true;
+                            boMulti = true;
                         }
-                        stValue = stValue + "'" + tmpStr + "'";
+                        stValue = stValue + "'" + stNodeValue + "'";
                     }
                 }
 
-                if (boMulty)
+                if (boMulti)
                 {
                     if (boNot)
                     {
@@ -130,14 +130,14 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                         stConditionDescr = condTypeDescr.Name;
                 }
 
-                stConditionDescr = stPrefix + GetTextWitoutBrackets(stConditionDescr);
+                stConditionDescr = stPrefix + GetTextWithoutBrackets(stConditionDescr);
 
                 // A description is split on '~' into up to three parts: the leading text, a
                 // default value and a trailing text. For example, with "A~B~C" and no value from
                 // the rule, the line reads "ABC".
                 string[] splitStr = stConditionDescr.Split('~');
 
-                stSender = splitStr[0];
+                stLeadingText = splitStr[0];
                 // The second part is used only when the rule supplied no value and the split
                 // produced at least three parts.
                 if ((stValue == string.Empty) && (splitStr.GetUpperBound(0) > 1))
@@ -146,7 +146,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 if (splitStr.GetUpperBound(0) == 2)
                     stAddValue = splitStr[2];
 
-                logFileStream.WriteLine(string.Format("{0} - {1}", DateTime.Now.ToString("G"), (stSender + stValue + stAddValue)));
+                logFileStream.WriteLine(string.Format("{0} - {1}", DateTime.Now.ToString("G"), (stLeadingText + stValue + stAddValue)));
                 logFileStream.Flush();
             }
         }
