@@ -851,7 +851,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			string stSearchText = string.Empty;
 			bool boFullExpressionIsMulti = false;
 
-			bool boAnd = (elementCondition.GetAttribute("and") == "1" ? true : false);
+			bool boAnd = (elementCondition.GetAttribute("and") == "1");
 
 			if (cctType == CheckConditionType.cctWords)
 			{
@@ -1057,9 +1057,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 														continue;
 													}
 													currentResult = false;
-													foreach (var stringToCheck2 in stValue)
+													foreach (string stringToCheck in stValue)
 													{
-														string stringToCheck = (string) stringToCheck2;
 														// A list's members count as recipients of their own.
 														if (stEmailAddress.IndexOf(stringToCheck, atPositon, StringComparison.CurrentCultureIgnoreCase) >= 0)
 														{
@@ -1500,7 +1499,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 				}
 			}
 			AddinManager.Logger.AddMessage("GetAccountMailItem - accountInfo = " + accountName);
-			char separator = Convert.ToChar('\u0001');
+			char separator = '\u0001';
 			string[] accountInfo = accountName.Split(separator);
             return accountInfo[accountInfo.GetUpperBound(0)];
 		}
@@ -1702,7 +1701,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					IntPtr pProps = Marshal.AllocHGlobal(16);
 
 					Marshal.WriteInt32(pInput, (int)0x3001001E);
-					Marshal.WriteInt32(pInput + 4, (int)0x0);
+					Marshal.WriteInt32(pInput + 4, 0);
 
 					pResponse = Marshal.StringToHGlobalAnsi(exchangeAddress);
 					// The ANSI name pointer is stored in the value slot at offset 8 of the
@@ -1778,7 +1777,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 				} // Try resolbe address
 				finally
 				{
-					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(pAddrBook as Object);
+					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(pAddrBook);
 				}
 			} // Pointer pAddrBook
 			return theAddress;
