@@ -1385,7 +1385,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					{
 						bool attHidden = false;
 						try {
-							attHidden = ObroVik.AddIns.Common.OL.MAPIFunctions.GetBoolMAPIProp(propertyAccessor, 2147352587U);
+							attHidden = ObroVik.AddIns.Common.OL.MAPIFunctions.GetBoolMAPIProp(propertyAccessor, MAPI.PR_ATTACHMENT_HIDDEN);
 						}
 						catch (Exception exc)
 						{ AddinManager.Logger.AddException("CheckAttachmentName - Exception: ", exc); }
@@ -1569,7 +1569,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 				MAPI.MAPIInitialize(IntPtr.Zero);
 
 				pUnknown = Marshal.GetIUnknownForObject(oMAPIObject);
-				Guid gMAPIRow = new Guid(@"00020303-0000-0000-C000-000000000046");
+				Guid gMAPIRow = new Guid(MAPI.IID_IMAPIProp);
 				if (Marshal.QueryInterface(pUnknown, ref gMAPIRow, out pRow) != 0)
 					return 0;
 
@@ -1615,7 +1615,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 				MAPI.MAPIInitialize(IntPtr.Zero);
 
 				pUnknown = Marshal.GetIUnknownForObject(oMAPIObject);
-				Guid gMAPIRow = new Guid(@"00020303-0000-0000-C000-000000000046");
+				Guid gMAPIRow = new Guid(MAPI.IID_IMAPIProp);
 				if (Marshal.QueryInterface(pUnknown, ref gMAPIRow, out pRow) != 0)
 					return string.Empty;
 
@@ -1700,7 +1700,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					IntPtr pInput = Marshal.AllocHGlobal(16);
 					IntPtr pProps = Marshal.AllocHGlobal(16);
 
-					Marshal.WriteInt32(pInput, (int)0x3001001E);
+					Marshal.WriteInt32(pInput, (int)MAPI.PR_DISPLAY_NAME);
 					Marshal.WriteInt32(pInput + 4, 0);
 
 					pResponse = Marshal.StringToHGlobalAnsi(exchangeAddress);
@@ -1738,7 +1738,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 									{
 										try
 										{
-											if (MAPI.HrGetOneProp(pIMailUser, 0x800F101E, out pEmailAddress) == MAPI.S_OK)
+											if (MAPI.HrGetOneProp(pIMailUser, MAPI.PR_EMS_AB_PROXY_ADDRESSES, out pEmailAddress) == MAPI.S_OK)
 											{
 												sProp = (SPropValue)Marshal.PtrToStructure(pEmailAddress, typeof(SPropValue));
 												int cAddresses = (int)(sProp.Value & 0xFFFFFFFF);

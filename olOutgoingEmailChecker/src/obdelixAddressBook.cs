@@ -986,7 +986,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                         // cValues = 1 at offset 8 and the SPropValue pointer at offset 12.
                         // ResolveName may replace the property array, so cValues and the pointer
                         // are read back from the same offsets afterwards.
-                        if (addrB.ResolveName(0, 8, null, adrBookCombinedStructVar) == 0)
+                        if (addrB.ResolveName(0, MAPI.MAPI_DIALOG, null, adrBookCombinedStructVar) == 0)
                         {
                             SPropValue propDef = new SPropValue();
                             // These reads use the same offsets that were written above, so they
@@ -1015,7 +1015,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                                         IntPtr cbEntryIDPtr = new IntPtr((int)(propDef.Value >> 32));
                                         if (addrB.OpenEntry(lpEntryID, cbEntryIDPtr, IntPtr.Zero, 0, out cbEntryID, out resultAddressEntry) == 0)
                                         {
-                                            if (MAPI.HrGetOneProp(resultAddressEntry, 0x800F101E, out modProps) == 0)
+                                            if (MAPI.HrGetOneProp(resultAddressEntry, MAPI.PR_EMS_AB_PROXY_ADDRESSES, out modProps) == 0)
                                             {
                                                 SPropValue propDefAdr = (SPropValue)Marshal.PtrToStructure(modProps, typeof(SPropValue));
                                                 int cValues = (int)(propDefAdr.Value & 0xFFFFFFFF);
