@@ -704,11 +704,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			return boImage;
 		}
 
-		private static long GetMAPIPropLong222(Object oMAPIObject, uint uiPropertyTag)
+		private static long GetMAPIPropLongOld(Object oMAPIObject, uint uiPropertyTag)
 		{
-			IntPtr pRow = IntPtr.Zero;
-			IntPtr pValue = IntPtr.Zero;
-			IntPtr pUnknown = IntPtr.Zero;
 			MAPI.MAPIInitialize(IntPtr.Zero);
 			return 0;
 		}
@@ -813,11 +810,11 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					if (boWholeWord)
 					{
 						// search whole word
-						bool is_b = (pos == 0) ||
+						bool boPrev = (pos == 0) ||
 									!System.Text.RegularExpressions.Regex.IsMatch(stText.Substring(pos - 1, 1), "^[a-zA-Z]+$");
 						boNext = (pos + len == inTextLen) ||
 									!System.Text.RegularExpressions.Regex.IsMatch(stText.Substring(pos + len, 1), "^[a-zA-Z]+$");
-						if ((is_b) && (boNext))
+						if ((boPrev) && (boNext))
 						{
 							boRet = true;
 							break;
@@ -1020,8 +1017,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					return false;
 				}
 
-				int num = recipients.Count;
-				for (int i = 1; i <= num; i++)
+				int count = recipients.Count;
+				for (int i = 1; i <= count; i++)
 				{
 					Recipient recipient = null;
 					AddressEntry addressEntry = null;
@@ -1051,7 +1048,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 												if (theEntry != null)
 												{
 													string stEmailAddress = GetSMTPAddress(theEntry);
-													var atPositon = stEmailAddress.IndexOf("@", StringComparison.CurrentCultureIgnoreCase);
+													var atPosition = stEmailAddress.IndexOf("@", StringComparison.CurrentCultureIgnoreCase);
 													if (string.IsNullOrEmpty(stEmailAddress))
 													{
 														continue;
@@ -1060,7 +1057,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 													foreach (string stringToCheck in stValue)
 													{
 														// A list's members count as recipients of their own.
-														if (stEmailAddress.IndexOf(stringToCheck, atPositon, StringComparison.CurrentCultureIgnoreCase) >= 0)
+														if (stEmailAddress.IndexOf(stringToCheck, atPosition, StringComparison.CurrentCultureIgnoreCase) >= 0)
 														{
 															if (!aResult.Contains(stringToCheck))
 																aResult.Add(stringToCheck);
@@ -1200,8 +1197,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					return false;
 				}
 
-				int num = recipients.Count;
-				for (int i = 1; i <= num; i++)
+				int count = recipients.Count;
+				for (int i = 1; i <= count; i++)
 				{
 					Recipient recipient = null;
 					AddressEntry addressEntry = null;
@@ -1561,7 +1558,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			if (oMAPIObject == null)
 				return 0;
 			long lResult = 0;
-			IntPtr pRow = IntPtr.Zero;
+			IntPtr pMAPIProp = IntPtr.Zero;
 			IntPtr pValue = IntPtr.Zero;
 			IntPtr pUnknown = IntPtr.Zero;
 			try
@@ -1569,14 +1566,14 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 				MAPI.MAPIInitialize(IntPtr.Zero);
 
 				pUnknown = Marshal.GetIUnknownForObject(oMAPIObject);
-				Guid gMAPIRow = new Guid(MAPI.IID_IMAPIProp);
-				if (Marshal.QueryInterface(pUnknown, ref gMAPIRow, out pRow) != 0)
+				Guid iidMAPIProp = new Guid(MAPI.IID_IMAPIProp);
+				if (Marshal.QueryInterface(pUnknown, ref iidMAPIProp, out pMAPIProp) != 0)
 					return 0;
 
 				// Message format and value can be NULL
 				try
 				{
-					MAPI.HrGetOneProp(pRow, uiPropertyTag, out pValue);
+					MAPI.HrGetOneProp(pMAPIProp, uiPropertyTag, out pValue);
 				}
 				catch (Exception exc)
 				{ throw exc; }
@@ -1590,8 +1587,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			{
 				if (pValue != IntPtr.Zero)
 					MAPI.MAPIFreeBuffer(pValue);
-				if (pRow != IntPtr.Zero)
-					Marshal.Release(pRow);
+				if (pMAPIProp != IntPtr.Zero)
+					Marshal.Release(pMAPIProp);
 				if (pUnknown != IntPtr.Zero)
 					Marshal.Release(pUnknown);
 			}
@@ -1607,7 +1604,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			if (oMAPIObject == null)
 				return string.Empty;
 			string stResult = string.Empty;
-			IntPtr pRow = IntPtr.Zero;
+			IntPtr pMAPIProp = IntPtr.Zero;
 			IntPtr pValue = IntPtr.Zero;
 			IntPtr pUnknown = IntPtr.Zero;
 			try
@@ -1615,14 +1612,14 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 				MAPI.MAPIInitialize(IntPtr.Zero);
 
 				pUnknown = Marshal.GetIUnknownForObject(oMAPIObject);
-				Guid gMAPIRow = new Guid(MAPI.IID_IMAPIProp);
-				if (Marshal.QueryInterface(pUnknown, ref gMAPIRow, out pRow) != 0)
+				Guid iidMAPIProp = new Guid(MAPI.IID_IMAPIProp);
+				if (Marshal.QueryInterface(pUnknown, ref iidMAPIProp, out pMAPIProp) != 0)
 					return string.Empty;
 
 				// Message format and value can be NULL
 				try
 				{
-					MAPI.HrGetOneProp(pRow, uiPropertyTag, out pValue);
+					MAPI.HrGetOneProp(pMAPIProp, uiPropertyTag, out pValue);
 				}
 				catch (Exception exc)
 				{ throw exc; }
@@ -1637,8 +1634,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			{
 				if (pValue != IntPtr.Zero)
 					MAPI.MAPIFreeBuffer(pValue);
-				if (pRow != IntPtr.Zero)
-					Marshal.Release(pRow);
+				if (pMAPIProp != IntPtr.Zero)
+					Marshal.Release(pMAPIProp);
 				if (pUnknown != IntPtr.Zero)
 					Marshal.Release(pUnknown);
 			}
@@ -1729,12 +1726,12 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 								{
 									IntPtr pIMailUser = IntPtr.Zero;
 									IntPtr pEmailAddress = IntPtr.Zero;
-									uint lResult;
+									uint ulObjType;
 									// For an entry ID, the low 32 bits hold the byte count and the
 									// high 32 bits hold the pointer.
 									uint cbeid = (uint)(sProp.Value & 0xFFFFFFFF);
-									IntPtr intPtr = new IntPtr((int)(sProp.Value >> 32));
-									if (pAddrBook.OpenEntry(cbeid, intPtr, IntPtr.Zero, 0, out lResult, out pIMailUser) == MAPI.S_OK)
+									IntPtr lpEntryID = new IntPtr((int)(sProp.Value >> 32));
+									if (pAddrBook.OpenEntry(cbeid, lpEntryID, IntPtr.Zero, 0, out ulObjType, out pIMailUser) == MAPI.S_OK)
 									{
 										try
 										{
