@@ -177,13 +177,13 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 				oNameSpace = null;
 			}
 
-			// Rounds to a 10-minute boundary. Only the date and hour:minute are compared later, so
-			// the value is bracketed from both sides. Example: 10:37 gives 10:40 with up and 10:30
-			// without. An exact 10:30 gives 10:40 with up, because the full step is added even
-			// when the remainder is 0.
 			return null;
 		}
 
+		// Rounds to a 10-minute boundary. Only the date and hour:minute are compared later, so
+		// the value is bracketed from both sides. Example: 10:37 gives 10:40 with up and 10:30
+		// without. An exact 10:30 gives 10:40 with up, because the full step is added even
+		// when the remainder is 0.
 		private DateTime roundDateTime(DateTime dateTime, bool up)
 		{
 			var d = TimeSpan.TicksPerMinute * 10;
