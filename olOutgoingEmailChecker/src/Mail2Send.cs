@@ -202,7 +202,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			object original = null;
 			string bodyOriginal = null;
 			string stOriginalSent = null;
-			string stOriginalSentPlus1Min = null;
+			string stOriginalSentLow = null;
 
 			try
 			{
@@ -220,7 +220,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 						stOriginalSent = $"{roundHigh.ToString(ObroVik.AddIns.Common.OL.obdelixOutlookUtils.Application.outlookCulture.DateTimeFormat.LongDatePattern, ObroVik.AddIns.Common.OL.obdelixOutlookUtils.Application.outlookCulture)} {roundHigh.ToString(ObroVik.AddIns.Common.OL.obdelixOutlookUtils.Application.outlookCulture.DateTimeFormat.ShortTimePattern, ObroVik.AddIns.Common.OL.obdelixOutlookUtils.Application.outlookCulture)}";
 
 						var roundLow = roundDateTime(sendDateTime, false);
-						stOriginalSentPlus1Min = $"{roundLow.ToString(ObroVik.AddIns.Common.OL.obdelixOutlookUtils.Application.outlookCulture.DateTimeFormat.LongDatePattern, ObroVik.AddIns.Common.OL.obdelixOutlookUtils.Application.outlookCulture)} {roundLow.ToString(ObroVik.AddIns.Common.OL.obdelixOutlookUtils.Application.outlookCulture.DateTimeFormat.ShortTimePattern, ObroVik.AddIns.Common.OL.obdelixOutlookUtils.Application.outlookCulture)}";
+						stOriginalSentLow = $"{roundLow.ToString(ObroVik.AddIns.Common.OL.obdelixOutlookUtils.Application.outlookCulture.DateTimeFormat.LongDatePattern, ObroVik.AddIns.Common.OL.obdelixOutlookUtils.Application.outlookCulture)} {roundLow.ToString(ObroVik.AddIns.Common.OL.obdelixOutlookUtils.Application.outlookCulture.DateTimeFormat.ShortTimePattern, ObroVik.AddIns.Common.OL.obdelixOutlookUtils.Application.outlookCulture)}";
 					}
 				}
 			}
@@ -240,7 +240,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			bool bSomeTrim = false;
 			// LastIndexOf cuts at the last occurrence, so a date the user typed into the new text
 			// does not shorten the body, unless it also appears later in the text.
-			if (!string.IsNullOrEmpty(stOriginalSent) || !string.IsNullOrEmpty(stOriginalSentPlus1Min))
+			if (!string.IsNullOrEmpty(stOriginalSent) || !string.IsNullOrEmpty(stOriginalSentLow))
 			{
 				if (!string.IsNullOrEmpty(stOriginalSent) && stBody.Contains(stOriginalSent))
 				{
@@ -249,9 +249,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 						stBody = stBody.Substring(0, pos);
 					bSomeTrim = true;
 				}
-				else if (!string.IsNullOrEmpty(stOriginalSentPlus1Min) && stBody.Contains(stOriginalSentPlus1Min))
+				else if (!string.IsNullOrEmpty(stOriginalSentLow) && stBody.Contains(stOriginalSentLow))
 				{
-					int pos = stBody.LastIndexOf(stOriginalSentPlus1Min);
+					int pos = stBody.LastIndexOf(stOriginalSentLow);
 					if (pos >= 0)
 						stBody = stBody.Substring(0, pos);
 					bSomeTrim = true;
@@ -997,7 +997,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 		/// value matched by some recipient, and the result is true only when all values were
 		/// matched. In or mode, a recipient that matches none of the values returns false at once.
 		/// </summary>
-		bool CheckRecipientDomainName(ArrayList stValue, uint inRecipientType, bool conditionAnd, bool conditionInvert)
+		bool CheckRecipientDomainName(ArrayList aValues, uint inRecipientType, bool conditionAnd, bool conditionInvert)
 		{
 			var currentResult = conditionInvert;
 			var aResult = new ArrayList();
@@ -1054,7 +1054,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 														continue;
 													}
 													currentResult = false;
-													foreach (string stringToCheck in stValue)
+													foreach (string stringToCheck in aValues)
 													{
 														// A list's members count as recipients of their own.
 														if (stEmailAddress.IndexOf(stringToCheck, atPosition, StringComparison.CurrentCultureIgnoreCase) >= 0)
@@ -1100,7 +1100,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 										continue;
 									}
 									currentResult = false;
-									foreach (string stringToCheck in stValue)
+									foreach (string stringToCheck in aValues)
 									{
 										if (theAddress.IndexOf(stringToCheck, atPosition, StringComparison.CurrentCultureIgnoreCase) >= 0)
 										{
@@ -1164,8 +1164,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			// or mode that gives false.
 			if (conditionAnd)
 			{
-				AddinManager.Logger.AddMessage("CheckRecipientDomainName - " + ((aResult.Count == stValue.Count) ^ conditionInvert));
-				return (aResult.Count == stValue.Count) ^ conditionInvert;
+				AddinManager.Logger.AddMessage("CheckRecipientDomainName - " + ((aResult.Count == aValues.Count) ^ conditionInvert));
+				return (aResult.Count == aValues.Count) ^ conditionInvert;
 			}
 			else
 			{
