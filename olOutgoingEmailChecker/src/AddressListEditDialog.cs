@@ -148,7 +148,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             };
             bool showResult = false;
             // The recipients list is empty, so the picker opens with nothing preselected.
-            obdelixAddressBook.ShowRecipientsDailog(recipients, "Select Names", buttonsCaption, out showResult);
+            obdelixAddressBook.ShowRecipientsDialog(recipients, "Select Names", buttonsCaption, out showResult);
 
             if (showResult)
             {

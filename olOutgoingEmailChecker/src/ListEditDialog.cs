@@ -527,7 +527,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 
 
             bool bSent = false;
-            ab.ShowRecipientsDailog(recipients, "Select Names", caption, out bSent);
+            ab.ShowRecipientsDialog(recipients, "Select Names", caption, out bSent);
 
             // Only confirmed selections are added. Each SMTP address goes through AddListItem, so
             // duplicates are refused one by one with a warning.

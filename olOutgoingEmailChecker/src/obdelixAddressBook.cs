@@ -102,7 +102,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         /// Clears SelectedRecipients, shows the picker and fills the list again. Exceptions are
         /// logged, not thrown, and result stays false when anything fails.
         /// </summary>
-        public void ShowRecipientsDailog(List<obdelixRecipient> addreses, string sCaption, IList<RecipientButtonCaption> buttonCaptions, out bool result)
+        public void ShowRecipientsDialog(List<obdelixRecipient> addresses, string sCaption, IList<RecipientButtonCaption> buttonCaptions, out bool result)
         {
             result = false;
             try
@@ -117,11 +117,11 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     SelectedRecipients.Clear();
                     if (nVersion >= 12)
                     {
-                        ShowRecipientsDailog12(addreses, sCaption, buttonCaptions, out result);
+                        ShowRecipientsDialog12(addresses, sCaption, buttonCaptions, out result);
                     }
                     else
                     {
-                        ShowRecipientsDailogAdw10(addreses, sCaption, buttonCaptions, out result);
+                        ShowRecipientsDialogAdw10(addresses, sCaption, buttonCaptions, out result);
                     }
                 }
                 finally
@@ -226,26 +226,26 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         /// Object-model path for version 12 and later. Every COM object obtained here is released
         /// before the method returns on the normal path.
         /// </summary>
-        private void ShowRecipientsDailog12(List<obdelixRecipient> recipients, string sCaption, IList<RecipientButtonCaption> buttonCaptions, out bool result)
+        private void ShowRecipientsDialog12(List<obdelixRecipient> recipients, string sCaption, IList<RecipientButtonCaption> buttonCaptions, out bool result)
         {
             result = false;
             try
             {
-                _Application apllication = AddinManager.GetInstance().Module.HostApplication as _Application;
+                _Application application = AddinManager.GetInstance().Module.HostApplication as _Application;
                 NameSpace outlookNS = null;
-                object selectNamesDailog = null;
+                object selectNamesDialog = null;
                 object initialAddressList = null;
 
-                if (apllication != null)
+                if (application != null)
                 {
-                    outlookNS = apllication.Session;
+                    outlookNS = application.Session;
                     if (outlookNS != null)
                     {
                         #region Dynamic allocation
 
                         // GetSelectNamesDialog is invoked by name, so this code does not bind to
                         // object-model members that are absent on older versions.
-                        selectNamesDailog = outlookNS.GetType().InvokeMember("GetSelectNamesDialog",
+                        selectNamesDialog = outlookNS.GetType().InvokeMember("GetSelectNamesDialog",
                             BindingFlags.InvokeMethod, null,
                             outlookNS, null);
                         
@@ -255,27 +255,27 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
 
                         for (int i = 0; i < buttonCaptions.Count; i++)
                         {
-                            selectNamesDailog.GetType().InvokeMember(propNames[i],
+                            selectNamesDialog.GetType().InvokeMember(propNames[i],
                                 BindingFlags.SetProperty, null,
-                                selectNamesDailog, new object[] { buttonCaptions[i].Caption });
+                                selectNamesDialog, new object[] { buttonCaptions[i].Caption });
                         }
                         
-                        selectNamesDailog.GetType().InvokeMember("Caption",
+                        selectNamesDialog.GetType().InvokeMember("Caption",
                             BindingFlags.SetProperty, null,
-                            selectNamesDailog, new object[] { sCaption });
+                            selectNamesDialog, new object[] { sCaption });
 
                         // The number of selectors shown equals the caption count; with
                         // CcBccCaptions that is two.
-                        selectNamesDailog.GetType().InvokeMember("NumberOfRecipientSelectors",
+                        selectNamesDialog.GetType().InvokeMember("NumberOfRecipientSelectors",
                             BindingFlags.SetProperty, null,
-                            selectNamesDailog, new object[] { buttonCaptions.Count });
+                            selectNamesDialog, new object[] { buttonCaptions.Count });
 
 
                         if (recipients.Count > 0)
                         {
-                            Recipients recips = (Recipients)selectNamesDailog.GetType().InvokeMember("Recipients",
+                            Recipients recips = (Recipients)selectNamesDialog.GetType().InvokeMember("Recipients",
                                 BindingFlags.GetProperty, null,
-                                selectNamesDailog, null);
+                                selectNamesDialog, null);
                             foreach (obdelixRecipient r in recipients)
                             {
                                 Recipient item = recips.Add(r.OneOffAddress);
@@ -307,19 +307,19 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                         initialAddressList = getInitialAddressList(outlookNS);
                         if (initialAddressList != null)
                         {
-                            selectNamesDailog.GetType().InvokeMember("InitialAddressList",
+                            selectNamesDialog.GetType().InvokeMember("InitialAddressList",
                                 BindingFlags.SetProperty, null,
-                                selectNamesDailog, new object[] { initialAddressList });
+                                selectNamesDialog, new object[] { initialAddressList });
                         }
-                        result = Convert.ToBoolean(selectNamesDailog.GetType().InvokeMember("Display",
+                        result = Convert.ToBoolean(selectNamesDialog.GetType().InvokeMember("Display",
                             BindingFlags.InvokeMethod, null,
-                            selectNamesDailog, null));
+                            selectNamesDialog, null));
                         
                         if (result)
                         {
-                            Recipients Recipients = (Recipients)selectNamesDailog.GetType().InvokeMember("Recipients",
+                            Recipients Recipients = (Recipients)selectNamesDialog.GetType().InvokeMember("Recipients",
                                 BindingFlags.GetProperty, null,
-                                selectNamesDailog, null);
+                                selectNamesDialog, null);
                             // Recipients are resolved again after the dialog closes, and
                             // unresolved ones or those without an AddressEntry are skipped.
                             Recipients.ResolveAll();
@@ -389,8 +389,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                         }
                         initialAddressList = null;
 
-                        obdelixUtils.ReleaseComObject(selectNamesDailog);
-                        selectNamesDailog = null;
+                        obdelixUtils.ReleaseComObject(selectNamesDialog);
+                        selectNamesDialog = null;
 
                         obdelixUtils.ReleaseComObject(outlookNS);
                         outlookNS = null;
@@ -409,7 +409,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         /// Native MAPI path for versions below 12: log on, open the address book, show
         /// IAddrBook.Address with the preset recipients, then fill in SMTP addresses.
         /// </summary>
-        private void ShowRecipientsDailogAdw10(List<obdelixRecipient> addresses, string sCaption, IList<RecipientButtonCaption> buttonCaptions, out bool result)
+        private void ShowRecipientsDialogAdw10(List<obdelixRecipient> addresses, string sCaption, IList<RecipientButtonCaption> buttonCaptions, out bool result)
         {
             result = false;
             int iButtons = buttonCaptions.Count;
@@ -837,14 +837,14 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         /// Returns a resolved ADRLIST for the recipients (MAPI-allocated, freed with FreePadrlist),
         /// or IntPtr.Zero when the list is null or the final resolve fails.
         /// </summary>
-        private IntPtr SetlpAddressList(List<obdelixRecipient> addreses, IntPtr addrBookPtr)
+        private IntPtr SetlpAddressList(List<obdelixRecipient> addresses, IntPtr addrBookPtr)
         {
            
             IAddrBook LpAdrBook = Marshal.GetObjectForIUnknown(addrBookPtr) as IAddrBook;
-            if (addreses != null)
+            if (addresses != null)
             {
                 //Number of address objects:
-                int iRecipientCount = addreses.Count;
+                int iRecipientCount = addresses.Count;
                 int adrEntrySize = Marshal.SizeOf(typeof(ADRENTRY));
                 // ADRLIST layout: a 4-byte entry count followed by one ADRENTRY per recipient. For
                 // 3 recipients that is 4 + 3 * Marshal.SizeOf(ADRENTRY) bytes.
@@ -858,7 +858,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 for (int j = 0; j < (int)iRecipientCount; j++)
                 {
                     //Create address object as variable and memory pointer to it with its adata
-                    ADRENTRY adrEntry = AddrEntryAddress(addreses[j]);
+                    ADRENTRY adrEntry = AddrEntryAddress(addresses[j]);
                     //in order to use resolvename method, the input struct needs to be ADRLIST
                     IntPtr variableSet = Marshal.AllocHGlobal(4 + adrEntrySize);
                     Marshal.WriteInt32(variableSet, 1);
@@ -902,7 +902,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                         // If resolving fails or throws, the entry is rebuilt from the one-off
                         // address so the slot is still filled. This keeps the written entries in
                         // step with the count at the list head.
-                        adrEntry = AddrEntryOneOffAddress(addreses[j]);
+                        adrEntry = AddrEntryOneOffAddress(addresses[j]);
                         Marshal.StructureToPtr(adrEntry, ptr, true);
                         int size = Marshal.SizeOf(typeof(ADRENTRY));
                         //shift pointer to the next adr entry
