@@ -1007,13 +1007,13 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                                     if (propDef.ulPropTag == (int)PropertyTags.PR_ENTRYID)
                                     {
                                         //getting the EntryID
-                                        uint cbEntryID = 0;
+                                        uint ulObjType = 0;
                                         // The entry ID is split out of the 64-bit Value field: the
                                         // low 32 bits go to the first OpenEntry argument and the
                                         // high 32 bits to the second.
-                                        uint lpEntryID = (uint)(propDef.Value & 0xFFFFFFFF);
-                                        IntPtr cbEntryIDPtr = new IntPtr((int)(propDef.Value >> 32));
-                                        if (addrB.OpenEntry(lpEntryID, cbEntryIDPtr, IntPtr.Zero, 0, out cbEntryID, out resultAddressEntry) == 0)
+                                        uint cbEntryID = (uint)(propDef.Value & 0xFFFFFFFF);
+                                        IntPtr lpEntryID = new IntPtr((int)(propDef.Value >> 32));
+                                        if (addrB.OpenEntry(cbEntryID, lpEntryID, IntPtr.Zero, 0, out ulObjType, out resultAddressEntry) == 0)
                                         {
                                             if (MAPI.HrGetOneProp(resultAddressEntry, MAPI.PR_EMS_AB_PROXY_ADDRESSES, out modProps) == 0)
                                             {
