@@ -438,17 +438,16 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                                 mapiSession.OpenAddressBook(0, IntPtr.Zero, (int)eOpenAddressBookFlags.AB_NO_DIALOG, out addressBookPtr);
                                 if (addressBookPtr != IntPtr.Zero)
                                 {
-                                    IntPtr lpAdrBook = addressBookPtr;
                                     try
                                     {
-                                        object objectAddrBook = Marshal.GetObjectForIUnknown(lpAdrBook);
+                                        object objectAddrBook = Marshal.GetObjectForIUnknown(addressBookPtr);
                                         IAddrBook LpAdrBook = objectAddrBook as IAddrBook;
                                         if (LpAdrBook != null)
                                         {
                                             IntPtr lpAdrList = IntPtr.Zero;
                                             if (addresses != null)
                                             {
-                                                lpAdrList = SetlpAddressList(addresses, lpAdrBook);
+                                                lpAdrList = SetlpAddressList(addresses, addressBookPtr);
                                             }
                                             IntPtr[] rgLpszDestTitles = new IntPtr[iButtons];
                                             uint[] rgulDestComps = new uint[iButtons];
@@ -612,7 +611,6 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 ADRLIST adrLists = (ADRLIST)Marshal.PtrToStructure(lppAdrList, typeof(ADRLIST));
                 if (adrLists.cEntries > 0)
                 {
-                    int ADRLISTSIZE = Marshal.SizeOf(adrLists.cEntries);
                     // Entries start 4 bytes after the list head, just past the cEntries count, and
                     // entry i sits at ADRENTRYSIZE * i.
                     IntPtr ADRENTRIES = new IntPtr(lppAdrList.ToInt32() + 4);
@@ -649,7 +647,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
 
                             // Property j of the entry lies at SPROPVALSIZE * j from the entry's
                             // rgPropVals pointer.
-                            rgPropVal = (SPropValue)Marshal.PtrToStructure(new IntPtr(((IntPtr)_AdrEntry.rgPropVals).ToInt32() + (SPROPVALSIZE * j)), typeof(SPropValue));
+                            rgPropVal = (SPropValue)Marshal.PtrToStructure(new IntPtr(_AdrEntry.rgPropVals.ToInt32() + (SPROPVALSIZE * j)), typeof(SPropValue));
 
                             // Tags not listed here, including PR_ENTRYID, are ignored.
                             switch (rgPropVal.ulPropTag)
@@ -855,7 +853,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 //Loop through one row at the time, ccreate a variable row, 
                 //then resolve it and copy it to the third part of the lpAdrList structure:
                 IntPtr ptr = new IntPtr(lpAdrList.ToInt32() + 4);
-                for (int j = 0; j < (int)iRecipientCount; j++)
+                for (int j = 0; j < iRecipientCount; j++)
                 {
                     //Create address object as variable and memory pointer to it with its adata
                     ADRENTRY adrEntry = AddrEntryAddress(addresses[j]);
@@ -874,7 +872,6 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                             adrEntry = (ADRENTRY)Marshal.PtrToStructure(ptrTemp, typeof(ADRENTRY));
                             //Structure to memory pointer:
                             Marshal.StructureToPtr(adrEntry, ptr, true);
-                            int size = Marshal.SizeOf(typeof(ADRENTRY));
                             //shift pointer to the next adr entry
                             ptr = new IntPtr(ptr.ToInt32() + Marshal.SizeOf(typeof(ADRENTRY)));
                             if (variableSet != IntPtr.Zero)
@@ -904,7 +901,6 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                         // step with the count at the list head.
                         adrEntry = AddrEntryOneOffAddress(addresses[j]);
                         Marshal.StructureToPtr(adrEntry, ptr, true);
-                        int size = Marshal.SizeOf(typeof(ADRENTRY));
                         //shift pointer to the next adr entry
                         ptr = new IntPtr(ptr.ToInt32() + Marshal.SizeOf(typeof(ADRENTRY)));
                     }
@@ -971,7 +967,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     EMailAddressPtr = Marshal.StringToHGlobalAnsi(address);
                     // The string pointer goes at offset 8, the union slot of the 16-byte
                     // SPropValue that starts with a 4-byte tag and 4 bytes of padding.
-                    Marshal.WriteInt64(new IntPtr(spVar.ToInt32() + 8), (long)EMailAddressPtr.ToInt32());
+                    Marshal.WriteInt64(new IntPtr(spVar.ToInt32() + 8), EMailAddressPtr.ToInt32());
                     //ADRENTRYAry
                     Marshal.WriteInt32(adrBookCombinedStructVar, 1);
                     //pading:
