@@ -745,21 +745,21 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 		/// </summary>
 		private string getSentOnBehalfName()
 		{
-			string SentOnBehalf = string.Empty;
+			string SentOnBehalfName = string.Empty;
 
 			Object oProperty = miMail.GetType().InvokeMember("PropertyAccessor", BindingFlags.GetProperty, null, miMail, null);
 			if (oProperty != null)
 			{
 				try
 				{
-					SentOnBehalf = (string)oProperty.GetType().InvokeMember("GetProperty", BindingFlags.GetProperty, null, oProperty, new object[] { "http://schemas.microsoft.com/mapi/proptag/0x0042001F" });
+					SentOnBehalfName = (string)oProperty.GetType().InvokeMember("GetProperty", BindingFlags.GetProperty, null, oProperty, new object[] { "http://schemas.microsoft.com/mapi/proptag/0x0042001F" });
 				}
 				finally
 				{
 					ObroVik.AddIns.Common.obdelixUtils.ReleaseComObject(oProperty);
 				}
 			}
-			return SentOnBehalf;
+			return SentOnBehalfName;
 		}
 
 		private string getSentOnBehalf()
@@ -1692,7 +1692,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 			{
 				try
 				{
-					IntPtr pResponse = IntPtr.Zero;
+					IntPtr pExchangeAddress = IntPtr.Zero;
 
 					IntPtr pInput = Marshal.AllocHGlobal(16);
 					IntPtr pProps = Marshal.AllocHGlobal(16);
@@ -1700,10 +1700,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					Marshal.WriteInt32(pInput, (int)MAPI.PR_DISPLAY_NAME);
 					Marshal.WriteInt32(pInput + 4, 0);
 
-					pResponse = Marshal.StringToHGlobalAnsi(exchangeAddress);
+					pExchangeAddress = Marshal.StringToHGlobalAnsi(exchangeAddress);
 					// The ANSI name pointer is stored in the value slot at offset 8 of the
 					// SPropValue.
-					Marshal.WriteInt64(pInput + 8, (int)pResponse);	//exchangeAddress
+					Marshal.WriteInt64(pInput + 8, (int)pExchangeAddress);	//exchangeAddress
 
 					Marshal.WriteInt32(pProps, 1);
 					Marshal.WriteInt32(pProps + 4, 0);
@@ -1767,7 +1767,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					} // Try resolve name
 					finally
 					{
-						Marshal.FreeHGlobal(pResponse);
+						Marshal.FreeHGlobal(pExchangeAddress);
 						Marshal.FreeHGlobal(pInput);
 						Marshal.FreeHGlobal(pProps);
 					}
@@ -1818,9 +1818,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 										{
 											try
 											{
-												object oR = Marshal.GetObjectForIUnknown(pAddrBook);
-												if (oR != null)
-													return oR as IAddrBook;
+												object oAddrBook = Marshal.GetObjectForIUnknown(pAddrBook);
+												if (oAddrBook != null)
+													return oAddrBook as IAddrBook;
 											}
 											finally
 											{
