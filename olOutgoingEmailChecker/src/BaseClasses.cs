@@ -15,10 +15,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
     {
       int item1Index = list.IndexOf(object1);
       int item2Index = list.IndexOf(object2);
-      T item1 = object2;
 
       list[item2Index] = object1;
-      list[item1Index] = item1;
+      list[item1Index] = object2;
     }
 
     public static string ToDelimitedText(this System.Collections.IList Strings, string Delimiter)
