@@ -720,7 +720,6 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             // after another at 16-byte steps, so property 5 starts at offset 64.
             MAPIAllocateBuffer((uint)(Marshal.SizeOf(typeof(SPropValue)) * 5 + 8), out rgPropVals);
             ptr = rgPropVals;
-            IntPtr temp = IntPtr.Zero;
             adrEntry.ulReserved = 0;
             adrEntry.cValues = 5;
             adrEntry.rgPropVals = rgPropVals;
@@ -741,32 +740,28 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             propValue.ptr = Marshal.StringToHGlobalAnsi(recipient.OneOffAddress);
             // Each following property is placed 16 bytes after the one before, which matches the
             // SPropValue size this layout assumes.
-            temp = new IntPtr(ptr.ToInt32() + 16);
-            ptr = temp;
-            Marshal.StructureToPtr(propValue, temp, true);
+            ptr = new IntPtr(ptr.ToInt32() + 16);
+            Marshal.StructureToPtr(propValue, ptr, true);
 
             //property specifying addr type:
             propValue = new SPropValue();
             propValue.ulPropTag = (uint)PropertyTags.PR_ADDRTYPE_A;
             propValue.ptr = Marshal.StringToHGlobalAnsi(recipient.AddressType);
-            temp = new IntPtr(ptr.ToInt32() + 16);
-            ptr = temp;
+            ptr = new IntPtr(ptr.ToInt32() + 16);
             Marshal.StructureToPtr(propValue, ptr, true);
 
             //property specifying disp type:
             propValue = new SPropValue();
             propValue.ulPropTag = (uint)PropertyTags.PR_DISPLAY_TYPE;
             propValue.ul = recipient.DisplayType;
-            temp = new IntPtr(ptr.ToInt32() + 16);
-            ptr = temp;
+            ptr = new IntPtr(ptr.ToInt32() + 16);
             Marshal.StructureToPtr(propValue, ptr, true);
 
             //property specifying rep type:
             propValue = new SPropValue();
             propValue.ulPropTag = (uint)PropertyTags.PR_RECIPIENT_TYPE;
             propValue.ul = recipient.RecipientType;  
-            temp = new IntPtr(ptr.ToInt32() + 16);
-            ptr = temp;
+            ptr = new IntPtr(ptr.ToInt32() + 16);
             Marshal.StructureToPtr(propValue, ptr, true);
             return adrEntry;
         }
@@ -784,7 +779,6 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             // bytes. The order is email, display name, address type, display type, recipient type.
             MAPIAllocateBuffer((uint)(Marshal.SizeOf(typeof(SPropValue)) * 5 + 8), out rgPropVals);
             IntPtr ptr = rgPropVals;
-            IntPtr temp = IntPtr.Zero;
             adrEntry.ulReserved = 0;
             adrEntry.cValues = 5;
             adrEntry.rgPropVals = rgPropVals;
@@ -801,32 +795,28 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             propValue = new SPropValue();
             propValue.ulPropTag = (uint)PropertyTags.PR_DISPLAY_NAME_A;
             propValue.ptr = Marshal.StringToHGlobalAnsi(recipient.DisplayName);
-            temp = new IntPtr(ptr.ToInt32() + 16);
-            ptr = temp;
+            ptr = new IntPtr(ptr.ToInt32() + 16);
             Marshal.StructureToPtr(propValue, ptr, true);
 
             //property specifying addr type:
             propValue = new SPropValue();
             propValue.ulPropTag = (uint)PropertyTags.PR_ADDRTYPE_A;
             propValue.ptr = Marshal.StringToHGlobalAnsi(recipient.AddressType);
-            temp = new IntPtr(ptr.ToInt32() + 16);
-            ptr = temp;
+            ptr = new IntPtr(ptr.ToInt32() + 16);
             Marshal.StructureToPtr(propValue, ptr, true);
 
             //property specifying disp type:
             propValue = new SPropValue();
             propValue.ulPropTag = (uint)PropertyTags.PR_DISPLAY_TYPE;
             propValue.ul = recipient.DisplayType;
-            temp = new IntPtr(ptr.ToInt32() + 16);
-            ptr = temp;
+            ptr = new IntPtr(ptr.ToInt32() + 16);
             Marshal.StructureToPtr(propValue, ptr, true);
 
             //property specifying rep type:
             propValue = new SPropValue();
             propValue.ulPropTag = (uint)PropertyTags.PR_RECIPIENT_TYPE;
             propValue.ul = recipient.RecipientType;  
-            temp = new IntPtr(ptr.ToInt32() + 16);
-            ptr = temp;
+            ptr = new IntPtr(ptr.ToInt32() + 16);
             Marshal.StructureToPtr(propValue, ptr, true);
             return adrEntry;
         }
