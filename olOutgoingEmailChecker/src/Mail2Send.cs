@@ -1075,9 +1075,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 													}
 												}
 											}
-											catch (Exception exc2)
+											catch (Exception exc)
 											{
-												AddinManager.Logger.AddMessage("Error: CheckRecipientDomainName - " + exc2.Message);
+												AddinManager.Logger.AddMessage("Error: CheckRecipientDomainName - " + exc.Message);
 												continue;
 											}
 											finally
@@ -1147,9 +1147,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					}
 				}
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				AddinManager.Logger.AddException("Error: CheckRecipientDomainName - ", ex2);
+				AddinManager.Logger.AddException("Error: CheckRecipientDomainName - ", ex);
 			}
 			finally
 			{
@@ -1241,9 +1241,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 													}
 												}
 											}
-											catch (Exception exc2)
+											catch (Exception exc)
 											{
-												AddinManager.Logger.AddMessage("Error: CheckRecipient - " + exc2.Message);
+												AddinManager.Logger.AddMessage("Error: CheckRecipient - " + exc.Message);
 												continue;
 											}
 											finally
@@ -1298,9 +1298,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 					}
 				}
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				AddinManager.Logger.AddException("Error: CheckRecipient - ", ex2);
+				AddinManager.Logger.AddException("Error: CheckRecipient - ", ex);
 			}
 			finally
 			{
