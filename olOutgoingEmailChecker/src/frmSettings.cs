@@ -123,26 +123,25 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
       } else {
         // With no rule file yet, an empty rule set with the same root and MailRules container is
         // used, so export and import can run in the same way.
-        string st = "<IxneNex.OutgoingEmailChecker-Outlook version=\"1.0\">" +
+        this.xmlRules.LoadXml("<IxneNex.OutgoingEmailChecker-Outlook version=\"1.0\">" +
                       "<MailRules/>" +
-                      "</IxneNex.OutgoingEmailChecker-Outlook>";
-        this.xmlRules.LoadXml(st);
+                      "</IxneNex.OutgoingEmailChecker-Outlook>");
       }
     }
 
     public void DoExport() {
       string methodName = "frmOptionsPage.DoExport";
       try {
-        SaveFileDialog saveFileDialog1 = new SaveFileDialog {
+        SaveFileDialog exportFileDialog = new SaveFileDialog {
           FileName = strings.DefaultFileName,
           Filter = strings.DefaultFileFilter
         };
 
-        if (saveFileDialog1.ShowDialogEx(DPIAwareAPI.DPIAwarenessContext.SystemAware) == DialogResult.OK) {
+        if (exportFileDialog.ShowDialogEx(DPIAwareAPI.DPIAwarenessContext.SystemAware) == DialogResult.OK) {
           // Rules are read fresh at the moment of export, so the exported file is the saved rule
           // file and not a copy held by this form.
           loadRules();
-          Utils.XmlRulesSave(xmlRules, saveFileDialog1.FileName);
+          Utils.XmlRulesSave(xmlRules, exportFileDialog.FileName);
         }
       } catch (System.Exception e) {
         AddinManager.Logger.AddException(methodName, e);
@@ -162,34 +161,34 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
     public void DoImport() {
       string methodName = "frmOptionsPage.DoImport";
       try {
-        OpenFileDialog openFileDialog1 = new OpenFileDialog {
+        OpenFileDialog importFileDialog = new OpenFileDialog {
           FileName = strings.DefaultFileName,
           Filter = strings.DefaultFileFilter
         };
-        if (openFileDialog1.ShowDialogEx(DPIAwareAPI.DPIAwarenessContext.SystemAware) == DialogResult.OK) {
+        if (importFileDialog.ShowDialogEx(DPIAwareAPI.DPIAwarenessContext.SystemAware) == DialogResult.OK) {
           loadRules();
           // Loading again discards any in-memory edits and reads the rule file as it is now on
           // disk, so the merge runs against the saved rules. ChildNodes[0] of the root is taken as
           // the MailRules container.
-          XmlElement ruleAttachment = (XmlElement)xmlRules.DocumentElement.ChildNodes[0];
+          XmlElement mailRulesNode = (XmlElement)xmlRules.DocumentElement.ChildNodes[0];
           int count = 0;
 
           XmlDocument xmlNew = new XmlDocument();
           xmlNew.XmlResolver = null;
-          xmlNew.Load(openFileDialog1.FileName);
+          xmlNew.Load(importFileDialog.FileName);
           // Checking the root name and then the first child's name stops the import before
           // anything is merged; the rule file is left untouched and a warning is shown. The rules
           // list writes another prefix before this root name, and its files are taken too.
           if (xmlNew.DocumentElement == null || !xmlNew.DocumentElement.Name.EndsWith(".OutgoingEmailChecker-Outlook")) {
-            Messages.ShowWarning(AddinImages.email_checker_all_16_96, String.Format(messages.msgFileWthoutRules, Path.GetFileName(openFileDialog1.FileName)), strings.ProductNameShort);
+            Messages.ShowWarning(AddinImages.email_checker_all_16_96, String.Format(messages.msgFileWthoutRules, Path.GetFileName(importFileDialog.FileName)), strings.ProductNameShort);
             return;
           }
-          XmlElement newRuleAttachment = (XmlElement)xmlNew.DocumentElement.ChildNodes[0];
-          if (newRuleAttachment.Name != "MailRules") {
-            Messages.ShowWarning(AddinImages.email_checker_all_16_96, String.Format(messages.msgFileWthoutRules, Path.GetFileName(openFileDialog1.FileName)), strings.ProductNameShort);
+          XmlElement newMailRulesNode = (XmlElement)xmlNew.DocumentElement.ChildNodes[0];
+          if (newMailRulesNode.Name != "MailRules") {
+            Messages.ShowWarning(AddinImages.email_checker_all_16_96, String.Format(messages.msgFileWthoutRules, Path.GetFileName(importFileDialog.FileName)), strings.ProductNameShort);
             return;
           }
-          foreach (XmlElement item in newRuleAttachment) {
+          foreach (XmlElement item in newMailRulesNode) {
             XmlElement exists = containsRule(item);
             if (exists != null) {
               DialogResult result = Messages.ShowQuestion(AddinImages.email_checker_all_16_96, String.Format(messages.msgImportExistsFormat, item.ChildNodes[0].InnerText), strings.ProductNameShort, MessageBoxButtons.YesNoCancel);
@@ -209,10 +208,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
               importRule.SetAttribute("guid", Guid.NewGuid().ToString());
               // Each new rule goes in front of the existing ones, so rules imported from one file
               // end up in reverse order at the top of the list.
-              if (ruleAttachment.ChildNodes.Count == 0)
-                ruleAttachment.AppendChild(importRule);
+              if (mailRulesNode.ChildNodes.Count == 0)
+                mailRulesNode.AppendChild(importRule);
               else
-                ruleAttachment.InsertBefore(importRule, ruleAttachment.ChildNodes[0]);
+                mailRulesNode.InsertBefore(importRule, mailRulesNode.ChildNodes[0]);
               ++count;
             }
           }
