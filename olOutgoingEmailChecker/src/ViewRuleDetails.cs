@@ -117,14 +117,14 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             {
                 // Values are quoted and joined with the localized AND or OR word, as in 'a' AND
                 // 'b'. A multi-value template is used only from the second value on.
-                string stEnClosureChar = boAnd ? strings.LOGIC_AND : strings.LOGIC_OR;
+                string stSeparator = boAnd ? strings.LOGIC_AND : strings.LOGIC_OR;
 
                 foreach (XmlNode xeChildElement in elementCondition.ChildNodes)
                 {
                     string stChildValue = xeChildElement.InnerText;
                     if (stValue != string.Empty)
                     {
-                        stValue += stEnClosureChar;
+                        stValue += stSeparator;
                         boMulti = true;
                     }
                     stValue += "'" + stChildValue + "'";
@@ -132,7 +132,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             }
             // This is taken before the template placeholder can fill stValue, so the placeholder
             // never counts as a value.
-            boHasValue = stValue == string.Empty ? false : true;
+            boHasValue = stValue != string.Empty;
 
             if (boMulti)
             {
@@ -168,7 +168,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 stText = cdDescr.Name;
             }
 
-            stText = stPrefix + GetTextWitoutBrackets(stText);
+            stText = stPrefix + GetTextWithoutBrackets(stText);
             stElements = stText.Split('~');
             stText1 = stElements[0];
             // The template's placeholder is shown only when the condition has no value and the
@@ -186,7 +186,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             return boHasValue;
         }
 
-        private string GetTextWitoutBrackets(string str)
+        private string GetTextWithoutBrackets(string str)
         {
             str = str.Replace("[", "");
             str = str.Replace("]", "");
