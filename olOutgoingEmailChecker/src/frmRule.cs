@@ -30,7 +30,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
   [ComVisible(false)]
   public class frmRule : AdvancedForm
   {
-    #region Designer
+    #region Private fields
     private Forms.frmOptionPage parentForm = null;
     private int defaultControlPadding = 6;
     private int inRuleWizardPage;
@@ -390,13 +390,13 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
           }
         }
 
-        List<int> sortdList = new List<int>(dic.Keys);
-        sortdList.Sort();
+        List<int> sortedList = new List<int>(dic.Keys);
+        sortedList.Sort();
 
         int index = 0;
-        foreach (int num in sortdList)
+        foreach (int left in sortedList)
         {
-          dic[num].TabIndex = index;
+          dic[left].TabIndex = index;
           index++;
         }
       }
@@ -1815,7 +1815,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
       updateFinishButton();
     }
 
-    private void onRepositoryItemCbNetEditValueChanging(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
+    private void onRepositoryItemCheckNot_EditValueChanging(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
     {
       // Only checked conditions may change this value. The change is cancelled with a warning
       // otherwise.
