@@ -1079,11 +1079,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
         stString.IndexOf("[");
       int inEnd =
         stString.IndexOf("]");
-      string[] stRetval = {
+      return new string[] {
         stString.Substring(0, inStart),
         stString.Substring(inStart + 1, inEnd - inStart - 1),
         stString.Substring(inEnd + 1) };
-      return stRetval;
     }
 
     private string getStringPart(string stString, int inPart)
