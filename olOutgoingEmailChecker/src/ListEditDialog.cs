@@ -98,7 +98,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
         /// Shows the address-list dialog, which has the address book button and no entire-thread
         /// option. It returns true only when the user confirms with OK.
         /// </summary>
-        static public bool ExecuteAddresList(string searchListName, List<string> inputList, List<string> outputList, bool nonEmptyOutputList, bool boOnlyOr,
+        static public bool ExecuteAddressList(string searchListName, List<string> inputList, List<string> outputList, bool nonEmptyOutputList, bool boOnlyOr,
                                              ref bool boListAnd) {
             bool result = false;
 
@@ -328,11 +328,11 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
             buttonAddressBook.Location = new Point(aLeft, panelList.Location.Y);
             buttonAddressBook.Size = buttonAdd.Size;
 
-            int anOrAndALocationTop = panelList.Location.Y;
+            int removeButtonTop = panelList.Location.Y;
             if (isAddressListDialog) {
-                anOrAndALocationTop = buttonAddressBook.Bottom + DPIUtils.GetDPISize(defaultControlPadding, DPI);
+                removeButtonTop = buttonAddressBook.Bottom + DPIUtils.GetDPISize(defaultControlPadding, DPI);
             }
-            buttonRemove.Location = new Point(aLeft, anOrAndALocationTop);
+            buttonRemove.Location = new Point(aLeft, removeButtonTop);
 
             radioButtonOr.Location = new Point(aLeft, buttonRemove.Bottom + DPIUtils.GetDPISize(defaultControlPadding, DPI) + 3);
             radioButtonAnd.Location = new Point(radioButtonOr.Location.X, radioButtonOr.Bottom + DPIUtils.GetDPISize(4, DPI));
@@ -389,7 +389,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 
         #endregion
 
-        #region "EventHendlers"
+        #region "EventHandlers"
 
         private void on_HelpClick(object sender, EventArgs e) {
             Process.Start(strings.ProductSearchTextHelpLink);
@@ -472,7 +472,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
             updateButtonStates();
         }
 
-        private void onlabelTextList_Enter(object sender, EventArgs e) {
+        private void onLabelTextList_Enter(object sender, EventArgs e) {
             if (listBox.Items.Count > 0 &&
                 listBox.SelectedIndex < 0) {
                 listBox.SelectedIndex = 0;
@@ -484,7 +484,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
             displaySelectedValue();
         }
 
-        private void onLabelText_ListClick(object sender, EventArgs e) {
+        private void onLabelTextList_Click(object sender, EventArgs e) {
             displaySelectedValue();
         }
 
@@ -526,12 +526,12 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
             };
 
 
-            bool bSent = false;
-            ab.ShowRecipientsDialog(recipients, "Select Names", caption, out bSent);
+            bool showResult = false;
+            ab.ShowRecipientsDialog(recipients, "Select Names", caption, out showResult);
 
             // Only confirmed selections are added. Each SMTP address goes through AddListItem, so
             // duplicates are refused one by one with a warning.
-            if ((bSent) && (ab.SelectedRecipients.Count > 0)) {
+            if ((showResult) && (ab.SelectedRecipients.Count > 0)) {
                 foreach (obdelixRecipient recipient in ab.SelectedRecipients) {
                     AddListItem(recipient.SMTPAddress);
                 }
@@ -688,10 +688,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
             this.listBox.Name = "labelTextList";
             this.listBox.Size = new System.Drawing.Size(350, 146);
             this.listBox.TabIndex = 0;
-            this.listBox.Click += new System.EventHandler(this.onLabelText_ListClick);
+            this.listBox.Click += new System.EventHandler(this.onLabelTextList_Click);
             this.listBox.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.onLabelTextList_DrawItem);
             this.listBox.SelectedIndexChanged += new System.EventHandler(this.onLabelTextList_SelectedIndexChanged);
-            this.listBox.Enter += new System.EventHandler(this.onlabelTextList_Enter);
+            this.listBox.Enter += new System.EventHandler(this.onLabelTextList_Enter);
             // 
             // labelSearchList
             // 

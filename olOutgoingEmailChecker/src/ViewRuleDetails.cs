@@ -408,7 +408,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     bool boOr = (cdDescr.DialogType == "dlgRecipientOR" || cdDescr.DialogType == "dlgStringOR");
                     if (cdDescr.DialogType == "dlgRecipient" || cdDescr.DialogType == "dlgRecipientOR")
                     {
-                        boSelected = ListEditDialog.ExecuteAddresList(cdDescr.DialogName, lstValues, lstValues, true, boOr, ref boAnd);
+                        boSelected = ListEditDialog.ExecuteAddressList(cdDescr.DialogName, lstValues, lstValues, true, boOr, ref boAnd);
                     }
                     else
                     {
