@@ -13,8 +13,6 @@ using ObroVik.AddIns.olOutgoingEmailChecker.Localization;
 namespace ObroVik.AddIns.olOutgoingEmailChecker {
     [System.Runtime.InteropServices.ComVisible(false)]
     public class ListEditDialog : ObroVik.AddIns.Templates.CustomControls.AdvancedForm {
-        static ListEditDialog() {
-        }
         #region Private fields
 
         /// <summary>
@@ -248,7 +246,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
                         - 2 * "'".Length
                         - (s.EndsWith(stWrapSuffixParam, StringComparison.InvariantCultureIgnoreCase) ? stWrapSuffixParam.Length : 0);
 
-            return s.Substring("'".Length - 1 + 1, length);
+            return s.Substring("'".Length, length);
         }
 
         private void deleteListItem(int aItemIndex) {
@@ -414,9 +412,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
                 return;
             }
 
-            Rectangle rectangle = new Rectangle(e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height);
             TextRenderer.DrawText(e.Graphics, listBox.Items[e.Index].ToString(),
-                e.Font, rectangle, Color.FromArgb(38, 38, 38), TextFormatFlags.EndEllipsis | TextFormatFlags.NoClipping | TextFormatFlags.NoPrefix | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
+                e.Font, e.Bounds, Color.FromArgb(38, 38, 38), TextFormatFlags.EndEllipsis | TextFormatFlags.NoClipping | TextFormatFlags.NoPrefix | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
 
             if ((e.State & DrawItemState.Focus) == DrawItemState.Focus) {
                 e.DrawFocusRectangle();
@@ -522,7 +519,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker {
 
             List<obdelixAddressBook.RecipientButtonCaption> caption = new List<obdelixAddressBook.RecipientButtonCaption>
             {
-                new obdelixAddressBook.RecipientButtonCaption("Address", 1)
+                new obdelixAddressBook.RecipientButtonCaption("Address", MAPI.MAPI_TO)
             };
 
 
