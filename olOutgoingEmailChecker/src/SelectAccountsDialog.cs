@@ -42,12 +42,12 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
     /// </summary>
     public static bool Execute(List<MailAccount> _inOutAccounts)
     {
-      var isCancel = false;
+      var isOk = false;
       using (var accountsDialog = new SelectAccountsDialog(_inOutAccounts))
       {
-        isCancel = accountsDialog.ShowDialogEx() == DialogResult.OK;
+        isOk = accountsDialog.ShowDialogEx() == DialogResult.OK;
       }
-      return isCancel;
+      return isOk;
     }
 
     private SelectAccountsDialog(List<MailAccount> _inOutAccounts)
@@ -171,7 +171,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
     {
       try
       {
-        string strExistAccounts = string.Empty;
+        string strSavedAccountName = string.Empty;
 
         for (int i = 0; i < lstAccounts.Count; i++)
         {
@@ -182,23 +182,23 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
             // ticks only rows whose displayed name is empty.
             if (lstAccounts[i].AccountName != "")
             {
-              strExistAccounts = lstAccounts[i].AccountName;
+              strSavedAccountName = lstAccounts[i].AccountName;
             }
-            string xValue = string.Empty;
+            string nodeAccountName = string.Empty;
             if (this.tree.Nodes[j].GetValue(this.treeColumnAccount).ToString().IndexOf(" (default)") > 0)
             {
               // Strips the " (default)" suffix so the row can be compared with a saved account
               // name. For example, "Work (default)" becomes "Work". The check is "> 0", so a name
               // that begins with the suffix is left whole.
-              xValue = this.tree.Nodes[j].GetValue(this.treeColumnAccount).ToString().Substring(0, this.tree.Nodes[j].GetValue(this.treeColumnAccount).ToString().IndexOf(" (default)"));
+              nodeAccountName = this.tree.Nodes[j].GetValue(this.treeColumnAccount).ToString().Substring(0, this.tree.Nodes[j].GetValue(this.treeColumnAccount).ToString().IndexOf(" (default)"));
             }
             else
             {
-              xValue = this.tree.Nodes[j].GetValue(this.treeColumnAccount).ToString();
+              nodeAccountName = this.tree.Nodes[j].GetValue(this.treeColumnAccount).ToString();
             }
             // Matching is by account name alone, not profile. Accounts with the same name in
             // different profiles are all ticked.
-            if (strExistAccounts == xValue)
+            if (strSavedAccountName == nodeAccountName)
             {
               this.tree.Nodes[j].SetValue(this.treeColumnCheck, true);
             }
