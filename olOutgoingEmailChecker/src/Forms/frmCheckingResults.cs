@@ -129,15 +129,15 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
                 bool bIsFirst = true;
                 // Each Condition contributes either one shared text or one text per Rule. Entries
                 // are separated by a blank line.
-                foreach (XmlElement element1 in elementRootError.SelectNodes("Condition"))
+                foreach (XmlElement condition in elementRootError.SelectNodes("Condition"))
                 {
-                    XmlNodeList ruleNodes = element1.SelectNodes("Rule");
+                    XmlNodeList ruleNodes = condition.SelectNodes("Rule");
                     string commonText = string.Empty;
                     // The loop stops at the first text that differs from the first non-empty one.
                     // When that happens, every Rule text of the condition is listed individually.
-                    foreach (XmlElement element2 in ruleNodes)
+                    foreach (XmlElement rule in ruleNodes)
                     {
-                        string text = element2.GetAttribute("text");
+                        string text = rule.GetAttribute("text");
                         if (commonText == String.Empty)
                             commonText = text;
                         else if (commonText != text)
@@ -159,14 +159,14 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
                     }
                     else
                     {
-                        foreach (XmlElement element2 in ruleNodes)
+                        foreach (XmlElement rule in ruleNodes)
                         {
                             if (bIsFirst)
                                 bIsFirst = false;
                             else
                                 result += "\r\n\r\n";
 
-                            result += element2.GetAttribute("text");
+                            result += rule.GetAttribute("text");
                         }
                     }
                 }
