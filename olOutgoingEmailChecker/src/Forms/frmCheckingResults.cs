@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Xml;
 using ObroVik.AddIns.Styles;
 using ObroVik.AddIns.ObdelixControls;
-using Button = ObroVik.AddIns.ObdelixControls.Button;
 using DevExpress.Skins;
 using DevExpress.UserSkins;
 using ObroVik.AddIns.olOutgoingEmailChecker.Localization;
@@ -78,8 +77,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
             // Cancel, which Execute maps to caEdit. The Cancel button reads "Send anyway" but
             // returns OK, which maps to caSend. Change the labels, results and mapping together.
             this.dialogTemplate.buttonOK.Text = Localization.ui.CheckingResult_ButtonDondSend;
-            ((Button)this.dialogTemplate.buttonOK).DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            ((Button)this.dialogTemplate.buttonCancel).DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.dialogTemplate.buttonOK.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.dialogTemplate.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.dialogTemplate.buttonCancel.Text = Localization.ui.CheckingResult_ButtonSendAnyway;
             this.pictureBoxIcon.ImageSprite = ObroVik.AddIns.Common.DPISprites.Warning;
 
