@@ -136,8 +136,8 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
             this.RuleDescriptionPanel.ScrollBarSmallChange = 3;
             this.RuleDescriptionPanel.Size = new System.Drawing.Size(538, 91);
             this.RuleDescriptionPanel.TabIndex = 6;
-            this.RuleDescriptionPanel.Scroll += new DevExpress.XtraEditors.XtraScrollEventHandler(this.panelControl3_Scroll);
-            this.RuleDescriptionPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.TreeRuleDescr_Paint);
+            this.RuleDescriptionPanel.Scroll += new DevExpress.XtraEditors.XtraScrollEventHandler(this.RuleDescriptionPanel_Scroll);
+            this.RuleDescriptionPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.RuleDescriptionPanel_Paint);
             // 
             // RuleDescriptionScroll
             // 
@@ -452,7 +452,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = " ";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmOptionPage_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmExportImport_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.Panel)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.dialogTemplate.InnerPanel)).EndInit();
             this.dialogTemplate.InnerPanel.ResumeLayout(false);

@@ -228,7 +228,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
 
         #endregion
 
-        private void panelControl3_Scroll(object sender, XtraScrollEventArgs e)
+        private void RuleDescriptionPanel_Scroll(object sender, XtraScrollEventArgs e)
         {
             // The scroll content is repainted on every scroll step of the outer panel.
             RuleDescriptionScroll.Refresh();
@@ -321,7 +321,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
         //--------- Export / Import (use rule document)
         //-----------------------------------------
 
-        private void TreeRuleDescr_Paint(object sender, PaintEventArgs e)
+        private void RuleDescriptionPanel_Paint(object sender, PaintEventArgs e)
         {
 
         }
@@ -333,7 +333,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
 
         #endregion
 
-        private void frmOptionPage_FormClosing(object sender, FormClosingEventArgs e)
+        private void frmExportImport_FormClosing(object sender, FormClosingEventArgs e)
         {
         }
 
