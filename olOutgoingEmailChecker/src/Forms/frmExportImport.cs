@@ -110,11 +110,11 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
 
                 foreach (XmlElement xmlNode in elementRules.SelectNodes("MailRule"))
                 {
-                    node = treeViewRul.AppendNode(null, (TreeListNode)null);
+                    node = treeViewRul.AppendNode(null, null);
                     // Only the exact value "1" shows as checked; a missing or other value shows
                     // unchecked.
                     node.SetValue(trcolCheck, (xmlNode.GetAttribute("enabled") == "1"));
-                    node.SetValue(trcolRule, " " + ((XmlElement)xmlNode).ChildNodes[0].InnerText);
+                    node.SetValue(trcolRule, " " + xmlNode.ChildNodes[0].InnerText);
                     // The tag holds the live element of xmlRules, so checkbox changes write
                     // straight into the loaded document.
                     node.Tag = xmlNode;
