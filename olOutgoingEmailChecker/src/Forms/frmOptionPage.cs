@@ -261,10 +261,10 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
                 this.panelRuleDescription.Size = new Size(this.panelRuleDescription.Width,
                      this.dialogTemplate.InnerPanel.ClientRectangle.Height - this.splitterControl.MinExtra - this.splitterControl.Height);
             }
-            adoptDescriptionLabels();
+            adaptDescriptionLabels();
         }
 
-        #region controls managment
+        #region control management
         private void initTreeViewRul()
         {
             this.treeViewRules.BeginUpdate();
@@ -449,9 +449,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
 
         }
 
-        private void adoptDescriptionLabels()
+        private void adaptDescriptionLabels()
         {
-            //Before adopting Labels heights and positions recount them heights manually
+            //Before adapting Labels heights and positions recount them heights manually
             if (ruleDescriptionScroll == null) return;
             if (ruleDescriptionScroll.Controls.Count == 0) return;
 
@@ -749,7 +749,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker.Forms
             this.ruleDescriptionScroll.Refresh();
         }
 
-        #endregion on form interactions
+        #endregion Rules management
 
         #region Logging
 
