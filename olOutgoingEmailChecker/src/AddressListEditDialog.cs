@@ -70,7 +70,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                                    List<string> InputList, List<string> OutputList, bool NonEmptyOutputList,
                                    bool boOnlyOr, ref bool boListAnd)
         {
-            var DialogResult = false;
+            var result = false;
             var TheDialog = new AddressListEditDialog();
             try
             {
@@ -83,9 +83,9 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 TheDialog.labelAddText.Text = string.Format("Specify a name or word to search for in {0}:", SearchListName);
                 TheDialog.FillListItemsFromStrings(InputList); // initializing of TextList
 
-                DialogResult = (TheDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK);
+                result = (TheDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK);
 
-                if (DialogResult)
+                if (result)
                 {
                     TheDialog.copyListItemsToStrings(OutputList);
                     boListAnd = TheDialog.boListAnd;
@@ -100,7 +100,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                     TheDialog = null;
                 }
             }
-            return DialogResult;
+            return result;
         }
 
         public AddressListEditDialog()
