@@ -45,7 +45,7 @@ namespace ObroVik.AddIns.Templates {
 		/// <summary>
 		/// Set only after CurrentHandle holds the dialog thread's window handle.
 		/// </summary>
-		public static EventWaitHandle ee = new EventWaitHandle(false, EventResetMode.AutoReset);
+		public static EventWaitHandle HandleReady = new EventWaitHandle(false, EventResetMode.AutoReset);
 		public object dataObj;
 		private static Thread thread = null;
 		private static bool cancel = false;
@@ -228,12 +228,12 @@ namespace ObroVik.AddIns.Templates {
 			} 
 			else 
 			{
-				// Only the dialog thread sets ee. This thread waits for it, so the work's updates
+				// Only the dialog thread sets HandleReady. This thread waits for it, so the work's updates
 				// and the closing command below go to the published handle.
-				ee.Reset();
+				HandleReady.Reset();
 				// The dialog thread copies this look-and-feel into its own default.
 				thread.Start(new ThreadStartData(DevExpress.LookAndFeel.UserLookAndFeel.Default));
-				ee.WaitOne();
+				HandleReady.WaitOne();
 
 				if (progressMethod != null) 
 				{
@@ -277,7 +277,7 @@ namespace ObroVik.AddIns.Templates {
                 // Reading Handle creates the window on this thread, so posted messages are handled
                 // by this thread's loop.
                 CurrentHandle = progressForm.Handle;
-                ee.Set();
+                HandleReady.Set();
                 progressForm.TopMost = true;
                 progressForm.ShowDialog();
                 CurrentHandle = IntPtr.Zero;
