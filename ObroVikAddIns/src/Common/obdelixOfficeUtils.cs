@@ -19,7 +19,7 @@ namespace ObroVik.AddIns.Common
         const int OFFICE_2013 = 15;
 
         // Always point to the Office top, currently 2013 according to the Outlook major version
-        const int OFFICE_LATEST_SUPPORTED_VERSION = OFFICE_2013 + 0;
+        const int OFFICE_LATEST_SUPPORTED_VERSION = OFFICE_2013;
 
         const string urlIxnenexAddInDownload = "http://www.ixnenex.example/downloads/";
         const string urlIxnenexAddInDownloadDisplayText = "www.ixnenex.example";
@@ -43,14 +43,12 @@ namespace ObroVik.AddIns.Common
 
         public static string GetNotSupportedVersionMessage(string productNameShort, string productVersion)
         {
-            string msgString = String.Format(msgNotSupportedVersion, productNameShort, productVersion);
-            return msgString;
+            return String.Format(msgNotSupportedVersion, productNameShort, productVersion);
         }
 
         public static string GetNotSupportedVersionCollectionMessage(string collectionName, string collectionVersion)
         {
-            string msgString = String.Format(msgNotSupportedVersionCollection, collectionName, collectionVersion);
-            return msgString;
+            return String.Format(msgNotSupportedVersionCollection, collectionName, collectionVersion);
         }
         /// <summary>
         /// Checks if the current Office version is supported.
