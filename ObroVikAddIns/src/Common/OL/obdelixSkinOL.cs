@@ -92,8 +92,7 @@ namespace ObroVik.AddIns.Common.OL {
 
                 // Searches all descendants of the form, including controls inside the tab pages,
                 // not just its top-level controls.
-                List<TreeList> foundControls = FindChildControlsByType<TreeList>(wizardForm);
-                foreach (TreeList list in foundControls) {
+                foreach (TreeList list in FindChildControlsByType<TreeList>(wizardForm)) {
                     ApplyTreelistAppearance(list);
                 }
 
@@ -169,8 +168,7 @@ namespace ObroVik.AddIns.Common.OL {
                 }
 
                 if (pnlTitle != null) {                    
-                    Bitmap image = (Bitmap)Resources.ResourceManager.GetObject("bottom_border_line");
-                    pnlTitle.BackgroundImage = image;
+                    pnlTitle.BackgroundImage = (Bitmap)Resources.ResourceManager.GetObject("bottom_border_line");
                     Control titleImage = getChildByName(pnlTitle, pageName + "TitleImage");
                     if (titleImage != null) { 
                         titleImage.Visible = false;
