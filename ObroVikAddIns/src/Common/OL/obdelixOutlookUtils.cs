@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Reflection;
 using Microsoft.Office.Interop.Outlook;
 
 namespace ObroVik.AddIns.Common.OL
@@ -71,8 +70,7 @@ namespace ObroVik.AddIns.Common.OL
 
         /// <summary>
         /// The EntryIDs of the session's Outbox folders: the Outbox of the session's default
-        /// store. The folder is asked for by name (GetDefaultFolder with olFolderOutbox, 4),
-        /// which the object model's typed NameSpace here does not declare.
+        /// store.
         /// </summary>
         public static List<string> OutboxFoldersIDs
         {
