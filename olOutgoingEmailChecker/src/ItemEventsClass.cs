@@ -229,7 +229,7 @@ namespace ObroVik.AddIns.olOutgoingEmailChecker
                 if ((activeItem == null) || (!((activeItem) is Outlook.MailItem)))
                     return false;
 
-                // EntryID is compared with an ordinal, case-sensitive compare, so a match means
+                // EntryID is compared case-sensitively (string.Compare), so a match means
                 // both windows hold the same stored item.
                 if (string.Compare((activeItem as Outlook.MailItem).EntryID, (inspectorItem as Outlook.MailItem).EntryID) == 0)
                     return true;
